@@ -1,0 +1,38 @@
+namespace cn.fennonex.desktop.fenxiao.service.business.module
+{
+    /// <summary>
+    /// 业务模块执行的结果类型
+    /// </summary>
+    public enum BusinessModuleExecuteResult
+    {
+        /// <summary>
+        /// 未知
+        /// </summary>
+        UNKNOWN = -1,
+
+        /// <summary>
+        /// 执行成功
+        /// </summary>
+        SUCCESS,
+
+        /// <summary>
+        /// 网络错误无法连接
+        /// </summary>
+        NIC_FAIL,
+
+        /// <summary>
+        /// 超时错误
+        /// </summary>
+        TIMEOUT,
+
+        /// <summary>
+        /// 执行失败，服务返回错误状态
+        /// </summary>
+        ERROR_STATUS,
+
+        /// <summary>
+        /// 其它异常失败
+        /// </summary>
+        EXCEPTION_FAIL
+    }
+}

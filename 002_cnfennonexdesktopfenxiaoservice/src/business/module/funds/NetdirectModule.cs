@@ -1,0 +1,68 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+using System.Web;
+
+using cn.fennonex.desktop.fenxiao.service.model;
+using cn.fennonex.desktop.fenxiao.service.model.config;
+using cn.fennonex.desktop.fenxiao.service.utils;
+using cn.fennonex.desktop.fenxiao.service.protocol.response;
+using cn.fennonex.desktop.fenxiao.service.model.exception;
+using cn.fennonex.desktop.fenxiao.service.protocol.request.funds;
+using cn.fennonex.desktop.fenxiao.service.business.block;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.funds;
+using cn.fennonex.desktop.fenxiao.service.protocol.request.tool;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.tool;
+
+#endregion
+
+namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
+    [BusinessModule(Name = "NETDIRECT",
+                    UserLevel = cn.fennonex.desktop.fenxiao.service.model.user.UserLevel.LOGON,
+                    Description = "用支付宝为平台储值",
+                    BlockType = typeof(FundsBlock))]
+    public class NetdirectModule : BusinessModule {
+        /// <summary>
+        /// Alipay top-up request. Unlike the other modules, no user id or token is set, so only the
+        /// caller's parameters reach the request.
+        /// </summary>
+        protected override void Execute(Object context) {
+            try {
+                if(context == null || !(context is BusinessModuleExecuteContext))
+                    throw new InvalidOperationException("Invalid Context");
+
+                var mContext = (BusinessModuleExecuteContext)context;
+
+                // Do pre execute work
+                try {
+                    OnExecute(context);
+
+                    // Initialize
+                    var objResult = new Dictionary<string, object>();
+                    var execResult = BusinessModuleExecuteResult.SUCCESS;
+
+                    // build and execute request
+                    var request = new NetdirectRequest();
+                    request.AutoApply(mContext.CurrentParameters);
+                    var rsp = request.Execute(mContext.CurrentConfig);
+                    if(rsp.StatusInformation.IsError)
+                    {
+                        // On error the result stays empty and carries no status details.
+                        execResult = BusinessModuleExecuteResult.ERROR_STATUS;
+                    }
+                    else
+                    {
+                        objResult = rsp.Fields;
+                    }
+
+                    OnExecuted(mContext, execResult, objResult);
+                } catch(Exception e) {
+                    OnException(e, string.Format("Block {0} Module {1} occurred exception {2}",
+                                                 ModuleInfo.BlockType, ModuleInfo.Name, e.Message), mContext);
+                }
+            } catch(Exception) {
+            }
+        }
+    }
+}

@@ -1,0 +1,121 @@
+namespace cn.fennonex.desktop.fenxiao.service.model.stat
+{
+    using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
+    using cn.fennonex.desktop.fenxiao.service.model.stat.trade;
+
+    /// <summary>
+    /// 静态字段值的工厂.
+    /// Factory for static field instance.
+    /// </summary>
+    public static class StaticFieldsFactory
+    {
+        /// <summary>
+        /// 商品相关的静态字段实例数据集.
+        /// </summary>
+        private static ShopItemInfoDataSet _ShopItemInfoInstance;
+
+        /// <summary>
+        /// 交易相关的静态字段实例数据集.
+        /// </summary>
+        private static TradeItemInfoDataSet _TradeItemInfoInstance;
+
+        /// <summary>
+        /// Built once on first read and then shared by every caller. The null check has no lock, so
+        /// two threads reading it together can each build a set, and one of them is discarded.
+        /// </summary>
+        public static ShopItemInfoDataSet ShopItemInfoInstance
+        {
+            get
+            {
+                if (_ShopItemInfoInstance == null)
+                {
+                    // 物品分类
+                    _ShopItemInfoInstance = new ShopItemInfoDataSet();
+                    // Each class row gets a -1 "未知" subclass before its real ones. This lets an
+                    // unknown subclass code still resolve to a row under any known class.
+                    ShopItemInfoDataSet.ShopItemClassRow r1 = _ShopItemInfoInstance.ShopItemClass.AddShopItemClassRow(-1, "未知");
+                    // Subclass ids restart at 1 for each class, so a subclass is identified by the
+                    // pair of class id and subclass id, not by its id alone.
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(-1, r1, "未知");
+                    r1 = _ShopItemInfoInstance.ShopItemClass.AddShopItemClassRow(1, "服装");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(-1, r1, "未知"); 
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(1, r1, "男装");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(2, r1, "女装");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(3, r1, "童装");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(4, r1, "运动服");
+                    r1 = _ShopItemInfoInstance.ShopItemClass.AddShopItemClassRow(2, "鞋包");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(-1, r1, "未知"); 
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(1, r1, "男鞋");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(2, r1, "女鞋");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(3, r1, "运动鞋");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(4, r1, "男包");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(5, r1, "女包");
+                    r1 = _ShopItemInfoInstance.ShopItemClass.AddShopItemClassRow(3, "3C电子、小家电");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(-1, r1, "未知");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(1, r1, "笔记本");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(2, r1, "手机");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(3, r1, "相机");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(4, r1, "小家电");
+                    r1 = _ShopItemInfoInstance.ShopItemClass.AddShopItemClassRow(4, "小商品");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(-1, r1, "未知"); 
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(1, r1, "服装配饰");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(2, r1, "皮带");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(3, r1, "帽子");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(4, r1, "围巾");
+                    r1 = _ShopItemInfoInstance.ShopItemClass.AddShopItemClassRow(5, "其他热门");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(-1, r1, "未知");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(1, r1, "化妆品");
+                    // This class has no subclass 2, so code that walks ids in order must not
+                    // expect them to be contiguous.
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(3, r1, "家居日用");
+                    _ShopItemInfoInstance.ShopItemSubClass.AddShopItemSubClassRow(4, r1, "母婴用品");
+                    // 物品上下架状态信息
+                    _ShopItemInfoInstance.ShopItemShelves.AddShopItemShelvesRow(-1, "未知");
+                    // The shelf, review and removal-reason tables all use -1 for "未知". The real
+                    // codes start at 0, so 0 is a real state and not an empty value.
+                    _ShopItemInfoInstance.ShopItemShelves.AddShopItemShelvesRow(0, "下架");
+                    _ShopItemInfoInstance.ShopItemShelves.AddShopItemShelvesRow(1, "上架");
+                    // 物品审核状态信息
+                    _ShopItemInfoInstance.ShopItemExamine.AddShopItemExamineRow(-1, "未知");
+                    _ShopItemInfoInstance.ShopItemExamine.AddShopItemExamineRow(0, "等待审核");
+                    _ShopItemInfoInstance.ShopItemExamine.AddShopItemExamineRow(1, "审核中");
+                    _ShopItemInfoInstance.ShopItemExamine.AddShopItemExamineRow(2, "审核通过");
+                    _ShopItemInfoInstance.ShopItemExamine.AddShopItemExamineRow(3, "审核未通过");
+                    // 物品下架原因状态信息
+                    _ShopItemInfoInstance.UndercarriageReason.AddUndercarriageReasonRow(-1, "未知");
+                    // Reason 0 repeats the "审核未通过" wording of review state 3, but the two tables
+                    // use separate codes and must not be compared to each other.
+                    _ShopItemInfoInstance.UndercarriageReason.AddUndercarriageReasonRow(0, "审核未通过");
+                    _ShopItemInfoInstance.UndercarriageReason.AddUndercarriageReasonRow(1, "商品售完");
+                    _ShopItemInfoInstance.UndercarriageReason.AddUndercarriageReasonRow(2, "我下架的");
+                }
+                return _ShopItemInfoInstance;
+            }
+        }
+
+        /// <summary>
+        /// This is lazy and shared in the same way as the item set, with the same unlocked first
+        /// build.
+        /// </summary>
+        public static TradeItemInfoDataSet TradeItemInfoInstance
+        {
+            get
+            {
+                if (_TradeItemInfoInstance == null)
+                {
+                    // 交易信息
+                    _TradeItemInfoInstance = new TradeItemInfoDataSet();
+                    // Status 0 means "all trades" and acts as a filter choice, not a real trade
+                    // state. Real states run from 1 to 4.
+                    _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(0, "全部交易");
+                    // 交易状态
+                    _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(1, "买家已经付款");
+                    _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(2, "卖家已经发货");
+                    _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(3, "交易成功");
+                    _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(4, "交易撤销");
+                }
+                return _TradeItemInfoInstance;
+            }
+        }
+    }
+}

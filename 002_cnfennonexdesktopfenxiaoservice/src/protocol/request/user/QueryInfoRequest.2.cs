@@ -1,0 +1,7 @@
+using cn.fennonex.desktop.fenxiao.service.protocol.request;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+
+namespace cn.fennonex.desktop.fenxiao.service.protocol.request.user
+{
+}

@@ -1,0 +1,35 @@
+namespace cn.fennonex.desktop.fenxiao.service.utils.config
+{
+    using configuration = System.Configuration;
+
+    /// <summary>
+    /// 取得配置文件信息查询工具类
+    /// </summary>
+    public interface IConfigUtils
+    {
+        /// <summary>
+        /// Read-only settings.
+        /// </summary>
+        string BASEURL { get; }
+
+        string MONEYFORMAT { get; }
+
+        string VERSION { get; }
+
+        /// <summary>
+        /// Saved login preferences, which can be written back.
+        /// </summary>
+        bool SAVEPASSWORD { get; set; }
+
+        string ACCOUNT { get; set; }
+
+        string PASSWORD { get; set; }
+
+        bool AUTOLOGON { get; set; }
+
+        /// <summary>
+        /// Looks up a service address by key.
+        /// </summary>
+        string SERVICEURL(string key);
+    }
+}
