@@ -4,7 +4,6 @@ namespace cn.fennonex.desktop.fenxiao.service.business.block
     using System.Collections.Generic;
     using System.Reflection;
 
-    using cn.fennonex.desktop.fenxiao.service.logger;
     using cn.fennonex.desktop.fenxiao.service.business;
     using cn.fennonex.desktop.fenxiao.service.business.module;
     using cn.fennonex.desktop.fenxiao.service.model.user;

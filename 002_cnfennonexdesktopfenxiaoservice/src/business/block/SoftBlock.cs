@@ -1,10 +1,8 @@
 using System.Web;
 
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.service.model.config;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
-using cn.fennonex.desktop.fenxiao.service.model.exception;
 
 
 namespace cn.fennonex.desktop.fenxiao.service.business.block

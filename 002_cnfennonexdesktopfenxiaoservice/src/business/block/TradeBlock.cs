@@ -5,7 +5,6 @@ using System.Security;
 
 using cn.fennonex.desktop.fenxiao.service.model;
 using cn.fennonex.desktop.fenxiao.service.model.user;
-using cn.fennonex.desktop.fenxiao.service.model.trade;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.service.protocol;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;

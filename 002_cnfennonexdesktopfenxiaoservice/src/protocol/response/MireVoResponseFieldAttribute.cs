@@ -35,7 +35,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response
     /// </summary>
     public Type FieldType
     {
-      get { return Type; }
+      get { return Type ?? typeof(object); }
       set { Type = value; }
     }
 
@@ -88,6 +88,8 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response
       set { needConvert = value; }
     }
 
+    public bool IsRequired { get; set; }
+
     public Type TargetType
     {
       get { return targetType; }
@@ -103,10 +105,12 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response
     /// <param name="needRegExp">是否需要正则验证输出</param>
     /// <param name="fieldRegExp">规则</param>
     /// <param name="isMD5">是否需要MD5加密，CNDAL验证需要</param>
-    public MireVoResponseFieldAttribute(string fieldKey, Type fieldType, bool allowNull = false,
+    public MireVoResponseFieldAttribute(string fieldKey, Type fieldType = null, bool allowNull = false,
                                         bool needRegExp = false, string fieldRegExp = "",
-                                        bool isMD5 = false, bool needUrlEncode = false, bool skipOutput = false)
+                                        bool isMD5 = false, bool needUrlEncode = false, bool skipOutput = false,
+                                        bool isRequired = true)
     {
+      IsRequired = isRequired;
       FieldKey = fieldKey;
       FieldType = fieldType;
       AllowNull = allowNull;

@@ -5,15 +5,11 @@ using System.Collections.Generic;
 using System.Web;
 
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.service.model.config;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
-using cn.fennonex.desktop.fenxiao.service.model.exception;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.funds;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.funds;
-using cn.fennonex.desktop.fenxiao.service.protocol.request.tool;
-using cn.fennonex.desktop.fenxiao.service.protocol.response.tool;
 
 #endregion
 
@@ -36,7 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
 
                 // Do pre execute work
                 try {
-                    OnExecute(context);
+                    OnExecute(mContext);
 
                     // Initialize
                     var objResult = new Dictionary<string, object>();

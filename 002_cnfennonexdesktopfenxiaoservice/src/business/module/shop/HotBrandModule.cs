@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Web;
 
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.service.model.config;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
-using cn.fennonex.desktop.fenxiao.service.model.exception;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.shop;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
@@ -33,7 +31,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
 
                 // Do pre execute work
                 try {
-                    OnExecute(context);
+                    OnExecute(mContext);
 
                     // Initialize
                     var objResult = new Dictionary<string, object>();

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using cn.fennonex.desktop.fenxiao.service.business.block;
-using cn.fennonex.desktop.fenxiao.service.model.logger;
 using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.shop;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
-using cn.fennonex.desktop.fenxiao.service.utils.logger;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
 {

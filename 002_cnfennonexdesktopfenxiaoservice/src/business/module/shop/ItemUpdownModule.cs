@@ -5,10 +5,8 @@ using System.Collections.Generic;
 using System.Web;
 
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.service.model.config;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
-using cn.fennonex.desktop.fenxiao.service.model.exception;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.shop;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
@@ -34,7 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
 
                 // Do pre execute work
                 try {
-                    OnExecute(context);
+                    OnExecute(mContext);
 
                     // Initialize
                     var objResult = new Dictionary<string, object>();

@@ -4,7 +4,6 @@ using cn.fennonex.desktop.fenxiao.service.protocol.request.soft;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.model.user;
-using cn.fennonex.desktop.fenxiao.service.business.context;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.soft;
 namespace cn.fennonex.desktop.fenxiao.service.business.module.soft
 {

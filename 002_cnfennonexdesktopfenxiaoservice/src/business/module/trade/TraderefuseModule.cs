@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Web;
 
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.service.model.config;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
-using cn.fennonex.desktop.fenxiao.service.model.exception;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
@@ -34,7 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade {
                 try {
                     // OnExecute must run before the request is built, and OnExecuted must run
                     // after the result is decided.
-                    OnExecute(context);
+                    OnExecute(mContext);
 
                     // Initialize
                     var objResult = new Dictionary<string, object>();

@@ -5,7 +5,6 @@ using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.model.user;
-using cn.fennonex.desktop.fenxiao.service.business.context;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {

@@ -3,7 +3,6 @@ using System.Web;
 
 using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
-using cn.fennonex.desktop.fenxiao.service.protocol.validators;
 
 namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
 {

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using cn.fennonex.desktop.fenxiao.service.model;
 using cn.fennonex.desktop.fenxiao.service.protocol;
-using cn.fennonex.desktop.fenxiao.service.protocol.request.status;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.utils.config;

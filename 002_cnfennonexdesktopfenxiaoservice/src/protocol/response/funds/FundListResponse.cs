@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.service.model.trade;
 using cn.fennonex.desktop.fenxiao.service.model.fund;
 using cn.fennonex.desktop.fenxiao.service.protocol;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;

@@ -4,7 +4,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.service.model.trade;
 using cn.fennonex.desktop.fenxiao.service.protocol;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 

@@ -1,7 +1,5 @@
 namespace cn.fennonex.desktop.fenxiao.service.protocol.response.status
 {
-    using cn.evlero.welmevel.i18n.service;
-    using cn.fennonex.desktop.fenxiao.service.resource;
 
     /// <summary>
     /// 商户请求状态码

@@ -1,7 +1,5 @@
 namespace cn.fennonex.desktop.fenxiao.service.protocol.response.status
 {
-    using cn.evlero.welmevel.i18n.service;
-    using cn.fennonex.desktop.fenxiao.service.resource;
     
     /// <summary>
     /// Status codes for user requests. The numbering differs from the other sets: here 2 means
