@@ -9,7 +9,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
     using System.Windows.Media;
     using System.Windows.Media.Animation;
     using System.ComponentModel;
-    using cn.fennonex.desktop.fenxiao.ui.helper;
 
     public partial class BusinessBlockButton
     {

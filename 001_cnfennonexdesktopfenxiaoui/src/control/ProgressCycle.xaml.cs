@@ -1,4 +1,3 @@
-using cn.fennonex.desktop.fenxiao.ui.wnd.industry;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

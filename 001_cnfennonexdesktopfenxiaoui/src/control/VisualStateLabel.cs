@@ -1,4 +1,3 @@
-using Microsoft.Windows.Controls.Primitives;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,4 +1,3 @@
-using cn.fennonex.desktop.fenxiao.service.helper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using cn.fennonex.desktop.fenxiao.common;
-using cn.fennonex.desktop.fenxiao.manager;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.ui.control;
@@ -204,7 +203,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandler("USER", "REGIST", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void USER_REGIST_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result == BusinessModuleExecuteResult.Success)
+            if (args.Result == BusinessModuleExecuteResult.SUCCESS)
             {
                 this.Dispatcher.BeginInvoke(
                     (BusinessModuleExecutedDelegate)((obj, arg) =>

@@ -5,10 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using FennoNex.Common.SOA;
-using FennoNex.Common;
-using FennoNex.Material.DomainModule;
-using FennoNex.Material.ServiceDataContract;
 using FennoNex.Material.ServiceDataContract.User;
 
 using cn.fennonex.desktop.fenxiao.ui.task;
@@ -175,7 +171,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
 		[BusinessEventHandlerAttribute("USER", "SENDVCODE", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
 		public void USER_SENDVCODE_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
 		{
-			if (args.Result.Equals(BusinessModuleExecuteResult.EXECUTEDSucceed))
+			if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
 			{
 				Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
 					(obj, arg) =>
@@ -256,7 +252,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
 		[BusinessEventHandlerAttribute("USER", "VERIFICATIONVCODE", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
 		public void USER_VERIFICATIONVCODE_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
 		{
-			if (args.Result.Equals(BusinessModuleExecuteResult.EXECUTEDSucceed))
+			if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
 			{
 				Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
 					(obj, arg) =>

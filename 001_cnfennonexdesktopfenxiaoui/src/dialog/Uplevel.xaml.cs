@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
-using cn.fennonex.desktop.fenxiao.service.ui;
 using cn.fennonex.desktop.fenxiao.ui.control;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog

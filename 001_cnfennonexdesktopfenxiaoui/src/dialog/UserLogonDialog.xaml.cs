@@ -1,7 +1,6 @@
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using cn.fennonex.desktop.fenxiao.service.utils.log;
 using FennoNex.Common;
 using FennoNex.Material.ServiceDataContract;
 using FennoNex.Material.ServiceDataContract.User;
@@ -19,7 +18,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
     /// <summary>
     /// UserLogonDialog.xaml 的交互逻辑
     /// </summary>
-    public partial class UserLogonDialog : Window
+    public partial class UserLogonDialog : Window, IBusinessEventHandler
     {
         private MainWindow _MainWindow;
         GlobalHelper helper = new GlobalHelper();
@@ -30,7 +29,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         {
             System.Net.ServicePointManager.Expect100Continue = false;
             Debug.WriteLine("开始加载初始化配置文件");
-            BusinessEngine.Default.UserLogonInitConfigUtils(DefaultConfigUtils.Default);
+            BusinessEngine.Default.InitConfigUtils(DefaultConfigUtils.Default);
             BusinessEngine.Default.InitUserLogonEngine();
             Debug.WriteLine("初始化配置文件加载完毕");
 
@@ -38,7 +37,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
 
             BusinessEngine.Default.AutoAttachHandler(this);
 
-            string ss = BusinessEngine.Default.RequestsInformation.Count.ToString();
+            string ss = BusinessEngine.Default.BlocksPool.Count.ToString();
 
             this.progressCycle.Close();
         }

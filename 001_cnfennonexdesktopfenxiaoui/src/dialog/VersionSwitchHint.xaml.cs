@@ -5,10 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using FennoNex.Common;
 using FennoNex.Material.DomainModule;
 using FennoNex.Material.ServiceDataContract.User;
-using Microsoft.Windows.Controls;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog {
     /// <summary>
@@ -38,7 +36,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
             // Takes the last column, which is the only column the grid defines: the radio-button
             // template column.
             int columnCount = this.dataGridResults.Columns.Count - 1;
-            Microsoft.Windows.Controls.DataGridTemplateColumn dataGridTemplateColumn1 = this.dataGridResults.Columns[columnCount] as Microsoft.Windows.Controls.DataGridTemplateColumn;
+            System.Windows.Controls.DataGridTemplateColumn dataGridTemplateColumn1 = this.dataGridResults.Columns[columnCount] as System.Windows.Controls.DataGridTemplateColumn;
             for (int i = 0; i < dataGridResults.Items.Count; i++)
             {
                 FrameworkElement cell = dataGridTemplateColumn1.GetCellContent(dataGridResults.Items[i]) as FrameworkElement;
@@ -52,22 +50,22 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
                 }
             }
             // A single match is enough. For example, with 3 questions and 1 match the result is FX
-            // with LOGONSTATUS "1". Zero matches, including an empty list, give GH with "2".
+            // with LOGONSTATUS "FX". Zero matches, including an empty list, give GH with "GH".
             if(count > 0)
             {
                 DefaultConfigUtils.CurrentVersionTag = common.VersionTag.FX;
-                BusinessEngine.Default.CurrentConfig.LOGONSTATUS = "1";
+                BusinessEngine.Default.CurrentConfig.LOGONSTATUS = "FX";
             }
             else
             {
                 DefaultConfigUtils.CurrentVersionTag = common.VersionTag.GH;
-                BusinessEngine.Default.CurrentConfig.LOGONSTATUS = "2";
+                BusinessEngine.Default.CurrentConfig.LOGONSTATUS = "GH";
             }
             Close();
         }
 
 
-        [BusinessEventHandlerAttribute("USER", "GETVERSIONSWITHQUESTIONLIST",
+        [BusinessEventHandlerAttribute("USER", "GETVERSIONSWITCHQUESTIONLIST",
          typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void USER_GETVERSIONSWITHQUESTIONLIST_ExceptionHandler(object sender,
             BusinessExceptionEventArgs args) {
@@ -86,13 +84,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
             }), sender, args);
         }
 
-        [BusinessEventHandlerAttribute("USER", "GETVERSIONSWITHQUESTIONLIST",
+        [BusinessEventHandlerAttribute("USER", "GETVERSIONSWITCHQUESTIONLIST",
             typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void USER_GETVERSIONSWITHQUESTIONLIST_ExecutedHandler(object sender,
             BusinessModuleExecutedEventArgs args) {
             // Only an Executed result fills the grid. Any other result leaves the progress
             // indicator showing.
-            if(args.Result.Equals(BusinessModuleExecuteResult.Executed)) {
+            if(args.Result.Equals(BusinessModuleExecuteResult.SUCCESS)) {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(object obj,
                     BusinessModuleExecutedEventArgs arg) {
                     // The as-cast yields null if the result is not this list type, which leaves
@@ -104,7 +102,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
             }
         }
 
-        [BusinessEventHandlerAttribute("USER", "GETVERSIONSWITHQUESTIONLIST",
+        [BusinessEventHandlerAttribute("USER", "GETVERSIONSWITCHQUESTIONLIST",
             typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void USER_GETVERSIONSWITHQUESTIONLIST_ExecuteHandler(object sender,
             BusinessModuleExecuteEventArgs args) {

@@ -178,7 +178,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
                                 item.NoticeContent = notice.Content;
                                 // FindResource throws if "Image_HLightForeground" is not found.
                                 item.HLightForeground = Application.Current.FindResource("Image_HLightForeground") as SolidColorBrush;
-                                item.NoticeUrl = notice.Urladd;
+                                item.NoticeUrl = notice.UrlAdr;
 
                                 item.visualStateButtonOpenUrl.Visibility = System.Windows.Visibility.Visible;
                                 item.visualStateButtonOpenUrl.Visibility = System.Windows.Visibility.Visible;

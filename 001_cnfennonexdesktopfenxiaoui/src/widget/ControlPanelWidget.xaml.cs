@@ -5,10 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.ui.control;
-using cn.fennonex.desktop.fenxiao.service.core;
-using cn.fennonex.desktop.fenxiao.service.config;
-using cn.fennonex.desktop.fenxiao.bo;
-using cn.fennonex.desktop.fenxiao.ui.module;
 
 namespace cn.fennonex.desktop.fenxiao.ui.widget
 {

@@ -236,6 +236,42 @@ namespace cn.fennonex.desktop.fenxiao.service.business
         }
         #endregion
 
+        #region AutoDetachHandler
+        /// <summary>
+        /// 解除 AutoAttachHandler 为处理程序附加到业务模块上的方法
+        /// </summary>
+        /// <param name="target">实现了 IBusinessEventHandler 接口的方法</param>
+        public void AutoDetachHandler(IBusinessEventHandler target)
+        {
+            // Only the delegates recorded for this target are removed, each from the module event
+            // it was added to, so the same target can be attached again afterwards.
+            List<KeyValuePair<object, KeyValuePair<BusinessEventHandlerAttribute, MethodInfo>>> keys = new List<KeyValuePair<object, KeyValuePair<BusinessEventHandlerAttribute, MethodInfo>>>();
+            foreach (var key in AttachedDelegates.Keys)
+            {
+                if (key.Key == target)
+                {
+                    keys.Add(key);
+                }
+            }
+            foreach (var key in keys)
+            {
+                BusinessEventHandlerAttribute attr = key.Value.Key;
+                if (IsExistModule(attr.Block, attr.Module))
+                {
+                    BusinessModule module = BlocksPool[attr.Block][attr.Module];
+                    string eventName = null;
+                    if (attr.EventArgsType.Equals(typeof(BusinessExceptionEventArgs))) eventName = "ExceptionEvent";
+                    if (attr.EventArgsType.Equals(typeof(BusinessLoggingEventArgs))) eventName = "LoggingEvent";
+                    if (attr.EventArgsType.Equals(typeof(BusinessModuleExecutedEventArgs))) eventName = "ExecutedEvent";
+                    if (attr.EventArgsType.Equals(typeof(BusinessModuleExecuteEventArgs))) eventName = "ExecuteEvent";
+                    Debug.WriteLine("Auto Detach EventHandler of Block[{0}] Module [{1}] {2} with Method {3}", attr.Block, attr.Module, eventName, key.Value.Value.Name);
+                    module.GetType().GetEvent(eventName).RemoveEventHandler(module, AttachedDelegates[key]);
+                }
+                AttachedDelegates.Remove(key);
+            }
+        }
+        #endregion
+
         #region Refresh
         /// <summary>
         /// 把可以使用的 Block 实例加载到引擎中。但是不会初始化和运行
@@ -381,6 +417,14 @@ namespace cn.fennonex.desktop.fenxiao.service.business
             CurrentConfig = configUtils;
             // The config is stored before refreshing, and refreshing also reloads blocks and
             // modules for the current user level.
+            RefreshEngine();
+        }
+
+        /// <summary>
+        /// 按当前上下文（登录前）装入可用的 Block 与 Module，供登录对话框使用
+        /// </summary>
+        public void InitUserLogonEngine()
+        {
             RefreshEngine();
         }
 

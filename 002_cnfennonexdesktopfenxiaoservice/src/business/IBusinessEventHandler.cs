@@ -5,5 +5,9 @@ namespace cn.fennonex.desktop.fenxiao.service.business
     /// </summary>
     public interface IBusinessEventHandler
     {
+        /// <summary>
+        /// 解除 AutoAttachHandler 挂接的处理方法
+        /// </summary>
+        void DeatchHandlers();
     }
 }

@@ -34,6 +34,11 @@ namespace cn.fennonex.desktop.fenxiao.service.model {
         }
 
         /// <summary>
+        /// 登录用户名
+        /// </summary>
+        public string UserName { get; internal set; }
+
+        /// <summary>
         /// 当前上下文中携带的用户级别信息 对应上下文中的userlevel属性
         /// </summary>
         private Int32 userLevelInt;

@@ -14,6 +14,12 @@ namespace cn.fennonex.desktop.fenxiao.service.model.shop
     public class ShopItem : IMireVoResponseListFieldItem
     {
         /// <summary>
+        /// 是否在列表中勾选（界面状态，不随报文传送）
+        /// </summary>
+        [XmlIgnore]
+        public bool IsSelected { get; set; }
+
+        /// <summary>
         /// 微店id
         /// </summary>
         [MireVoResponseField("wid", typeof(String), false)]

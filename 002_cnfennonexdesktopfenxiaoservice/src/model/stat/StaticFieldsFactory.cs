@@ -1,5 +1,6 @@
 namespace cn.fennonex.desktop.fenxiao.service.model.stat
 {
+    using System.Collections.Generic;
     using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
     using cn.fennonex.desktop.fenxiao.service.model.stat.trade;
 
@@ -115,6 +116,40 @@ namespace cn.fennonex.desktop.fenxiao.service.model.stat
                     _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(4, "交易撤销");
                 }
                 return _TradeItemInfoInstance;
+            }
+        }
+
+        private static TemplateAreaDataSet _TemplateAreaSelectedInstance;
+
+        private static List<DistrictModel> _DistrictModelInstance;
+
+        /// <summary>
+        /// 运费模板可选的省份与城市
+        /// </summary>
+        public static TemplateAreaDataSet TemplateAreaSelectedInstance
+        {
+            get
+            {
+                if (_TemplateAreaSelectedInstance == null)
+                {
+                    _TemplateAreaSelectedInstance = new TemplateAreaDataSet();
+                }
+                return _TemplateAreaSelectedInstance;
+            }
+        }
+
+        /// <summary>
+        /// 区县及其邮政编码
+        /// </summary>
+        public static List<DistrictModel> DistrictModelInstance
+        {
+            get
+            {
+                if (_DistrictModelInstance == null)
+                {
+                    _DistrictModelInstance = new List<DistrictModel>();
+                }
+                return _DistrictModelInstance;
             }
         }
     }

@@ -28,6 +28,11 @@ namespace cn.fennonex.desktop.fenxiao.service.utils.config
         bool AUTOLOGON { get; set; }
 
         /// <summary>
+        /// Edition chosen at the last logon ("GH" or "FX"; empty before the first choice).
+        /// </summary>
+        string LOGONSTATUS { get; set; }
+
+        /// <summary>
         /// Looks up a service address by key.
         /// </summary>
         string SERVICEURL(string key);

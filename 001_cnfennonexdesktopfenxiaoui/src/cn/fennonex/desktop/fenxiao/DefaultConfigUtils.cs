@@ -194,7 +194,7 @@ namespace cn.fennonex.desktop.fenxiao
         {
             get { return cn.fennonex.desktop.fenxiao.Properties.Resources.GETKEY; }
         }
-        static VersionTag versionTag = null;
+        static VersionTag versionTag = default(VersionTag);
         public static VersionTag CurrentVersionTag
         {
             get { return versionTag; }

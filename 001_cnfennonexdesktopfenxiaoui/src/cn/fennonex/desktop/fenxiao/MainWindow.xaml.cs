@@ -14,13 +14,8 @@ namespace cn.fennonex.desktop.fenxiao
 	using cn.fennonex.desktop.fenxiao.ui.dialog;
 	using cn.fennonex.desktop.fenxiao.ui.widget;
 	using cn.fennonex.desktop.fenxiao.service.business;
-	using cn.fennonex.desktop.fenxiao.service.basedata;
-	using cn.fennonex.desktop.fenxiao.service.synctask;
 
-	using FennoNex.Material.ServiceDataContract.Broadcast;
 	using FennoNex.Material.ServiceDataContract.User;
-	using FennoNex.Material.ServiceDataContract.Coupon;
-	using FennoNex.Material.ServiceDataContract.BusinessTask;
 	using System.Windows.Media.Imaging;
 	using cn.fennonex.desktop.fenxiao.service.business.module;
 	using cn.fennonex.desktop.fenxiao.common;

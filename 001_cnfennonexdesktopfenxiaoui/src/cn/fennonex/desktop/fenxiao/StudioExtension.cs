@@ -1,11 +1,6 @@
 using System.Data.Common;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using cn.fennonex.service.datacontract;
-using FennoNex.Common.Extension;
-using FennoNex.Common.Serializer;
-using FennoNex.Common.Util;
-using FennoNex.Material.DomainModule.Common;
 
 
 namespace cn.fennonex.desktop.fenxiao

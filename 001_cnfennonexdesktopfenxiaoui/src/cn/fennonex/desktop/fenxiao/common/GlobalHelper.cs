@@ -3,7 +3,6 @@ using cn.fennonex.desktop.fenxiao.service.model.stat;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
-using JPay.Common;
 using Microsoft.Win32;
 using System;
 using System.Collections;
@@ -166,7 +165,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 
 		public void showMsg(string title, string message, ProgressCycle progresscycle)
 		{
-			JpayMessageBox jpayMessageBox = new JpayMessageBox();
+			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = title;
 			jpayMessageBox.Message = message;
 			bool? flag = jpayMessageBox.ShowDialog(Window.GetWindow(this), false, false);
@@ -181,7 +180,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 
 		public void showMsg(string title, string message)
 		{
-			JpayMessageBox jpayMessageBox = new JpayMessageBox();
+			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = title;
 			jpayMessageBox.Message = message;
 			jpayMessageBox.ShowDialog(Window.GetWindow(this), false, false);
@@ -189,7 +188,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 
 		public void showMsg(string title, string message, ProgressCycle progresscycle, bool sign)
 		{
-			JpayMessageBox jpayMessageBox = new JpayMessageBox();
+			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = title;
 			jpayMessageBox.Message = message;
 			bool flag = sign;
@@ -207,7 +206,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 
 		public void showMsg(string message)
 		{
-			JpayMessageBox jpayMessageBox = new JpayMessageBox();
+			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = "提示";
 			jpayMessageBox.Message = message;
 			jpayMessageBox.ImgAddr = "pack://application:,,,/jieStudio;component/images/SuccessMessageBox.png";
@@ -216,7 +215,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 
 		public void showMsg(string title, string message, bool sign)
 		{
-			JpayMessageBox jpayMessageBox = new JpayMessageBox();
+			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = title;
 			jpayMessageBox.Message = message;
 			bool flag = sign;
@@ -319,7 +318,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 		/// <summary>
 		/// Only ShopItem rows are changed, and an indeterminate checkbox counts as unchecked.
 		/// </summary>
-		public static void checkAll(Microsoft.Windows.Controls.DataGrid dg, CheckBox cb)
+		public static void checkAll(System.Windows.Controls.DataGrid dg, CheckBox cb)
 		{
 			foreach (object current in dg.Items)
 			{

@@ -1,0 +1,326 @@
+// Stand-in for the platform server (the MireVo API), which can't be had: the shop services.
+// Items belong to the user who adds them; there is no reviewer here, so a new item is passed
+// (examine 2) and on sale (shelves 1). Others see an item only while it is on sale.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using cn.fennonex.desktop.fenxiao.service.model.shop;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
+using Code = cn.fennonex.desktop.fenxiao.service.protocol.response.status.ShopResponseStatusCode;
+
+namespace MireVoServer
+{
+    internal partial class Handlers
+    {
+        /// <summary>Items a hot-stuff list holds at most.</summary>
+        private const int HotStuffSize = 20;
+
+        private static bool OnSale(Item item)
+        {
+            return item.Shelves == 1 && item.Examine == 2;
+        }
+
+        private static ShopItem ToShopItem(Item i)
+        {
+            return new ShopItem
+            {
+                WId = i.Wid,
+                Owner = i.Owner,
+                Title = Enc(i.Title),
+                InPrice = i.InPrice,
+                OutPrice = i.OutPrice,
+                Num = i.Num,
+                Desc = Enc(i.Desc),
+                Cid = i.Cid,
+                Image = i.Image,
+                Province = Enc(i.Province),
+                City = Enc(i.City),
+                PostFee = i.PostFee,
+                Color = Enc(i.Color),
+                Size = i.Size,
+                SContact = i.SContact,
+                SubClass = i.SubClass,
+                PostType = i.PostType,
+                TempName = i.TempName,
+                TempType = i.TempType
+            };
+        }
+
+        /// <summary>Fills an item from the form; false, with nothing written, when a required value is missing or not a number.</summary>
+        private static bool Fill(Item item, Form f)
+        {
+            decimal? inPrice = f.Dec("inprice"), outPrice = f.Dec("outprice");
+            int num = f.Int("num", -1);
+            if (f["title"] == null || f["desc"] == null || inPrice == null || outPrice == null || inPrice < 0 || outPrice < 0 || num < 0)
+            {
+                return false;
+            }
+            item.Title = f["title"];
+            item.Desc = f["desc"];
+            item.InPrice = inPrice.Value;
+            item.OutPrice = outPrice.Value;
+            item.Num = num;
+            item.Cid = f.Int("cid", 0);
+            item.Image = f["image"] ?? string.Empty;
+            item.Province = f["province"] ?? string.Empty;
+            item.City = f["city"] ?? string.Empty;
+            item.PostFee = f["post_fee"] ?? "0";
+            item.Color = f["color"] ?? string.Empty;
+            item.Size = f["size"] ?? string.Empty;
+            item.SContact = f["scontact"] ?? string.Empty;
+            item.SubClass = f.Int("subclass", 0);
+            item.PostType = f.Int("posttype", 0);
+            item.TempName = f["tempname"] ?? string.Empty;
+            item.TempType = f.Int("temptype", 0);
+            item.TbCid = f["tb_cid"] ?? item.TbCid ?? string.Empty;
+            item.Impprops = f["impprops"] ?? item.Impprops ?? string.Empty;
+            item.Saleprops = f["saleprops"] ?? item.Saleprops ?? string.Empty;
+            return true;
+        }
+
+        /// <summary>The user's own item that wid names, with the status set when there is none.</summary>
+        private Item OwnItem(Form f, User user, out Code code)
+        {
+            Item item = S.Items.FirstOrDefault(i => i.Wid == f["wid"]);
+            code = item == null ? Code.SHOP_NUM_NOt_EXIST : item.Owner != user.Id ? Code.SHOP_NO_LIMITS : Code.REQUEST_SUCCESS;
+            return code == Code.REQUEST_SUCCESS ? item : null;
+        }
+
+        /// <summary>The filters that item search and fuzzy search share; -1 or a missing value leaves one out.</summary>
+        private IEnumerable<Item> Visible(Form f, User user)
+        {
+            int cid = f.Int("cid", -1), shelves = f.Int("shelves", -1), examine = f.Int("examine", -1), reason = f.Int("reason", -1);
+            return S.Items.Where(i => (i.Owner == user.Id || OnSale(i))
+                && (cid == -1 || i.Cid == cid)
+                && (shelves == -1 || i.Shelves == shelves)
+                && (examine == -1 || i.Examine == examine)
+                && (reason == -1 || i.Reason == reason))
+                .OrderByDescending(i => i.AddTime);
+        }
+
+        private ItemaddResponse ItemAdd(Form f)
+        {
+            var r = new ItemaddResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            var item = new Item { Wid = S.NewWid(), Owner = user.Id, AddTime = DateTime.Now };
+            if (!Fill(item, f) || item.Num < 1)
+            {
+                return Set(r, Code.DATA_EXCEPTION);
+            }
+            S.Items.Add(item);
+            Console.WriteLine("Item {0} added by user {1}", item.Wid, user.Id);
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        private ItemupdateResponse ItemUpdate(Form f)
+        {
+            var r = new ItemupdateResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            Code code;
+            Item item = OwnItem(f, user, out code);
+            if (item == null)
+            {
+                return Set(r, code);
+            }
+            // Fill checks before it writes, so a refused update changes nothing.
+            if (!Fill(item, f))
+            {
+                return Set(r, Code.DATA_EXCEPTION);
+            }
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        private ItemdeleteResponse ItemDelete(Form f)
+        {
+            var r = new ItemdeleteResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            Code code;
+            Item item = OwnItem(f, user, out code);
+            if (item == null)
+            {
+                return Set(r, code);
+            }
+            S.Items.Remove(item);
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>mtype 1 puts the item on sale, 0 takes it down.</summary>
+        private ItemUpdownResponse ItemUpdown(Form f)
+        {
+            var r = new ItemUpdownResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            int mtype = f.Int("mtype", -1);
+            if (mtype != 0 && mtype != 1)
+            {
+                return Set(r, Code.DATA_EXCEPTION);
+            }
+            Code code;
+            Item item = OwnItem(f, user, out code);
+            if (item == null)
+            {
+                return Set(r, code);
+            }
+            if (mtype == 1 && (item.Examine != 2 || item.Num < 1))
+            {
+                return Set(r, Code.SHOP_EXCEPTON);
+            }
+            item.Shelves = mtype;
+            item.Reason = mtype == 1 ? -1 : 2;
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>Authorizes the user to sell another user's item that is on sale.</summary>
+        private ItemauResponse ItemAu(Form f)
+        {
+            var r = new ItemauResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            Item item = S.Items.FirstOrDefault(i => i.Wid == f["wid"]);
+            if (item == null)
+            {
+                return Set(r, Code.SHOP_NUM_NOt_EXIST);
+            }
+            if (item.Owner == user.Id)
+            {
+                return Set(r, Code.OPERATION_ILLEGALITY);
+            }
+            if (!OnSale(item))
+            {
+                return Set(r, Code.SHOP_EXCEPTON);
+            }
+            item.Authorized.Add(user.Id);
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        private ItemQueryResponse ItemQuery(Form f)
+        {
+            var r = new ItemQueryResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            Item i = S.Items.FirstOrDefault(x => x.Wid == f["wid"]);
+            if (i == null)
+            {
+                return Set(r, Code.SHOP_NUM_NOt_EXIST);
+            }
+            if (i.Owner != user.Id && !OnSale(i) && !i.Authorized.Contains(user.Id))
+            {
+                return Set(r, Code.SHOP_EXCEPTON);
+            }
+            r.WId = i.Wid;
+            r.Title = Enc(i.Title);
+            r.InPrice = i.InPrice;
+            r.OutPrice = i.OutPrice;
+            r.Num = i.Num;
+            r.Desc = Enc(i.Desc);
+            r.Cid = i.Cid;
+            r.Image = i.Image;
+            r.Province = Enc(i.Province);
+            r.City = Enc(i.City);
+            r.PostFee = i.PostFee;
+            r.Color = Enc(i.Color);
+            r.Size = i.Size;
+            r.SContact = i.SContact;
+            r.SubClass = i.SubClass;
+            r.PostType = i.PostType;
+            r.TempName = Enc(i.TempName);
+            r.TempType = i.TempType;
+            r.Owner = i.Owner;
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>wid, owner (id or name) and brand (the item's tempname) narrow the search when sent.</summary>
+        private ItemsearchResponse ItemSearch(Form f)
+        {
+            var r = new ItemsearchResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            string wid = f["wid"], owner = f["owner"], brand = f["brand"];
+            User ownerUser = owner == null ? null : S.FindByName(owner);
+            List<Item> found = Visible(f, user).Where(i => (wid == null || i.Wid == wid)
+                && (owner == null || i.Owner == owner || (ownerUser != null && i.Owner == ownerUser.Id))
+                && (brand == null || i.TempName.IndexOf(brand, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+            r.TotalResults = found.Count;
+            r.ShopList = new ObservableCollection<ShopItem>(Page(found, f).Select(ToShopItem));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>Items whose title holds the title sent.</summary>
+        private ItemDimSearchResponse ItemDimSearch(Form f)
+        {
+            var r = new ItemDimSearchResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            string title = f["title"];
+            if (title == null)
+            {
+                return Set(r, Code.DATA_EXCEPTION);
+            }
+            List<Item> found = Visible(f, user).Where(i => i.Title.IndexOf(title, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            r.TotalResults = found.Count;
+            r.ShopList = new ObservableCollection<ShopItem>(Page(found, f).Select(ToShopItem));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The best-selling items on sale; mtype 0 takes every class, else the class (cid) it names.</summary>
+        private HotStuffResponse HotStuff(Form f)
+        {
+            var r = new HotStuffResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            int mtype = f.Int("mtype", 0);
+            List<Item> found = S.Items.Where(i => OnSale(i) && (mtype == 0 || i.Cid == mtype))
+                .OrderByDescending(i => i.Sold).ThenByDescending(i => i.AddTime).ToList();
+            r.TotalResults = found.Count;
+            r.ShopList = new ObservableCollection<ShopItem>(found.Take(HotStuffSize).Select(ToShopItem));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The recommended brands of class mtype (seed file); totalnum is how many personal brands the user may still have.</summary>
+        private HotBrandResponse HotBrand(Form f)
+        {
+            var r = new HotBrandResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            int mtype = f.Int("mtype", -1);
+            r.ShopList = new ObservableCollection<BrandItem>(S.Brands.Where(b => b.Class == mtype)
+                .Select(b => new BrandItem { Company = Enc(b.Company), Image = Enc(b.Image), UserName = Enc(b.UserName) }));
+            r.TotalResults = StubState.BrandLimit - S.Brands.Count(b => string.Equals(b.UserName, user.Name, StringComparison.OrdinalIgnoreCase));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+    }
+}
