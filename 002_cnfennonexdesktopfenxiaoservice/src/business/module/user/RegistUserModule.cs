@@ -14,6 +14,8 @@ using cn.fennonex.desktop.fenxiao.service.protocol;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using FennoNex.Material.ServiceDataContract;
+using FennoNex.Material.ServiceDataContract.User;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {
@@ -51,6 +53,17 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     // Only parameters that AutoApply maps from CurrentParameters reach the
                     // request. Registration needs no session values.
                     var request = new RegistUserRequest();
+                    var register = command.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as RegisterUserRequest;
+                    if (register != null)
+                    {
+                        command.CurrentParameters["username"] = register.UserName;
+                        command.CurrentParameters["password"] = register.LoginPwd;
+                        command.CurrentParameters["truename"] = register.TrueName;
+                        command.CurrentParameters["idcard"] = register.IdCardNo;
+                        command.CurrentParameters["mobile"] = register.Mobile;
+                        command.CurrentParameters["email"] = register.Email;
+                        command.CurrentParameters["paypass"] = register.PayPwd;
+                    }
                     request.AutoApply(command.CurrentParameters);
 
                     var response = request.Execute(command.CurrentConfig);

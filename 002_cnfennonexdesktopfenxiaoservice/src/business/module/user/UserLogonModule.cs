@@ -6,6 +6,8 @@ using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using FennoNex.Material.ServiceDataContract;
+using FennoNex.Material.ServiceDataContract.User;
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {
     [BusinessModuleAttribute(
@@ -31,6 +33,12 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     Dictionary<string, object> responseFields = new Dictionary<string, object>();
                     BusinessModuleExecuteResult executeResult = BusinessModuleExecuteResult.SUCCESS;
                     UserLogonRequest userLogonRequest = new UserLogonRequest();
+                    LoginRequest loginRequest = executeContext.CurrentParameters.GetValueOrDefault(BusinessFieldName.USER_LOGON_REQUEST, null) as LoginRequest;
+                    if (loginRequest != null)
+                    {
+                        executeContext.CurrentParameters["username"] = loginRequest.UserName;
+                        executeContext.CurrentParameters["password"] = loginRequest.LoginPwd;
+                    }
                     userLogonRequest.AutoApply(executeContext.CurrentParameters);
                     userLogonRequest.Version = executeContext.CurrentConfig.VERSION;
                     UserLogonResponse userLogonResponse = userLogonRequest.Execute(executeContext.CurrentConfig);
@@ -49,6 +57,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                         executeContext.CurrentContext.Token = userLogonResponse.Token;
 						executeContext.CurrentContext.UserId = userLogonResponse.UserId;
                         executeContext.CurrentContext.UserLevelInt = userLogonResponse.UserLevel;
+                        executeContext.CurrentContext.UserName = userLogonRequest.UserName;
                         responseFields = userLogonResponse.Fields;
                         executeContext.CurrentEngine.RefreshEngine();
                         if (executeContext.CurrentParameters.ContainsKey("passwordmd5"))
@@ -58,6 +67,11 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                         else
                         {
                             responseFields.Add("passwordmd5", FormsAuthentication.HashPasswordForStoringInConfigFile(executeContext.CurrentParameters["password"] as string, "MD5").ToUpper().Substring(8, 16));
+                        }
+                        if (loginRequest != null)
+                        {
+                            responseFields.Add("MD5PWD", responseFields["passwordmd5"]);
+                            responseFields.Add("PASSWORD", loginRequest.LoginPwd);
                         }
                     }
                     OnExecuted(executeContext, executeResult, responseFields);
