@@ -1,7 +1,12 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
+using cn.fennonex.desktop.fenxiao.service.model.user;
+using UserLogonRequest = cn.fennonex.desktop.fenxiao.service.protocol.request.user.UserLogonRequest;
+using FennoNex.Material.DomainModule;
 using FennoNex.Material.ServiceDataContract;
 using FennoNex.Material.ServiceDataContract.User;
 using Xunit;
@@ -27,15 +32,19 @@ namespace cn.fennonex.desktop.fenxiao.Tests
         /// </summary>
         public static BusinessModuleExecutedEventArgs RegisterAndLogon(string userName, string password = "secret1")
         {
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Register(userName, password).Result);
+            return Logon(userName, password);
+        }
+
+        public static BusinessModuleExecutedEventArgs Register(string userName, string password)
+        {
             var register = new RegisterUserRequest
             {
                 UserName = userName, LoginPwd = GlobalHelper.GetMd5Str(password), TrueName = "张三",
                 IdCardNo = (userName.GetHashCode() & 0x7fffffff).ToString("D18"), Mobile = "139" + (userName.GetHashCode() & 0x7fffffff).ToString("D8").Substring(0, 8),
                 Email = userName + "@qq.com", PayPwd = GlobalHelper.GetMd5Str("pay" + password)
             };
-            var registered = Jobs.Run("USER", "REGIST", new Dictionary<string, object> { { BusinessFactor.SERVICE_INPUT, register } });
-            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, registered.Result);
-            return Logon(userName, password);
+            return Jobs.Run("USER", "REGIST", new Dictionary<string, object> { { BusinessFactor.SERVICE_INPUT, register } });
         }
 
         public static BusinessModuleExecutedEventArgs Logon(string userName, string password)
@@ -55,9 +64,120 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal(16, ((string)args.Results["MD5PWD"]).Length);
             Assert.True(BusinessEngine.Default.IsExistBlock("SOFT"));
 
+            // The same name again is refused with the text and code the register dialog shows.
+            BusinessModuleExecutedEventArgs again = Register("logon01", "secret1");
+            Assert.Equal("用户名已经存在", again.Results["message"]);
+            Assert.Equal(2, again.Results["InvitationCode"]);
+
             BusinessModuleExecutedEventArgs wrong = Logon("logon01", "wrongpw");
             Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, wrong.Result);
             Assert.Equal("用户登录密码错误", wrong.Results["statusinfo"]);
+        }
+
+        [Fact]
+        public void AutoLogon_WithTheSavedPassword()
+        {
+            BusinessModuleExecutedEventArgs first = RegisterAndLogon("auto01");
+            // The logon handler saves Results["PASSWORD"] when "save password" is on; auto logon sends it back as it is.
+            var login = new LoginRequest { UserName = "auto01", LoginPwd = first.Results["PASSWORD"] as string };
+            BusinessModuleExecutedEventArgs again = Jobs.Run("USER", "LOGON", new Dictionary<string, object> { { BusinessFieldName.USER_LOGON_REQUEST, login } });
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, again.Result);
+        }
+
+        [Fact]
+        public void Logon_WithEmptyUserNameFails()
+        {
+            var login = new LoginRequest { UserName = "", LoginPwd = GlobalHelper.GetMd5Str("secret1") };
+            Assert.Throws<JobFailedException>(() => Jobs.Run("USER", "LOGON", new Dictionary<string, object> { { BusinessFieldName.USER_LOGON_REQUEST, login } }));
+        }
+
+        [Fact]
+        public void VersionCheck_AnswersTheCurrentVersion()
+        {
+            BusinessModuleExecutedEventArgs args = Jobs.Run("USER", "GETCURRENTVERSION", new Dictionary<string, object> { { BusinessFactor.SERVICE_INPUT, new GetCurrentVersionRequest() } });
+            var response = (GetCurrentVersionResponse)args.Results[BusinessFieldName.SERVICE_RESPONSE];
+            Assert.Equal(DefaultConfigUtils.Default.VERSION, response.VersionInfo.VersionNo);
+        }
+
+        [Fact]
+        public void UserPanel_ReadsUserInfoAndLevelIntoContext()
+        {
+            RegisterAndLogon("panel01");
+            var query = new QueryUserInfoRequest { UserName = BusinessEngine.Default.CurrentContext.UserName, Token = BusinessEngine.Default.CurrentContext.Token };
+            BusinessModuleExecutedEventArgs args = Jobs.Run("USER", "QUERYINFO", new Dictionary<string, object> { { "queryUserInfoRequest", query } });
+            var info = (UserInfo)args.Results["USERINFO"];
+            Assert.Equal("panel01", info.UserName);
+            Assert.Equal(1, info.UserLevel);
+            Assert.Equal("panel01", BusinessEngine.Default.CurrentContext.User.UserName);
+            Assert.False(BusinessEngine.Default.CurrentContext.User.IsSign);
+            Assert.True(BusinessEngine.Default.CurrentContext.UserLevel.HasFlag(UserLevel.TRIAL));
+            Assert.Equal("体验用户", args.CurrentContext.UserTypeString);
+        }
+
+        [Fact]
+        public void UserPanel_WithATokenReplacedElsewhereIsRefused()
+        {
+            RegisterAndLogon("token01");
+            // The same user logs on from another client, so this client's token is no longer the live one.
+            new UserLogonRequest { UserName = "token01", PassWord = GlobalHelper.GetMd5Str("secret1"), Version = DefaultConfigUtils.Default.VERSION }.Execute(DefaultConfigUtils.Default);
+            BusinessModuleExecutedEventArgs args = Jobs.Run("USER", "QUERYINFO", new Dictionary<string, object> { { "queryUserInfoRequest", new QueryUserInfoRequest() } });
+            Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, args.Result);
+            Assert.Equal(16, args.Results["status"]);
+        }
+
+        [Fact]
+        public void Notices_ComeBackDecodedForTheBroadcast()
+        {
+            RegisterAndLogon("notice01");
+            var request = new GetNoticeListRequest { UserName = "notice01", Token = BusinessEngine.Default.CurrentContext.Token };
+            BusinessModuleExecutedEventArgs args = Jobs.Run("SOFT", "NOTICE", new Dictionary<string, object> { { "request", request } });
+            var response = (GetNoticeListResponse)args.Results["response"];
+            Assert.NotEmpty(response.NoticeInfo);
+            Assert.DoesNotContain(response.NoticeInfo, n => n.Content.Contains("%"));
+        }
+
+        [Fact]
+        public void Logout_StopsTheTokenFromWorking()
+        {
+            RegisterAndLogon("logout01");
+            var logout = new LogoutRequest { UserName = "logout01", Token = BusinessEngine.Default.CurrentContext.Token };
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "LOGOUT", new Dictionary<string, object> { { "request", logout } }).Result);
+            Assert.Null(BusinessEngine.Default.CurrentContext.Token);
+            var refused = Assert.Throws<JobFailedException>(() => Jobs.Run("USER", "QUERYINFO", new Dictionary<string, object> { { "queryUserInfoRequest", new QueryUserInfoRequest() } }));
+            Assert.Contains("higher User Level", refused.Message);
+        }
+
+        [Fact]
+        public void Register_ActivateJytThenLogon()
+        {
+            RegisterAndLogon("jyt01");
+            fixture.Server.State.AddJytAccount("jyt01", GlobalHelper.GetMd5Str("jytpay1"));
+            var activate = new ActivatesRequest { JYTUserName = "jyt01", JYTPayPwd = GlobalHelper.GetMd5Str("jytpay1") };
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "JYTUERACTIVE", new Dictionary<string, object> { { "request", activate } }).Result);
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Logon("jyt01", "secret1").Result);
+            Assert.True(BusinessEngine.Default.CurrentContext.UserLevel.HasFlag(UserLevel.LOGON));
+
+            activate.JYTPayPwd = GlobalHelper.GetMd5Str("wrong1");
+            Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, Jobs.Run("USER", "JYTUERACTIVE", new Dictionary<string, object> { { "request", activate } }).Result);
+        }
+
+        [Fact]
+        public void ResetPassword_BySmsCodeThenLogonWithTheNewOne()
+        {
+            RegisterAndLogon("reset01");
+            var send = new SendVcodeRequest { Recipient = "139" + ("reset01".GetHashCode() & 0x7fffffff).ToString("D8").Substring(0, 8), SendType = 1, UserName = "reset01" };
+            BusinessModuleExecutedEventArgs sent = Jobs.Run("USER", "SENDVCODE", new Dictionary<string, object> { { "request", send } });
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, sent.Result);
+
+            var reset = new UpdatePwdByVcodeRequest { UserName = "reset01", Vcode = "000000", NewPwd = GlobalHelper.GetMd5Str("newpass1"), PwdType = 1 };
+            BusinessModuleExecutedEventArgs wrongCode = Jobs.Run("USER", "VERIFICATIONVCODE", new Dictionary<string, object> { { "request", reset } });
+            Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, wrongCode.Result);
+            Assert.True(wrongCode.Results.ContainsKey("statusinfo"));
+
+            reset.Vcode = fixture.Server.State.LastVcode("reset01");
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "VERIFICATIONVCODE", new Dictionary<string, object> { { "request", reset } }).Result);
+            Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, Logon("reset01", "secret1").Result);
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Logon("reset01", "newpass1").Result);
         }
     }
 }

@@ -6,6 +6,8 @@ using cn.fennonex.desktop.fenxiao.service.protocol.request.soft;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.soft;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using FennoNex.Material.ServiceDataContract;
+using FennoNex.Material.ServiceDataContract.User;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.soft
 {
@@ -52,6 +54,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.soft
                     else
                     {
                         parameters = response.Fields;
+                        parameters.Add(BusinessFieldName.SERVICE_RESPONSE, new GetNoticeListResponse { NoticeInfo = new List<cn.fennonex.desktop.fenxiao.service.model.soft.Notice>(response.NoticesList) });
                     }
                     #endregion
 

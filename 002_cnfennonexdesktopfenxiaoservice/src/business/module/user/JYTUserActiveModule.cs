@@ -8,6 +8,8 @@ using cn.fennonex.desktop.fenxiao.service.model.user;
 
 using cn.fennonex.desktop.fenxiao.service.protocol.response.soft;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using FennoNex.Material.ServiceDataContract;
+using FennoNex.Material.ServiceDataContract.User;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {
@@ -56,6 +58,12 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     JYTUserActiveRequest request = new JYTUserActiveRequest();
 
                     //使用参数
+                    var activates = executeContext.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as ActivatesRequest;
+                    if (activates != null)
+                    {
+                        executeContext.CurrentParameters["username"] = activates.JYTUserName;
+                        executeContext.CurrentParameters["password"] = activates.JYTPayPwd;
+                    }
                     request.AutoApply(executeContext.CurrentParameters);
 
                     //执行获得返回

@@ -75,6 +75,8 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
                         outputs.Add("statusinfo", response.StatusInformation.Description);
                         outputs.Add("status", response.StatusInformation.StatusCode);
+                        outputs.Add("message", response.StatusInformation.Description);
+                        outputs.Add("InvitationCode", response.StatusInformation.StatusCode);
                     }
                     else
                     {

@@ -8,6 +8,7 @@ using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
 using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.business.block;
+using FennoNex.Material.ServiceDataContract;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {
@@ -44,6 +45,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     var request = new SendVcodeRequest();
                     // All request fields come from the caller's parameters; this module adds no
                     // user id or token from the context.
+                    var send = exeContext.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as FennoNex.Material.ServiceDataContract.User.SendVcodeRequest;
+                    if (send != null)
+                    {
+                        exeContext.CurrentParameters["username"] = send.UserName;
+                        exeContext.CurrentParameters["mtype"] = send.SendType;
+                        exeContext.CurrentParameters["recipient"] = send.Recipient;
+                    }
                     request.AutoApply(exeContext.CurrentParameters);
 
                     var response = request.Execute(exeContext.CurrentConfig);

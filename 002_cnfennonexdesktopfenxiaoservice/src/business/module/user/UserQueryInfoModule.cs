@@ -5,6 +5,7 @@ using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using FennoNex.Material.DomainModule;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {
@@ -51,6 +52,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     else
                     {
                         parameters = response.Fields;
+                        parameters.Add("USERINFO", new UserInfo { UserName = response.UserName, UserLevel = response.UserLevel, Money = response.Money });
 
                         currentContext.CurrentContext.User = response;
 

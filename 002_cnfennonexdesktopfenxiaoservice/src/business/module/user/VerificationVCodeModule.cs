@@ -5,6 +5,8 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
     using cn.fennonex.desktop.fenxiao.service.model.user;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
     using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+    using FennoNex.Material.ServiceDataContract;
+    using FennoNex.Material.ServiceDataContract.User;
     using System;
     using System.Collections.Generic;
     
@@ -44,6 +46,14 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     // logon.
                     VerificationVCodeRequest request = new VerificationVCodeRequest();
                     // AutoApply fills request fields from the parameters supplied by the caller.
+                    var update = bmec.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as UpdatePwdByVcodeRequest;
+                    if (update != null)
+                    {
+                        bmec.CurrentParameters["username"] = update.UserName;
+                        bmec.CurrentParameters["mtype"] = update.PwdType;
+                        bmec.CurrentParameters["newpass"] = update.NewPwd;
+                        bmec.CurrentParameters["vcode"] = update.Vcode;
+                    }
                     request.AutoApply(bmec.CurrentParameters);
                     VerificationVCodeResponse response=  request.Execute(bmec.CurrentConfig);
                     // On an error status, only the description and code are returned, under
