@@ -62,6 +62,11 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             {
                 engine.Execute(block, module, parameters, executor);
                 Assert.True(done.Wait(TimeSpan.FromSeconds(30)), block + "/" + module + " did not finish");
+                // The events fire on the module's thread; a module runs once at a time, so let that thread end.
+                if (target != null)
+                {
+                    SpinWait.SpinUntil(() => (target.State & (ThreadState.Stopped | ThreadState.Unstarted | ThreadState.Aborted)) != 0, 5000);
+                }
             }
             finally
             {
