@@ -1,10 +1,11 @@
 // Stand-in for the platform server (the MireVo API), which can't be had: the funds services.
 // A pay-in (AlipayIn, Netdirect) makes an unpaid order whose return URL is on this machine; the
-// balance changes only when a test calls StubState.MarkOrderPaid. Fund movements are listed by
-// type and date range.
+// balance changes only when a test calls StubState.MarkOrderPaid. Withdrawals and transfers move
+// the balance at once. Fund movements are listed by type and date range.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using cn.fennonex.desktop.fenxiao.service.model.fund;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.funds;
@@ -29,7 +30,8 @@ namespace MireVoServer
                 return Code.FUNDS_OVERFLOW;
             }
             PayOrder order = S.NewOrder(user, kind, amount.Value);
-            returl = S.BaseUrl + "/pay/" + order.Id;
+            // The query is the form the pay-in screen posts to the page (its pay type 2).
+            returl = string.Format(CultureInfo.InvariantCulture, "{0}/pay/{1}?amount={2}", S.BaseUrl, order.Id, order.Amount);
             Console.WriteLine("Pay-in order {0} of user {1}: {2} by {3}, unpaid", order.Id, user.Id, order.Amount, kind);
             return Code.REQUEST_SUCCESS;
         }
@@ -89,7 +91,39 @@ namespace MireVoServer
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
-        /// <summary>fundtype 0 lists every type; the dates are inclusive; page_no and page_size page the list when sent.</summary>
+        /// <summary>
+        /// Moves an amount from the balance to another user's (whose true name must match), after
+        /// the pay password; recorded as a withdrawal of the one and a deposit of the other.
+        /// </summary>
+        private TransferResponse Transfer(Form f)
+        {
+            var r = new TransferResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            decimal? amount = f.Dec("amount");
+            User receiver = S.FindByName(f["receiver"]);
+            if (amount == null || amount <= 0 || receiver == null || receiver == user || receiver.TrueName != f["truename"])
+            {
+                return Set(r, receiver == null ? Code.USERNAME_NOT_EXIST : Code.SATA_EXCEPTION);
+            }
+            if (!StubState.PayPassMatches(user, f["paypwd"]))
+            {
+                return Set(r, Code.PAYPWD_ERROR);
+            }
+            if (amount > user.Money)
+            {
+                return Set(r, Code.NO_MONEY);
+            }
+            S.Move(user, (int)FundListType.WITHDRAW, -amount.Value);
+            S.Move(receiver, (int)FundListType.DEPOSIT, amount.Value);
+            Console.WriteLine("Transfer of user {0}: {1} to {2}", user.Id, amount, receiver.Id);
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>fundtype 0 lists every type; the dates are inclusive (an end before the start is refused); page_no and page_size page the list when sent.</summary>
         private FundListResponse FundList(Form f)
         {
             var r = new FundListResponse();
@@ -100,7 +134,7 @@ namespace MireVoServer
             }
             DateTime? start = f.Date("startdate"), end = f.Date("enddate");
             int type = f.Int("fundtype", 0);
-            if (start == null || end == null)
+            if (start == null || end == null || end < start)
             {
                 return Set(r, Code.SATA_EXCEPTION);
             }

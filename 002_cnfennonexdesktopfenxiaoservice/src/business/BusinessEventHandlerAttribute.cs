@@ -35,7 +35,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business
         /// Block and Module name the business block and the module whose events the marked method
         /// handles. EventArgsType is the event argument type that method expects.
         /// </summary>
-        public BusinessEventHandlerAttribute(string block, string module, Type eventArgsType, string desc)
+        public BusinessEventHandlerAttribute(string block, string module, Type eventArgsType, string desc = null)
         {
             this.Block = block;
 

@@ -5,7 +5,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
     using cn.fennonex.desktop.fenxiao.service.business.data;
     using cn.fennonex.desktop.fenxiao.service.business.module;
     using cn.fennonex.desktop.fenxiao.ui.dialog;
-    using cn.fennonex.desktop.fenxiao.ui.page;
     using FennoNex.Material.ServiceDataContract.Funds;
     using FennoNex.Material.ServiceDataContract.FundsTransaction;
     using System;
@@ -78,7 +77,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
                     Dictionary<string, object> parameters = new Dictionary<string, object>();
                     AlipayOutRequest requestparameter = new AlipayOutRequest();
-                    requestparameter.UserId = BusinessEngine.Default.CurrentContext.User.UserID;
+                    requestparameter.UserId = BusinessEngine.Default.CurrentContext.User.UserId;
                     requestparameter.Account = visualStateAccount.Text;
                     requestparameter.Money = decimal.Parse(visualStateTextBoxAmount.Text);
                     requestparameter.PayPwd = GlobalHelper.GetMd5Str(dialog.PayPassword);
@@ -122,8 +121,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 {
                     this.IsEnabled = true;
                     helper.showMsg("邀请：七天后开放体现。", "邀请：七天后开放体现", progressCycle, true);
-                    BusinessEngine.Default.Execute(BusinessCatalog.BASEDATA,
-                          FennonexKeywords.ProcessNames.BASEDATA_SEARCHUSER, BusinessEngine.EmptyParameters, null);
+                    BusinessEngine.Default.Execute("USER",
+                          "QUERYINFO", BusinessEngine.EmptyParameters, null);
                 }
             }), new object[] { sender, args });
 

@@ -1,6 +1,5 @@
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.desktop.fenxiao.service.exception;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 using FennoNex.Material.ServiceDataContract.Funds;
 using FennoNex.Material.ServiceDataContract.User;
@@ -83,7 +82,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     userRequest.UserName = BusinessEngine.Default.CurrentContext.UserName;
                     userRequest.Token = BusinessEngine.Default.CurrentContext.Token;
                     parameters.Add("request", userRequest);
-                    BusinessEngine.Default.Execute("UserModule", "QueryUserInfo", parameters, null);
+                    BusinessEngine.Default.Execute("USER", "QUERYINFO", parameters, null);
                 }
                 //更新余额
                 money.Content = BusinessEngine.Default.CurrentContext.User.Money.ToString();

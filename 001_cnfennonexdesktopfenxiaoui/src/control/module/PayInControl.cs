@@ -1,10 +1,7 @@
 using FennoNex.Material.ServiceDataContract;
 using FennoNex.Material.ServiceDataContract.Funds;
 using cn.fennonex.desktop.fenxiao.common;
-using cn.fennonex.desktop.fenxiao.global;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.desktop.fenxiao.service.wcf;
-using cn.fennonex.desktop.fenxiao.service.wcf.user;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 using System;
 using System.Collections.Generic;
@@ -24,7 +21,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		public PayInControl()
 		{
 			this.InitializeComponent();
-			// Attaching lets the engine call the attributed FUNDS/PAYIN handlers below;
+			// Attaching lets the engine call the attributed FUNDS/ALIPAYIN handlers below;
 			// DeatchHandlers undoes this.
 			BusinessEngine.Default.AutoAttachHandler(this);
 		}
@@ -37,19 +34,19 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 			// PayType 2 is the only type the executed handler sends as a form POST instead of
 			// loading a plain URL.
 			request.PayType = 2;
-			request.UserId = BusinessEngine.Default.CurrentContext.User.UserID;
+			request.UserId = BusinessEngine.Default.CurrentContext.User.UserId;
 			request.Token = BusinessEngine.Default.CurrentContext.Token;
 			request.UserName = BusinessEngine.Default.CurrentContext.User.UserName;
 			dict.Add("Request", request);
 
-			// Passing this as the executor lets each handler ignore PAYIN runs started by other
+			// Passing this as the executor lets each handler ignore ALIPAYIN runs started by other
 			// controls; the request comes back as args.Parameters["Request"].
-			BusinessEngine.Default.Execute("FUNDS", "PAYIN", dict, this);
+			BusinessEngine.Default.Execute("FUNDS", "ALIPAYIN", dict, this);
 		}
 
 		#region IBusinessEventHandler 成员
 
-		[cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("FUNDS", "PAYIN", typeof(cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs), Description = "业务模块执行错误")]
+		[cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("FUNDS", "ALIPAYIN", typeof(cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs), Description = "业务模块执行错误")]
 		public void FUNDS_PAYIN_ExceptionHandler(Object sender, cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs args)
 		{
 			// Engine events can arrive off the UI thread, so all UI work goes through the
@@ -64,7 +61,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 			}), new object[] { sender, args });
 		}
 
-		[cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("FUNDS", "PAYIN", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs), Description = "业务模块执行结束")]
+		[cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("FUNDS", "ALIPAYIN", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs), Description = "业务模块执行结束")]
 		public void FUNDS_PAYIN_ExecutedHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs args)
 		{
 			this.Dispatcher.BeginInvoke(new cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedDelegate((s, t) =>
@@ -91,11 +88,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 						else
 							dlg.OnLinePayURL = u.Uri;
 
-						// A true result refreshes the account through QUERYACCOUNT; any other
+						// A true result refreshes the account through QUERYINFO; any other
 						// result counts as a cancelled payment.
 						if (dlg.ShowDialog(Window.GetWindow(this), false, false) == true)
 						{
-							BusinessEngine.Default.Execute("FUNDS", "QUERYACCOUNT", BusinessEngine.EmptyParameters);
+							BusinessEngine.Default.Execute("USER", "QUERYINFO", BusinessEngine.EmptyParameters);
 						}
 						else
 						{
@@ -114,13 +111,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 			}), new object[] { sender, args });
 		}
 
-		[cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("FUNDS", "PAYIN", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs), Description = "业务模块开始执行")]
+		[cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("FUNDS", "ALIPAYIN", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs), Description = "业务模块开始执行")]
 		public void FUNDS_PAYIN_ExecuteHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs args)
 		{
 			this.Dispatcher.BeginInvoke(new cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteDelegate((s, t) =>
 			{
 				// Unlike the other two handlers, this one does not check CurrentExecutor, so any
-				// PAYIN run disables this control and shows the spinner.
+				// ALIPAYIN run disables this control and shows the spinner.
 				this.IsEnabled = false;
 				progressCycle.Show();
 			}), new object[] { sender, args });
@@ -166,12 +163,12 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 			RedeemRequest request = new RedeemRequest();
 			request.Money = decimal.Parse(this.visualStateTextBoxTopMoney.Text);
 			request.PayType = 1;
-			request.UserId = BusinessEngine.Default.CurrentContext.User.UserID;
+			request.UserId = BusinessEngine.Default.CurrentContext.User.UserId;
 			request.UserName = BusinessEngine.Default.CurrentContext.User.UserName;
 			request.Token = BusinessEngine.Default.CurrentContext.Token;
 			dict.Add("Request", request);
 
-			BusinessEngine.Default.Execute("FUNDS", "PAYIN", dict, this);
+			BusinessEngine.Default.Execute("FUNDS", "ALIPAYIN", dict, this);
 		}
 
 		private void visualStateButtonSnPayConfirm_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -181,11 +178,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 			request.Money = decimal.Parse(this.visualStateTextBoxSnPayMoney.Text);
 			request.PayType = 4;
 			request.UserName = BusinessEngine.Default.CurrentContext.User.UserName;
-			request.UserId = BusinessEngine.Default.CurrentContext.User.UserID;
+			request.UserId = BusinessEngine.Default.CurrentContext.User.UserId;
 			request.Token = BusinessEngine.Default.CurrentContext.Token;
 			dict.Add("Request", request);
 
-			BusinessEngine.Default.Execute("FUNDS", "PAYIN", dict, this);
+			BusinessEngine.Default.Execute("FUNDS", "ALIPAYIN", dict, this);
 		}
 
 		private void visualStateButtonGoPayConfirm_Click(object sender, System.Windows.RoutedEventArgs e)

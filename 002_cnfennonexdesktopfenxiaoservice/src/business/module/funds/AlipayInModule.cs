@@ -14,6 +14,7 @@ using cn.fennonex.desktop.fenxiao.service.protocol;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.funds;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.funds;
+using FennoNex.Material.ServiceDataContract.Funds;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.funds
 {
@@ -46,6 +47,11 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds
                     var result = BusinessModuleExecuteResult.SUCCESS;
 
                     var request = new AlipayInRequest();
+                    var redeemRequest = command.CurrentParameters.GetValueOrDefault("Request", null) as RedeemRequest;
+                    if (redeemRequest != null)
+                    {
+                        command.CurrentParameters["amount"] = redeemRequest.Money;
+                    }
                     request.AutoApply(command.CurrentParameters);
                     // The session values are assigned after AutoApply, so the signed-in identity
                     // wins over any userid or token in the parameters.
@@ -66,6 +72,11 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds
                         // A successful answer passes the response fields on directly as the
                         // outputs.
                         outputs = response.Fields;
+                    }
+                    if (redeemRequest != null)
+                    {
+                        // The pay-in screen reads the payment page here; none on a refusal.
+                        outputs.Add("Response", new RedeemResponse { Returl = response.Returl });
                     }
 
                     OnExecuted(command, result, outputs);

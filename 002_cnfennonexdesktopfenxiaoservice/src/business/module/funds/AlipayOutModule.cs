@@ -36,6 +36,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds
 					var execResult = BusinessModuleExecuteResult.SUCCESS;
 
 					var request = new cn.fennonex.desktop.fenxiao.service.protocol.request.funds.AlipayOutRequest();
+					var alipayOutRequest = ctx.CurrentParameters.GetValueOrDefault(cn.fennonex.desktop.fenxiao.service.business.data.FennonexKeywords.Parameters.FUNDS_ALIPAYOUT_PARAMETER, null) as FennoNex.Material.ServiceDataContract.FundsTransaction.AlipayOutRequest;
+					if (alipayOutRequest != null)
+					{
+						ctx.CurrentParameters["account"] = alipayOutRequest.Account;
+						ctx.CurrentParameters["truename"] = alipayOutRequest.TrueName;
+						ctx.CurrentParameters["amount"] = alipayOutRequest.Money;
+					}
 					// Parameters are applied first, so UserId and Token from the session always
 					// override any supplied under the same names.
 					request.AutoApply(ctx.CurrentParameters);

@@ -5,7 +5,11 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
     using cn.fennonex.desktop.fenxiao.service.model.user;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.funds;
     using cn.fennonex.desktop.fenxiao.service.model;
+    using cn.fennonex.desktop.fenxiao.service.model.fund;
     using cn.fennonex.desktop.fenxiao.service.protocol.response.funds;
+    using System.Linq;
+    using FennoNex.Material.DomainModule.Fund;
+    using FennoNex.Material.ServiceDataContract.Funds;
 
     /// <summary>
     /// Registered under the name "FUNDLIST" in FundsBlock for fund statement queries. It runs only
@@ -28,6 +32,12 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
                     Dictionary<string, object> output = new Dictionary<string, object>();
                     BusinessModuleExecuteResult result = BusinessModuleExecuteResult.SUCCESS;
                     FundListRequest request = new FundListRequest();
+                    GetFundsListRequest fundsListRequest = bmContext.CurrentParameters.GetValueOrDefault("GetFundsListRequest", null) as GetFundsListRequest;
+                    if (fundsListRequest != null) {
+                        bmContext.CurrentParameters["fundtype"] = fundsListRequest.FundType;
+                        bmContext.CurrentParameters["startdate"] = fundsListRequest.StartDate;
+                        bmContext.CurrentParameters["enddate"] = fundsListRequest.EndDate;
+                    }
                     // The order matters here. The context identity overwrites any "userid" or
                     // "token" in the caller's parameters.
                     request.AutoApply(bmContext.CurrentParameters);
@@ -42,6 +52,15 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
                         output.Add("status", response.StatusInformation.StatusCode);
                     } else {
                         output = response.Fields;
+                    }
+                    // The screen reads one page of the statement; every row carries the count of the whole list.
+                    if (fundsListRequest != null) {
+                        List<FundListItem> all = response.FundsList == null ? new List<FundListItem>() : response.FundsList.ToList();
+                        output.Add("GetFundsListResponse", new GetFundsListResponse {
+                            FundsList = all.Skip((fundsListRequest.PageNo - 1) * fundsListRequest.PageSize).Take(fundsListRequest.PageSize).Select(i => new FundInfo {
+                                Sid = i.Sid, FundTypeInt = i.FundTypeInt, Amount = i.Amount, AddTimeString = i.AddTimeString, Balance = i.Balance, RecordCount = all.Count
+                            }).ToList()
+                        });
                     }
                     OnExecuted(bmContext, result, output);
                 } catch (Exception ex) { OnException(ex, string.Format("Block {0} Module {1} occurred exception {2}", ModuleInfo.BlockType, ModuleInfo.Name, ex.Message), bmContext); }

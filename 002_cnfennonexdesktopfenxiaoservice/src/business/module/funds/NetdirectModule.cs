@@ -20,8 +20,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
                     BlockType = typeof(FundsBlock))]
     public class NetdirectModule : BusinessModule {
         /// <summary>
-        /// Alipay top-up request. Unlike the other modules, no user id or token is set, so only the
-        /// caller's parameters reach the request.
+        /// Bank top-up request; the signed-in identity wins over any userid or token in the parameters.
         /// </summary>
         protected override void Execute(Object context) {
             try {
@@ -41,11 +40,14 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
                     // build and execute request
                     var request = new NetdirectRequest();
                     request.AutoApply(mContext.CurrentParameters);
+                    request.UserId = mContext.CurrentContext.UserId;
+                    request.Token = mContext.CurrentContext.Token;
                     var rsp = request.Execute(mContext.CurrentConfig);
                     if(rsp.StatusInformation.IsError)
                     {
-                        // On error the result stays empty and carries no status details.
                         execResult = BusinessModuleExecuteResult.ERROR_STATUS;
+                        objResult.Add("statusinfo", rsp.StatusInformation.Description);
+                        objResult.Add("status", rsp.StatusInformation.StatusCode);
                     }
                     else
                     {

@@ -43,7 +43,10 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.status
         SATA_EXCEPTION,
 
         [MireVoResponseStatusCode(true, 10, "钱包余额不足")]
-        NO_MONEY
+        NO_MONEY,
+
+        [MireVoResponseStatusCode(true, 11, "支付密码错误")]
+        PAYPWD_ERROR
     }
 
 }
