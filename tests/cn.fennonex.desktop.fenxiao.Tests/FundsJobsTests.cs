@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.data;
@@ -33,17 +34,29 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             get { return BusinessEngine.Default.CurrentContext; }
         }
 
+        /// <summary>
+        /// Runs a job and waits for its module's thread to end: a module refuses a second run while
+        /// the first is running (the screens stay disabled until their executed handler).
+        /// </summary>
+        private static BusinessModuleExecutedEventArgs Run(string block, string module, IDictionary<string, object> parameters)
+        {
+            BusinessModuleExecutedEventArgs args = Jobs.Run(block, module, parameters);
+            BusinessModule target = BusinessEngine.Default.BlocksPool[block][module];
+            SpinWait.SpinUntil(() => (target.State & (ThreadState.Stopped | ThreadState.Aborted)) != 0, 5000);
+            return args;
+        }
+
         /// <summary>Logs a new user on and loads its account, as the user information widget does.</summary>
         private static void Start(string userName)
         {
             StartJobsTests.RegisterAndLogon(userName);
-            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters).Result);
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters).Result);
         }
 
         private static BusinessModuleExecutedEventArgs PayIn(decimal money)
         {
             var request = new RedeemRequest { Money = money, PayType = 1, UserId = Ctx.User.UserId, Token = Ctx.Token, UserName = Ctx.User.UserName };
-            return Jobs.Run("FUNDS", "ALIPAYIN", new Dictionary<string, object> { { "Request", request } });
+            return Run("FUNDS", "ALIPAYIN", new Dictionary<string, object> { { "Request", request } });
         }
 
         /// <summary>Pays in and has the order paid by the test (billing is never paid by the program).</summary>
@@ -60,7 +73,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
                 UserId = Ctx.User.UserId, Account = "buyer@example.com", Money = money, PayPwd = GlobalHelper.GetMd5Str("paysecret1"),
                 TrueName = "张三", Token = Ctx.Token, UserName = Ctx.User.UserName
             };
-            return Jobs.Run(BusinessCatalog.FUNDS, FennonexKeywords.ProcessNames.FUNDS_ALIPAYOUT,
+            return Run(BusinessCatalog.FUNDS, FennonexKeywords.ProcessNames.FUNDS_ALIPAYOUT,
                 new Dictionary<string, object> { { FennonexKeywords.Parameters.FUNDS_ALIPAYOUT_PARAMETER, request } });
         }
 
@@ -70,7 +83,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             {
                 StartDate = start, EndDate = end, FundType = 0, PageNo = pageNo, PageSize = pageSize, Token = Ctx.Token, UserName = Ctx.User.UserName
             };
-            return Jobs.Run("FUNDS", "FUNDLIST", new Dictionary<string, object> { { "GetFundsListRequest", request } });
+            return Run("FUNDS", "FUNDLIST", new Dictionary<string, object> { { "GetFundsListRequest", request } });
         }
 
         [Fact]
@@ -83,7 +96,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal(0m, fixture.Server.State.Balance(Ctx.UserId));
 
             Assert.True(fixture.Server.State.MarkOrderPaid(new Uri(returl).Segments.Last()));
-            Jobs.Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters);
+            Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters);
             Assert.Equal(100m, Ctx.User.Money);
         }
 
