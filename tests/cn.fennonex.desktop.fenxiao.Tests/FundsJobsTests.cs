@@ -34,29 +34,17 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             get { return BusinessEngine.Default.CurrentContext; }
         }
 
-        /// <summary>
-        /// Runs a job and waits for its module's thread to end: a module refuses a second run while
-        /// the first is running (the screens stay disabled until their executed handler).
-        /// </summary>
-        private static BusinessModuleExecutedEventArgs Run(string block, string module, IDictionary<string, object> parameters)
-        {
-            BusinessModuleExecutedEventArgs args = Jobs.Run(block, module, parameters);
-            BusinessModule target = BusinessEngine.Default.BlocksPool[block][module];
-            SpinWait.SpinUntil(() => (target.State & (ThreadState.Stopped | ThreadState.Aborted)) != 0, 5000);
-            return args;
-        }
-
         /// <summary>Logs a new user on and loads its account, as the user information widget does.</summary>
         private static void Start(string userName)
         {
             StartJobsTests.RegisterAndLogon(userName);
-            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters).Result);
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters).Result);
         }
 
         private static BusinessModuleExecutedEventArgs PayIn(decimal money)
         {
             var request = new RedeemRequest { Money = money, PayType = 1, UserId = Ctx.User.UserId, Token = Ctx.Token, UserName = Ctx.User.UserName };
-            return Run("FUNDS", "ALIPAYIN", new Dictionary<string, object> { { "Request", request } });
+            return Jobs.Run("FUNDS", "ALIPAYIN", new Dictionary<string, object> { { "Request", request } });
         }
 
         /// <summary>Pays in and has the order paid by the test (billing is never paid by the program).</summary>
@@ -73,7 +61,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
                 UserId = Ctx.User.UserId, Account = "buyer@example.com", Money = money, PayPwd = GlobalHelper.GetMd5Str("paysecret1"),
                 TrueName = "张三", Token = Ctx.Token, UserName = Ctx.User.UserName
             };
-            return Run(BusinessCatalog.FUNDS, FennonexKeywords.ProcessNames.FUNDS_ALIPAYOUT,
+            return Jobs.Run(BusinessCatalog.FUNDS, FennonexKeywords.ProcessNames.FUNDS_ALIPAYOUT,
                 new Dictionary<string, object> { { FennonexKeywords.Parameters.FUNDS_ALIPAYOUT_PARAMETER, request } });
         }
 
@@ -83,7 +71,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             {
                 StartDate = start, EndDate = end, FundType = 0, PageNo = pageNo, PageSize = pageSize, Token = Ctx.Token, UserName = Ctx.User.UserName
             };
-            return Run("FUNDS", "FUNDLIST", new Dictionary<string, object> { { "GetFundsListRequest", request } });
+            return Jobs.Run("FUNDS", "FUNDLIST", new Dictionary<string, object> { { "GetFundsListRequest", request } });
         }
 
         [Fact]
@@ -96,7 +84,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal(0m, fixture.Server.State.Balance(Ctx.UserId));
 
             Assert.True(fixture.Server.State.MarkOrderPaid(new Uri(returl).Segments.Last()));
-            Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters);
+            Jobs.Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters);
             Assert.Equal(100m, Ctx.User.Money);
         }
 
