@@ -43,7 +43,9 @@ namespace MireVoServer
                 SubClass = i.SubClass,
                 PostType = i.PostType,
                 TempName = i.TempName,
-                TempType = i.TempType
+                TempType = i.TempType,
+                Shelves = i.Shelves,
+                Examine = i.Examine
             };
         }
 
@@ -251,7 +253,7 @@ namespace MireVoServer
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
-        /// <summary>wid, owner (id or name) and brand (the item's tempname) narrow the search when sent.</summary>
+        /// <summary>wid, owner (id or name), brand (the item's tempname), title, price range, province and city narrow the search when sent.</summary>
         private ItemsearchResponse ItemSearch(Form f)
         {
             var r = new ItemsearchResponse();
@@ -260,14 +262,31 @@ namespace MireVoServer
             {
                 return r;
             }
-            string wid = f["wid"], owner = f["owner"], brand = f["brand"];
+            string wid = f["wid"], owner = f["owner"], brand = f["brand"], title = f["title"], province = f["province"], city = f["city"];
+            decimal? minPrice = f.Dec("minprice"), maxPrice = f.Dec("maxprice");
             User ownerUser = owner == null ? null : S.FindByName(owner);
-            List<Item> found = Visible(f, user).Where(i => (wid == null || i.Wid == wid)
+            List<Item> found = Order(Visible(f, user).Where(i => (wid == null || i.Wid == wid)
                 && (owner == null || i.Owner == owner || (ownerUser != null && i.Owner == ownerUser.Id))
-                && (brand == null || i.TempName.IndexOf(brand, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+                && (brand == null || i.TempName.IndexOf(brand, StringComparison.OrdinalIgnoreCase) >= 0)
+                && (title == null || i.Title.IndexOf(title, StringComparison.OrdinalIgnoreCase) >= 0)
+                && (minPrice == null || i.OutPrice >= minPrice) && (maxPrice == null || i.OutPrice <= maxPrice)
+                && (province == null || i.Province == province) && (city == null || i.City == city)), f["orderby"]).ToList();
             r.TotalResults = found.Count;
             r.ShopList = new ObservableCollection<ShopItem>(Page(found, f).Select(ToShopItem));
             return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>orderby: salevolum by items sold, charm by sellers authorized, asc/desc by price; else newest first.</summary>
+        private static IEnumerable<Item> Order(IEnumerable<Item> items, string orderBy)
+        {
+            switch (orderBy)
+            {
+                case "salevolum": return items.OrderByDescending(i => i.Sold);
+                case "charm": return items.OrderByDescending(i => i.Authorized.Count);
+                case "asc": return items.OrderBy(i => i.OutPrice);
+                case "desc": return items.OrderByDescending(i => i.OutPrice);
+                default: return items;
+            }
         }
 
         /// <summary>Items whose title holds the title sent.</summary>

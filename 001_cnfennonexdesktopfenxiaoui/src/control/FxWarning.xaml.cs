@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Expression.Interactivity.Media;
-using gifLibWpf;
 using System.Windows.Media.Animation;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control

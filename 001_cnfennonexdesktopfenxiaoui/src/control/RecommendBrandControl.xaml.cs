@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.desktop.fenxiao.service.model.biz;
 using System.Collections.ObjectModel;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using FennoNex.Material.ServiceDataContract.Wares;

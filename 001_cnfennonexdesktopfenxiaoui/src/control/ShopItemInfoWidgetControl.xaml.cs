@@ -7,13 +7,10 @@ using FennoNex.Material.DomainModule.Wares;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using cn.fennonex.desktop.fenxiao.ui.common;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
-using cn.fennonex.desktop.fenxiao.service.business.module.wares;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using Top.Api;
 using Top.Api.Util;
-using Top.Api.Request;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control
 {

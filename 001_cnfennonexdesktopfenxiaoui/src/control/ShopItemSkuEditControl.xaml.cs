@@ -6,13 +6,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Collections.ObjectModel;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
 using FennoNex.Material.DomainModule.Wares;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
-using DataGrid = Microsoft.Windows.Controls.DataGrid;
-using DataGridTemplateColumn = Microsoft.Windows.Controls.DataGridTemplateColumn;
+using DataGrid = System.Windows.Controls.DataGrid;
+using DataGridTemplateColumn = System.Windows.Controls.DataGridTemplateColumn;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control
 {

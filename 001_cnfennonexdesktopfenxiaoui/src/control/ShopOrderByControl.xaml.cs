@@ -2,9 +2,6 @@ using cn.fennonex.desktop.fenxiao.ui.control;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using cn.fennonex.service.datacontract;
-using cn.fennonex.bll.business.contract;
-using cn.fennonex.bll;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control
 {

@@ -6,7 +6,7 @@ using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using FennoNex.Material.DomainModule.Wares;
 using FennoNex.Material.ServiceDataContract.Wares;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using Microsoft.Win32;
 using Microsoft.VisualBasic.FileIO;
 using System;

@@ -1,13 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using cn.fennonex.desktop.fenxiao.service.client;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.common.util;
-using cn.fennonex.desktop.fenxiao.service.alias;
 using System.Windows.Forms;
-using jbcms.Domain;
 using cn.fennonex.desktop.fenxiao.ui.control;
-using cn.fennonex.desktop.fenxiao.ui.common;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog
 {

@@ -8,13 +8,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.business;
-using FennoNex.Material.ServiceDataContract.Trade;
 using System.Windows.Controls.Primitives;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using FennoNex.Material.DomainModule.Wares;
 using FennoNex.Material.ServiceDataContract.Wares;
-using cn.fennonex.desktop.fenxiao.ui.frame;
 
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog

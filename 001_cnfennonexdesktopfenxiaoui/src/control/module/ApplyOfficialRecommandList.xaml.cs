@@ -7,7 +7,6 @@ using cn.fennonex.desktop.fenxiao.service.business;
 using System.Collections.ObjectModel;
 using cn.fennonex.desktop.fenxiao.service.business.module.shop;
 using cn.fennonex.desktop.fenxiao.service.model;
-using cn.fennonex.desktop.fenxiao.common.config;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using cn.fennonex.desktop.fenxiao.common.tbapihelper;

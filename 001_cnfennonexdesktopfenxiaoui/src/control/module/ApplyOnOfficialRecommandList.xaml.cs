@@ -4,12 +4,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using FennoNex.Common.SOA;
-using FennoNex.Material.DomainModule.BaseData;
-using FennoNex.Material.DomainModule.System;
 using FennoNex.Material.DomainModule.Wares;
 using FennoNex.Material.ServiceDataContract;
-using FennoNex.Material.ServiceDataContract.BaseData;
 using FennoNex.Material.ServiceDataContract.Wares;
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.common.tbapihelper;
@@ -17,12 +13,10 @@ using cn.fennonex.desktop.fenxiao.service;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.business.module.shop;
-using cn.fennonex.desktop.fenxiao.service.model.configSource;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
-using cn.fennonex.desktop.fenxiao.service.model.stat.category;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using Top.Api.Domain;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control.module

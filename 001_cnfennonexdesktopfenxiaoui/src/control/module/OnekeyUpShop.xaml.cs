@@ -15,7 +15,7 @@ using cn.fennonex.desktop.fenxiao.ui.dialog;
 using FennoNex.Material.DomainModule.Wares;
 using FennoNex.Material.ServiceDataContract.Wares;
 using Top.Api.Domain;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using WaresInfo = FennoNex.Material.DomainModule.Wares.WaresInfo;
 using WaresSkuInfo = FennoNex.Material.DomainModule.Wares.WaresSkuInfo;
 using ComboBox = System.Windows.Controls.ComboBox;

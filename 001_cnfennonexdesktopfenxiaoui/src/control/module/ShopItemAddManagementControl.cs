@@ -542,7 +542,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             this.shopItemSkuEditControl.ShopItemLevelThree = 0;
             this.shopItemSkuEditControl.RefreshLevelThreeItems();
             this.shopItemSkuEditControl.BindLevels();
-            this.shopItemSkuEditControl.BindSaleProps("余家堡", false);
+            this.shopItemSkuEditControl.BindSaleProps(this.shopItemSkuEditControl.TbCid, false);
         }
     }
 }

@@ -88,7 +88,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <remarks>
         /// 遇到错误后，业务模块的执行会被中断，此时会触发该事件及其处理程序.
         /// </remarks>
-        [BusinessEventHandler("SHOP", "QUERYUSERWARES", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        [BusinessEventHandler("SHOP", "SEARCH", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void SHOP_QUERYUSERWARES_ExceptionHandler(object sender, BusinessExceptionEventArgs args)
         {
             //这里由于需要操作UI所以重新转交由控制器对象处理.
@@ -113,7 +113,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <summary>      
         /// 业务模块执行结束时的事件处理程序.
         /// </summary>
-        [BusinessEventHandler("SHOP", "QUERYUSERWARES", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [BusinessEventHandler("SHOP", "SEARCH", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void SHOP_QUERYUSERWARES_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
             this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
@@ -157,7 +157,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <summary>
         /// 业务模块开始执行时的事件处理程序.
         /// </summary>
-        [BusinessEventHandler("SHOP", "QUERYUSERWARES", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [BusinessEventHandler("SHOP", "SEARCH", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void SHOP_QUERYUSERWARES_ExecuteHandler(object sender, BusinessModuleExecuteEventArgs args)
         {
             //这里由于需要操作UI所以重新转交由控制器对象处理.
@@ -318,7 +318,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                             return;
                         }
                         ShopItemEditDialog dialog = new ShopItemEditDialog();
-                        dialog.ShopItemWId = tempShopItem.WaresId + "";
+                        dialog.ShopItemWId = tempShopItem.WaresId + "1";
                         if (dialog.ShowDialog(Window.GetWindow(this)) == true)
                         {
                             //刷新商品列表

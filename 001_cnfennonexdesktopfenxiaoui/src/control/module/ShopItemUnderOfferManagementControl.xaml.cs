@@ -4,7 +4,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 {
     using FennoNex.Material.DomainModule.Wares;
     using FennoNex.Material.ServiceDataContract.Wares;
-    using Microsoft.Windows.Controls;
+    using System.Windows.Controls;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -16,7 +16,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
     using cn.fennonex.desktop.fenxiao.service.business.module;
     using cn.fennonex.desktop.fenxiao.service.business;
     using FennoNex.Material.DomainModule;
-    using cn.fennonex.desktop.fenxiao.service.business.extension;
 
     public partial class ShopItemUnderOfferManagementControl : UserControl, IBusinessEventHandler
     {
@@ -91,10 +90,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
             // Passing this as the executor lets the handlers compare CurrentExecutor with this
             // control.
-            BusinessEngine.Default.Execute("SHOP", "QUERYUSERWARES", parameters, this);
+            BusinessEngine.Default.Execute("SHOP", "SEARCH", parameters, this);
         }
 
-        [BusinessEventHandler("SHOP", "QUERYUSERWARES", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        [BusinessEventHandler("SHOP", "SEARCH", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void SHOP_QUERYUSERWARES_ExceptionHandler(object sender, BusinessExceptionEventArgs args)
         {
             // UI work is queued onto this control's dispatcher, because the handler touches
@@ -102,7 +101,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             this.Dispatcher.BeginInvoke(new BusinessExceptionDelegate(this.SHOP_QUERYUSERWARES_ExceptionHandlerImpl), new object[] { sender, args });
         }
 
-        [BusinessEventHandler("SHOP", "QUERYUSERWARES", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [BusinessEventHandler("SHOP", "SEARCH", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void SHOP_QUERYUSERWARES_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
             // Any result other than Succeed is routed to the _Failed handler, which shows the
@@ -115,7 +114,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(this.SHOP_QUERYUSERWARES_ExecutedHandlerImpl_Failed), new object[] { sender, args });
         }
 
-        [BusinessEventHandler("SHOP", "QUERYUSERWARES", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [BusinessEventHandler("SHOP", "SEARCH", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void SHOP_QUERYUSERWARES_ExecuteHandler(object sender, BusinessModuleExecuteEventArgs args)
         {
             this.Dispatcher.BeginInvoke(new BusinessModuleExecuteDelegate(this.SHOP_QUERYUSERWARES_ExecuteHandlerImpl), new object[] { sender, args });
@@ -141,9 +140,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 request.PageNo = 1;
                 request.PageSize = this.pagerControl.PageSize;
 
-                parameters.Add("QUERYOUTERWARES_REQUEST", request);
+                parameters.Add("QUERYUSERWARESLIST_REQUEST", request);
 
-                BusinessEngine.Default.Execute("SearchWares", "QUERYOUTERWARES", parameters, this);
+                BusinessEngine.Default.Execute("SHOP", "SEARCH", parameters, this);
             }
             
             ///按ID搜索
@@ -160,7 +159,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 request.PageSize = this.pagerControl.PageSize;
                 parameters.Add("QUERYUSERWARESLIST_REQUEST", request);
 
-                BusinessEngine.Default.Execute("SHOP", "QUERYUSERWARES", parameters, this);
+                BusinessEngine.Default.Execute("SHOP", "SEARCH", parameters, this);
             }
         }
 
@@ -256,7 +255,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                             return;
                         }
                         var editDialog = new ShopItemEditDialog();
-                        editDialog.ShopItemWId = tempShopItem.WaresId+"_1" ;
+                        editDialog.ShopItemWId = tempShopItem.WaresId+"0" ;
                         // The list is reloaded only when the edit dialog returns true.
                         if (editDialog.ShowDialog(Window.GetWindow(this)).GetValueOrDefault())
                         {
@@ -473,7 +472,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             this.RefreshItems();
         }
 
-        private void DataGridTemplateColumn_CopyingCellClipboardContent(object sender, Microsoft.Windows.Controls.DataGridCellClipboardEventArgs e)
+        private void DataGridTemplateColumn_CopyingCellClipboardContent(object sender, System.Windows.Controls.DataGridCellClipboardEventArgs e)
         {
             if (e.Item != null && e.Item is WaresSummaryInfo)
             {

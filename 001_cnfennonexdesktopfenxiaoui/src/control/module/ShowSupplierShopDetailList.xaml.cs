@@ -3,11 +3,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
     using cn.fennonex.desktop.fenxiao.common;
     using cn.fennonex.desktop.fenxiao.service;
     using cn.fennonex.desktop.fenxiao.service.business;
-    using FennoNex.Common.SOA;
     using FennoNex.Material.DomainModule.Wares;
     using FennoNex.Material.ServiceDataContract;
     using FennoNex.Material.ServiceDataContract.Wares;
-    using Microsoft.Windows.Controls;
+    using System.Windows.Controls;
     using System;
     using System.Collections.Generic;
     using System.Windows;

@@ -9,12 +9,11 @@ using cn.fennonex.desktop.fenxiao.ui.control;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
-using cn.fennonex.desktop.fenxiao.ui.control.module.goodsManage;
 using cn.fennonex.desktop.fenxiao.common;
 
 using FennoNex.Material.ServiceDataContract.Wares;
 using FennoNex.Material.DomainModule.Wares;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control.module
 {

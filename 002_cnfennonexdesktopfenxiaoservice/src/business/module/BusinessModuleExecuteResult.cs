@@ -16,6 +16,21 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module
         SUCCESS,
 
         /// <summary>
+        /// 执行成功（界面另一版本的写法）
+        /// </summary>
+        Success = SUCCESS,
+
+        /// <summary>
+        /// 执行成功（界面另一版本的写法）
+        /// </summary>
+        Succeed = SUCCESS,
+
+        /// <summary>
+        /// 执行成功（界面另一版本的写法）
+        /// </summary>
+        S = SUCCESS,
+
+        /// <summary>
         /// 网络错误无法连接
         /// </summary>
         NIC_FAIL,

@@ -292,6 +292,26 @@ namespace cn.fennonex.desktop.fenxiao.service.model.shop
         }
 
         /// <summary>
+        /// 上下架状态（1 上架，0 下架）
+        /// </summary>
+        [MireVoResponseField("shelves", typeof(int), false)]
+        public int Shelves
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// 审核状态（2 审核通过）
+        /// </summary>
+        [MireVoResponseField("examine", typeof(int), false)]
+        public int Examine
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
         /// Builds an item from a loosely typed field map. Each value is unboxed with a direct cast,
         /// so the map must hold exact types: an int for cid, num, posttype, subclass and temptype,
         /// and a decimal for the prices. A boxed long or string throws InvalidCastException.

@@ -63,7 +63,10 @@ namespace cn.fennonex.desktop.fenxiao.service.model.stat
                 DataTable table = target.Tables[source.TableName];
                 foreach (DataColumn column in source.Columns)
                 {
-                    table.Columns.Add(column.ColumnName, column.DataType);
+                    if (!table.Columns.Contains(column.ColumnName))
+                    {
+                        table.Columns.Add(column.ColumnName, column.DataType);
+                    }
                 }
                 table.PrimaryKey = source.PrimaryKey.Select(c => table.Columns[c.ColumnName]).ToArray();
             }

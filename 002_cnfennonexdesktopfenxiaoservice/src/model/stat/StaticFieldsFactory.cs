@@ -1,6 +1,8 @@
 namespace cn.fennonex.desktop.fenxiao.service.model.stat
 {
     using System.Collections.Generic;
+    using System.Data;
+    using System.Linq;
     using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
     using cn.fennonex.desktop.fenxiao.service.model.stat.trade;
 
@@ -89,6 +91,18 @@ namespace cn.fennonex.desktop.fenxiao.service.model.stat
                     _ShopItemInfoInstance.UndercarriageReason.AddUndercarriageReasonRow(0, "审核未通过");
                     _ShopItemInfoInstance.UndercarriageReason.AddUndercarriageReasonRow(1, "商品售完");
                     _ShopItemInfoInstance.UndercarriageReason.AddUndercarriageReasonRow(2, "我下架的");
+                    // 商品类目：顶级类目即物品分类，一级类目即其子分类；一级类目都是叶类目，
+                    // TOPID 为其销售属性所属的类目号（见 ShopItemSalePropInstance）
+                    foreach (ShopItemInfoDataSet.ShopItemClassRow classRow in _ShopItemInfoInstance.ShopItemClass)
+                    {
+                        _ShopItemInfoInstance.ShopItemLevel.AddShopItemLevelRow(classRow.ID, classRow.Name);
+                    }
+                    int levelOneID = 0;
+                    foreach (ShopItemInfoDataSet.ShopItemSubClassRow subRow in _ShopItemInfoInstance.ShopItemSubClass.Where(row => row.ID != -1))
+                    {
+                        levelOneID++;
+                        _ShopItemInfoInstance.ShopItemLevelOne.AddShopItemLevelOneRow(levelOneID, subRow.ClassID, subRow.Name, (TOPClassBase + levelOneID).ToString());
+                    }
                 }
                 return _ShopItemInfoInstance;
             }
@@ -118,6 +132,115 @@ namespace cn.fennonex.desktop.fenxiao.service.model.stat
                 return _TradeItemInfoInstance;
             }
         }
+
+        /// <summary>一级类目 n 的销售属性类目号为 TOPClassBase + n</summary>
+        public const int TOPClassBase = 50010000;
+
+        private static List<ShopItemSalePropModel> _ShopItemSalePropInstance;
+
+        private static List<ShopItemSalePropValueModel> _ShopItemSalePropValueInstance;
+
+        /// <summary>
+        /// 各叶类目的销售属性：服装为颜色与尺码，鞋包为颜色与鞋码，其余为颜色
+        /// </summary>
+        public static List<ShopItemSalePropModel> ShopItemSalePropInstance
+        {
+            get
+            {
+                if (_ShopItemSalePropInstance == null)
+                {
+                    var props = new List<ShopItemSalePropModel>();
+                    foreach (ShopItemInfoDataSet.ShopItemLevelOneRow row in ShopItemInfoInstance.ShopItemLevelOne)
+                    {
+                        var prop = new ShopItemSalePropModel { TOPClassID = int.Parse(row.TOPID), PropOneID = "1627207", PropOneName = "颜色", PropTwoID = string.Empty, PropTwoName = string.Empty, PropThreeID = string.Empty, PropThreeName = string.Empty };
+                        if (row.LevelID == 1)
+                        {
+                            prop.PropTwoID = "20509";
+                            prop.PropTwoName = "尺码";
+                        }
+                        if (row.LevelID == 2)
+                        {
+                            prop.PropTwoID = "20549";
+                            prop.PropTwoName = "鞋码";
+                        }
+                        props.Add(prop);
+                    }
+                    _ShopItemSalePropInstance = props;
+                }
+                return _ShopItemSalePropInstance;
+            }
+        }
+
+        /// <summary>
+        /// 销售属性（PID）的可选值（VID）
+        /// </summary>
+        public static List<ShopItemSalePropValueModel> ShopItemSalePropValueInstance
+        {
+            get
+            {
+                if (_ShopItemSalePropValueInstance == null)
+                {
+                    var values = new List<ShopItemSalePropValueModel>();
+                    string[][] lists =
+                    {
+                        new[] { "1627207", "颜色", "28320", "白色", "28341", "黑色", "28326", "红色", "28338", "蓝色", "28335", "绿色", "28332", "浅灰色" },
+                        new[] { "20509", "尺码", "28314", "S", "28315", "M", "28316", "L", "28317", "XL", "28318", "XXL" },
+                        new[] { "20549", "鞋码", "28381", "38", "28382", "39", "28383", "40", "28384", "41", "28385", "42" }
+                    };
+                    foreach (string[] list in lists)
+                    {
+                        for (int i = 2; i < list.Length; i += 2)
+                        {
+                            values.Add(new ShopItemSalePropValueModel { ID = values.Count + 1, PID = list[0], PName = list[1], VID = list[i], Name = list[i + 1] });
+                        }
+                    }
+                    _ShopItemSalePropValueInstance = values;
+                }
+                return _ShopItemSalePropValueInstance;
+            }
+        }
+
+        /// <summary>发货地省份（Id、Name）</summary>
+        public static DataTable ReadProvince()
+        {
+            var table = new DataTable("Province");
+            table.Columns.Add("Id", typeof(string));
+            table.Columns.Add("Name", typeof(string));
+            foreach (string[] province in Areas)
+            {
+                table.Rows.Add(province[0], province[1]);
+            }
+            return table;
+        }
+
+        /// <summary>一个省份（ReadProvince 的 Id）的城市（Id、Name）</summary>
+        public static DataTable ReadCityByProvinceId(string provinceId)
+        {
+            var table = new DataTable("City");
+            table.Columns.Add("Id", typeof(string));
+            table.Columns.Add("Name", typeof(string));
+            foreach (string[] province in Areas.Where(p => p[0] == provinceId))
+            {
+                for (int i = 2; i < province.Length; i++)
+                {
+                    table.Rows.Add(province[0] + i.ToString("D2"), province[i]);
+                }
+            }
+            return table;
+        }
+
+        /// <summary>省份编号、名称及其城市</summary>
+        private static readonly string[][] Areas =
+        {
+            new[] { "11", "北京", "北京" },
+            new[] { "31", "上海", "上海" },
+            new[] { "33", "浙江", "杭州", "宁波", "温州", "义乌" },
+            new[] { "32", "江苏", "南京", "苏州", "无锡" },
+            new[] { "44", "广东", "广州", "深圳", "东莞", "汕头" },
+            new[] { "35", "福建", "福州", "厦门", "泉州" },
+            new[] { "37", "山东", "济南", "青岛" },
+            new[] { "42", "湖北", "武汉" }
+        };
 
         private static TemplateAreaDataSet _TemplateAreaSelectedInstance;
 

@@ -39,6 +39,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
 
                     // build and execute request
                     var request = new HotBrandRequest();
+                    WaresJoin.ApplyBrand(mContext.CurrentParameters);
                     request.AutoApply(mContext.CurrentParameters);
                     request.UserId = mContext.CurrentContext.UserId;
                     request.Token = mContext.CurrentContext.Token;
@@ -54,6 +55,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
                     else
                     {
                         objResult = rsp.Fields;
+                        WaresJoin.AddBrandResults(mContext.CurrentParameters, objResult, rsp.ShopList);
                     }
 
                     OnExecuted(mContext, execResult, objResult);

@@ -29,6 +29,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
                     ItemAddRequest request = new ItemAddRequest();
                     // Caller parameters are applied first, and the logged-in id and token then
                     // take precedence.
+                    WaresJoin.ApplyAdd(bmContext.CurrentParameters);
                     request.AutoApply(bmContext.CurrentParameters);
                     request.UserId = bmContext.CurrentContext.UserId;
                     request.Token = bmContext.CurrentContext.Token;

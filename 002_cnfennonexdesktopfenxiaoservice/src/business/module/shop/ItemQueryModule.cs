@@ -5,6 +5,8 @@ using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.shop;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
+using System.Linq;
+using FennoNex.Material.ServiceDataContract.Wares;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
 {
@@ -39,6 +41,11 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                     #region MODULE EXECUTE CODE HERE
                     ItemQueryRequest request = new ItemQueryRequest();
 
+                    var byId = currentContext.CurrentParameters.FirstOrDefault(kv => kv.Value is QueryWaresByIdRequest);
+                    if (byId.Value != null)
+                    {
+                        currentContext.CurrentParameters["wid"] = (byId.Value as QueryWaresByIdRequest).WaresId;
+                    }
                     request.AutoApply(currentContext.CurrentParameters);
                     request.UserId = currentContext.CurrentContext.UserId;
                     request.Token = currentContext.CurrentContext.Token;
@@ -53,6 +60,12 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                     else
                     {
                         parameters = response.Fields;
+                        if (byId.Value != null)
+                        {
+                            var found = new QueryWaresByIdResponse { WaresInfo = WaresJoin.ToFullInfo(response, currentContext.CurrentContext) };
+                            parameters[byId.Key] = found;
+                            parameters["response"] = found;
+                        }
                     }
                     #endregion
 

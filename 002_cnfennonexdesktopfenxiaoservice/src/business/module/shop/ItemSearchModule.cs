@@ -30,6 +30,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
                     ItemSearchRequest request = new ItemSearchRequest();
                     // Parameters are applied before the identity. Moving these lines would let
                     // caller input replace the logged-in user id or token.
+                    WaresJoin.ApplySearch(bmContext.CurrentParameters, bmContext.CurrentContext);
                     request.AutoApply(bmContext.CurrentParameters);
                     request.UserId = bmContext.CurrentContext.UserId;
                     request.Token = bmContext.CurrentContext.Token;
@@ -42,6 +43,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
                         output.Add("status", response.StatusInformation.StatusCode);
                     } else {
                         output = response.Fields;
+                        WaresJoin.AddSearchResults(bmContext.CurrentParameters, bmContext.CurrentContext, output, response.ShopList, response.TotalResults);
                     }
                     OnExecuted(bmContext, result, output);
                 } catch (Exception ex) { OnException(ex, string.Format("Block {0} Module {1} occurred exception {2}", ModuleInfo.BlockType, ModuleInfo.Name, ex.Message), bmContext); }

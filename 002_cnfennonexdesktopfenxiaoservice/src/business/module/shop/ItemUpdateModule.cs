@@ -42,6 +42,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                     //配置Request
                     ItemUpdateRequest request = new ItemUpdateRequest();
 
+                    WaresJoin.ApplyUpdate(ctx.CurrentParameters);
                     request.AutoApply(ctx.CurrentParameters);
 
                     // These values are set after AutoApply, so the session user and token take
@@ -53,11 +54,11 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                     //配置Response
                     ItemupdateResponse response = request.Execute(ctx.CurrentConfig);
 
-                    // Unlike the activation module, an error status here passes an empty
-                    // dictionary to OnExecuted, without the status code or description.
                     if (response.StatusInformation.IsError)
                     {
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
+                        outputFields.Add("statusinfo", response.StatusInformation.Description);
+                        outputFields.Add("status", response.StatusInformation.StatusCode);
                     }
                     else
                     {

@@ -145,5 +145,26 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
             get { return _reason; }
             set { _reason = value; }
         }
+
+        /// <summary>
+        /// 标题关键字、价格区间、发货地与排序（charm 人气，salevolum 销量，asc/desc 价格）；空值不发送
+        /// </summary>
+        [MireVoRequestParameter("title", typeof(string), 1, 30, "{0}", AllowNull = true, NeedUrlEncode = true, CheckSkip = true)]
+        public string Title { get; set; }
+
+        [MireVoRequestParameter("minprice", typeof(string), 1, 32, "{0}", AllowNull = true, CheckSkip = true)]
+        public string MinPrice { get; set; }
+
+        [MireVoRequestParameter("maxprice", typeof(string), 1, 32, "{0}", AllowNull = true, CheckSkip = true)]
+        public string MaxPrice { get; set; }
+
+        [MireVoRequestParameter("province", typeof(string), 1, 10, "{0}", AllowNull = true, NeedUrlEncode = true, CheckSkip = true)]
+        public string Province { get; set; }
+
+        [MireVoRequestParameter("city", typeof(string), 1, 10, "{0}", AllowNull = true, NeedUrlEncode = true, CheckSkip = true)]
+        public string City { get; set; }
+
+        [MireVoRequestParameter("orderby", typeof(string), 1, 10, "{0}", AllowNull = true, CheckSkip = true)]
+        public string OrderBy { get; set; }
     }
 }

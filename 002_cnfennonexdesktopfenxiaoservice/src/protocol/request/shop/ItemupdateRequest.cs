@@ -55,7 +55,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
       set { token = value; }
     }
 
-    [MireVoRequestParameter("wid", typeof (string), 3, 10, "{0}")]
+    [MireVoRequestParameter("wid", typeof (string), 17, 25, "{0}")]
     public string WId
     {
       get { return wid; }
@@ -205,7 +205,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
     /// <summary>
     ///   子分类
     /// </summary>
-    [MireVoRequestParameter("subclass", typeof (int), 2, 40, "{0}")]
+    [MireVoRequestParameter("subclass", typeof (int), 1, 2, "{0}")]
     public int SubClass
     {
       get { return subClass; }
@@ -215,7 +215,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
     /// <summary>
     ///   商品规格类型1089/普通类型0
     /// </summary>
-    [MireVoRequestParameter("posttype", typeof (int), 2, 40, "{0}")]
+    [MireVoRequestParameter("posttype", typeof (int), 1, 2, "{0}")]
     public int PostType
     {
       get { return postType; }
@@ -225,7 +225,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
     /// <summary>
     ///   运费模板名称
     /// </summary>
-    [MireVoRequestParameter("tempname", typeof (string), 2, 40, "{0}")]
+    [MireVoRequestParameter("tempname", typeof (string), 0, 10, "{0}")]
     public string TempName
     {
       get { return tempName; }
@@ -235,7 +235,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
     /// <summary>
     ///   1自提，2快送
     /// </summary>
-    [MireVoRequestParameter("temptype", typeof (int), 2, 40, "{0}")]
+    [MireVoRequestParameter("temptype", typeof (int), 1, 2, "{0}")]
     public int TempType
     {
       get { return tempType; }

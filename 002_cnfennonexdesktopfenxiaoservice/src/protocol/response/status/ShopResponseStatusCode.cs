@@ -34,11 +34,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.status
         [MireVoResponseStatusCode(true, 6, "无此商品编号")]
         SHOP_NUM_NOt_EXIST,
 
-        /// <summary>
-        /// The attribute number 5 differs from this member's implicit value 7, and it duplicates
-        /// SHOP_EXCEPTON's 5.
-        /// </summary>
-        [MireVoResponseStatusCode(true, 5, "商品授权状态不正常")]
+        [MireVoResponseStatusCode(true, 7, "商品授权状态不正常")]
         SHOP_KEY_ERROR,
 
         [MireVoResponseStatusCode(true, 8, "非本人商品无操作权限")]

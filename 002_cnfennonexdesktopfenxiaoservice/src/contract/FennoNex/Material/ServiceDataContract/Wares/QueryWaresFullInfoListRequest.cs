@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace FennoNex.Material.ServiceDataContract.Wares
+{
+    /// <summary>查询用户的全部商品（含全部信息）；ShelvesStatus 2 为上架与下架都要</summary>
+    public class QueryWaresFullInfoListRequest
+    {
+        public string UserName { get; set; }
+        public string Token { get; set; }
+        public int ShelvesStatus { get; set; } = 2;
+    }
+}
