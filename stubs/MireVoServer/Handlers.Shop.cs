@@ -21,12 +21,13 @@ namespace MireVoServer
             return item.Shelves == 1 && item.Examine == 2;
         }
 
-        private static ShopItem ToShopItem(Item i)
+        /// <summary>The item as list entries carry it; owner is the owner's user name.</summary>
+        private ShopItem ToShopItem(Item i)
         {
             return new ShopItem
             {
                 WId = i.Wid,
-                Owner = i.Owner,
+                Owner = Name(i.Owner),
                 Title = Enc(i.Title),
                 InPrice = i.InPrice,
                 OutPrice = i.OutPrice,
@@ -249,7 +250,7 @@ namespace MireVoServer
             r.PostType = i.PostType;
             r.TempName = Enc(i.TempName);
             r.TempType = i.TempType;
-            r.Owner = i.Owner;
+            r.Owner = Name(i.Owner);
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
@@ -340,6 +341,120 @@ namespace MireVoServer
                 .Select(b => new BrandItem { Company = Enc(b.Company), Image = Enc(b.Image), UserName = Enc(b.UserName) }));
             r.TotalResults = StubState.BrandLimit - S.Brands.Count(b => string.Equals(b.UserName, user.Name, StringComparison.OrdinalIgnoreCase));
             return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>Applies to distribute other users' items that are on sale; wids already applied for by the user are left out of the answer.</summary>
+        private DistApplyResponse DistApply(Form f)
+        {
+            var r = new DistApplyResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            var accepted = new List<string>();
+            foreach (string wid in (f["wids"] ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Item item = S.Items.FirstOrDefault(i => i.Wid == wid);
+                if (item == null)
+                {
+                    return Set(r, Code.SHOP_NUM_NOt_EXIST);
+                }
+                if (item.Owner == user.Id)
+                {
+                    return Set(r, Code.OPERATION_ILLEGALITY);
+                }
+                if (!OnSale(item))
+                {
+                    return Set(r, Code.SHOP_EXCEPTON);
+                }
+                if (S.Dists.Any(d => d.Wid == wid && d.Distributor == user.Id && d.Status != "APPROVED_ERROR"))
+                {
+                    continue;
+                }
+                S.Dists.Add(new Dist { Id = S.Dists.Count + 1, Wid = wid, Supplier = item.Owner, Distributor = user.Id, ApplyTime = DateTime.Now });
+                accepted.Add(wid);
+            }
+            r.WIds = string.Join(",", accepted);
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>role 1: the applications for the user's items; role 2: the user's own applications. Newest first.</summary>
+        private DistListResponse DistList(Form f)
+        {
+            var r = new DistListResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            int role = f.Int("role", 0), cid = f.Int("cid", -1);
+            string status = f["status"], distributor = f["distributor"], supplier = f["supplier"], title = f["title"];
+            List<Dist> found = S.Dists.Where(d => (role == 1 ? d.Supplier == user.Id : d.Distributor == user.Id)
+                && (status == null || d.Status == status)
+                && (distributor == null || Name(d.Distributor).IndexOf(distributor, StringComparison.OrdinalIgnoreCase) >= 0)
+                && (supplier == null || Name(d.Supplier).IndexOf(supplier, StringComparison.OrdinalIgnoreCase) >= 0))
+                .Select(d => new { d, i = S.Items.FirstOrDefault(i => i.Wid == d.Wid) })
+                .Where(x => x.i != null && (title == null || x.i.Title.IndexOf(title, StringComparison.OrdinalIgnoreCase) >= 0) && (cid == -1 || x.i.Cid == cid))
+                .Select(x => x.d).OrderByDescending(d => d.Id).ToList();
+            r.TotalResults = found.Count;
+            r.DistList = new ObservableCollection<DistItem>(Page(found, f).Select(d =>
+            {
+                Item i = S.Items.First(x => x.Wid == d.Wid);
+                return new DistItem
+                {
+                    Id = d.Id, WId = d.Wid, Title = Enc(i.Title), Supplier = Enc(Name(d.Supplier)), Distributor = Enc(Name(d.Distributor)), Cid = i.Cid, SubClass = i.SubClass,
+                    InPrice = i.InPrice, OutPrice = i.OutPrice, Status = d.Status, ApplyTime = Time(d.ApplyTime), ApproveTime = Time(d.ApproveTime), Remark = Enc(d.Remark)
+                };
+            }));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The supplier approves (APPROVED_OK) or refuses (APPROVED_ERROR) applications for its items.</summary>
+        private DistApproveResponse DistApprove(Form f)
+        {
+            var r = new DistApproveResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            string status = f["status"];
+            if (status != "APPROVED_OK" && status != "APPROVED_ERROR")
+            {
+                return Set(r, Code.DATA_EXCEPTION);
+            }
+            var dists = new List<Dist>();
+            foreach (string id in (f["ids"] ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Dist d = S.Dists.FirstOrDefault(x => x.Id.ToString() == id);
+                if (d == null)
+                {
+                    return Set(r, Code.DATA_EXCEPTION);
+                }
+                if (d.Supplier != user.Id)
+                {
+                    return Set(r, Code.SHOP_NO_LIMITS);
+                }
+                dists.Add(d);
+            }
+            foreach (Dist d in dists)
+            {
+                d.Status = status;
+                d.Remark = f["remark"] ?? string.Empty;
+                d.ApproveTime = DateTime.Now;
+                if (status == "APPROVED_OK")
+                {
+                    S.Items.First(i => i.Wid == d.Wid).Authorized.Add(d.Distributor);
+                }
+            }
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        private string Name(string userId)
+        {
+            User u = S.FindById(userId);
+            return u == null ? userId : u.Name;
         }
     }
 }

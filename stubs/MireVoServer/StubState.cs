@@ -29,6 +29,7 @@ namespace MireVoServer
         internal readonly Dictionary<string, string> JytAccounts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         internal readonly List<NoticeSeed> Notices = new List<NoticeSeed>();
         internal readonly List<BrandSeed> Brands = new List<BrandSeed>();
+        internal readonly List<Dist> Dists = new List<Dist>();
         internal readonly Random Random = new Random();
         private int nextUser = 10001, nextTrade = 10001, nextOrder = 1, nextMove = 1, nextItem = 1;
 
@@ -251,6 +252,14 @@ namespace MireVoServer
         public int Type;
         public decimal Amount, Balance;
         public DateTime Time;
+    }
+
+    /// <summary>A distributor's application to sell a supplier's item; Status WAITCHECK, APPROVED_OK or APPROVED_ERROR.</summary>
+    internal class Dist
+    {
+        public int Id;
+        public string Wid, Supplier, Distributor, Status = "WAITCHECK", Remark = string.Empty;
+        public DateTime ApplyTime, ApproveTime;
     }
 
     internal class NoticeSeed

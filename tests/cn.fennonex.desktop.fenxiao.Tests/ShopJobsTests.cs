@@ -133,14 +133,18 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Logon("shop_csv1");
             Add("导出的商品之一", 50);
             Add("导出的商品之二", 60);
-            Manage(OwnItems(1).First().WaresId, WaresManageType.DownPost);
+            string down = OwnItems(1).First().WaresId, onSale = OwnItems(1).Last().WaresId;
+            Manage(down, WaresManageType.DownPost);
 
-            // ShopitemToCSV.RefreshItems: on and under offer (2)
-            var request = new QueryWaresFullInfoListRequest { ShelvesStatus = 2 };
-            var args = Jobs.Run(Constants.Businesses.SHOP_MANAGEMENT, "SEARCH", new Dictionary<string, object> { { UIModelUtil.REQUEST_ID, request } });
-            var items = (args.Results[UIModelUtil.RESULT_ID] as QueryWaresFullInfoListResponse).WaresFullInfoList;
-            Assert.Equal(new[] { "导出的商品之一", "导出的商品之二" }, items.Select(w => w.Title).OrderBy(t => t));
-            Assert.All(items, w => Assert.Equal("shop_csv1", w.Owner));
+            // ShopitemToCSV: 出售中 (2) and 仓库中 (1)
+            foreach (int shelves in new[] { 2, 1 })
+            {
+                var request = new QueryWaresFullInfoListRequest { ShelvesStatus = shelves };
+                var args = Jobs.Run(Constants.Businesses.SHOP_MANAGEMENT, "SEARCH", new Dictionary<string, object> { { UIModelUtil.REQUEST_ID, request } });
+                var item = (args.Results[UIModelUtil.RESULT_ID] as QueryWaresFullInfoListResponse).WaresFullInfoList.Single();
+                Assert.Equal("shop_csv1", item.Owner);
+                Assert.Equal(shelves == 2 ? onSale : down, item.WaresId);
+            }
         }
 
         [Fact]
@@ -154,6 +158,38 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal("示例男装", (brands.Results["Response"] as QueryBrandRecommandInfoListResponse).BrandRecommandInfoList.Single().Company);
             var hot = IndexModule.getClassShop(new QueryRecommandInfoListRequest { MType = 0 });
             Assert.Contains(hot.WaresRecommandInfoList, w => w.Title == "热门推荐的商品" && w.Mtype == 3);
+        }
+
+        [Fact]
+        public void DistributorAppliesAndSupplierApproves()
+        {
+            Logon("shop_sup1");
+            Add("分销测试的商品", 80);
+            Logon("shop_dis1");
+
+            // ApplyOfficialRecommandList: the wares others sell, then the application (both through OneKeyUpModule)
+            var offered = OneKeyUpModule.GetOfficialRecommendedWaresList(new GetOfficialRecommendedWaresListRequest { SupplierName = "shop_sup1", PageIndex = 1, PageSize = 20 });
+            WaresInfo ware = offered.WaresInfoListPage.Single().waresInfo;
+            Assert.Equal("shop_sup1", ware.Owner);
+            var apply = new ApplyForDistributionRequest();
+            apply.ApplyForDistributionList.Add(new ApplyForDistributionInfo { WaresId = ware.WaresId, WaresName = ware.Title, SupplierName = ware.Owner, PurchasePrice = ware.InPrice, SalePrice = ware.OutPrice });
+            Assert.Equal(new[] { ware.WaresId }, OneKeyUpModule.ApplyForDistribution(apply).waresIdList);
+
+            // ApplyOnOfficialRecommandList
+            var mine = Jobs.Run(AppDefinition.MODULE_SHOP, BusinessDefines.ACTION_SEARCHONAPPLYOFFICIAL, new Dictionary<string, object> { { BusinessParameters.PARA_SHOP_CLASS, new GetDistributionDetailListRequest { PageIndex = 1, PageSize = 20 } } });
+            Assert.Equal(ApproveStatus.WAITCHECK, (mine.Results["Shop.SearchOnApplyOfficial.Response"] as GetDistributionDetailListResponse).DistributionDetailList.Single().DistributionStatus);
+
+            // SupplierApplyRecommandList, ShowSupplierShopDetailList's approval, SupplierApplyResultList
+            StartJobsTests.Logon("shop_sup1", "secret1");
+            var applied = Jobs.Run("SHOP", "SEARCHSUPPLIERSHOP", new Dictionary<string, object> { { "QueryCondition", new GetDistributionListRequest { Status = ApproveStatus.WAITCHECK, PageIndex = 1, PageSize = 20 } } });
+            var byDistributor = (applied.Results["GetDistributionListResponse"] as GetDistributionListResponse).DistributionList.Single();
+            Assert.Equal("shop_dis1", byDistributor.DistributorName);
+            var detail = byDistributor.DistributionDetailInfoList.Single();
+            OneKeyUpModule.ApproveDistribution(new ApproveDistributionRequest { DistributionDetailsIds = detail.ID.ToString(), ApproveStatus = ApproveStatus.APPROVED_OK, Remark = "" });
+            var approved = Jobs.Run("SHOP", "SEARCHSUPPLIERAPPLYRESULT", new Dictionary<string, object> { { "request", new GetDistributionedWaresListRequest { PageIndex = 1, PageSize = 20 } } });
+            var result = (approved.Results["response"] as GetDistributionedWaresListResponse).DistributionedWaresInfoList.Single();
+            Assert.Equal("分销测试的商品", result.WaresName);
+            Assert.Equal("shop_dis1", result.DistributorName);
         }
 
         [Fact]

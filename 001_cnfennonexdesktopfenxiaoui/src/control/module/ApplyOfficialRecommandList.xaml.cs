@@ -51,7 +51,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <param name="arg"></param>
         [BusinessEventHandler(
           "SHOP",
-          "SEARCHAPPLYOFFICIAL",
+          "SEARCH",
           typeof(cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs), "业务模块执行错误")]
         public void SEARCHAPPLYOFFICIAL_ExceptionHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs args)
         {
@@ -79,7 +79,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <param name="arg"></param>
         [BusinessEventHandler(
           "SHOP",
-          "SEARCHAPPLYOFFICIAL",
+          "SEARCH",
           typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void SEARCHAPPLYOFFICIAL_ExecutedHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs args)
         {
@@ -144,7 +144,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <param name="sender"></param>
         /// <param name="arg"></param>
         [BusinessEventHandler(
-          "SHOP", "SEARCHAPPLYOFFICIAL",
+          "SHOP", "SEARCH",
           typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void SEARCHAPPLYOFFICIAL_ExecuteHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs args)
         {
@@ -270,7 +270,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             paramarter.Add("SEARCHAPPLYOFFICIAL", request);
             // The result comes back through the SEARCHAPPLYOFFICIAL handlers above, keyed by this
             // same name.
-            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute("SHOP", "SEARCHAPPLYOFFICIAL", paramarter, this);
+            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute("SHOP", "SEARCH", paramarter, this);
         }
 
         private void TextBlock_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -338,7 +338,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 // waresIdList holds the IDs accepted for recommendation. When it is empty, none
                 // were accepted, and the message suggests they were already reviewed.
-                ApplyForDistributionResponse resp = WSAgent.Invoke(RequestType.ApplyForDistribition.Name, req) as ApplyForDistributionResponse;
+                ApplyForDistributionResponse resp = OneKeyUpModule.ApplyForDistribution(req);
                 if (resp.waresIdList.Count > 0)
                 {
                     onLineShopToTaobao(resp.waresIdList, toApplyOfficialList.Count);
@@ -416,7 +416,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     // becomes "A,B". The list is never empty here because the caller only comes
                     // here when waresIdList.Count > 0.
                     req.WaresIdStr = ids.Substring(0, ids.Length - 1);
-                    var resp = WSAgent.Invoke(RequestType.GetOfficialRecommendedWaresList.Name, req) as GetOfficialRecommendedWaresListResponse;
+                    var resp = OneKeyUpModule.GetOfficialRecommendedWaresList(req);
                     var listreq = resp.WaresInfoListPage;
                     if (listreq.Count > 0)
                     {

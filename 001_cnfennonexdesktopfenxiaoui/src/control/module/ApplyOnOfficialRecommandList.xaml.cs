@@ -415,13 +415,12 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                         UserName = BusinessEngine.Default.CurrentContext.UserName,
                         PageIndex = 1,
                         PageSize = 300,
-                        IsNeedWaresDetail = "Y",
+                        IsNeedWaresDetail = true,
                         WaresIdStr = waresIdStr.Substring(0, waresIdStr.Length - 1)
                     };
-                    RequestTypeStruct requestTypeStruct = RequestType.GetOfficialRecommendedWaresList;
                     // This call is synchronous, and its result list decides whether publishing
                     // starts.
-                    GetOfficialRecommendedWaresListResponse resp = WSAgent.Invoke(requestTypeStruct.Name, request) as GetOfficialRecommendedWaresListResponse;
+                    GetOfficialRecommendedWaresListResponse resp = OneKeyUpModule.GetOfficialRecommendedWaresList(request);
                     var shopitems = resp.WaresInfoListPage;
 
                     // An empty result means none of the selected ids matched a recommended ware.

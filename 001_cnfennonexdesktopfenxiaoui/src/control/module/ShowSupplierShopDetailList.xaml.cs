@@ -114,7 +114,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 // Any exception from the service call is shown as a failed operation.
                 try
                 {
-                    ApproveDistributionResponse distributionInfo = WSAgent.Invoke(RequestType.ApproveDistribution.Name, ap) as ApproveDistributionResponse;
+                    ApproveDistributionResponse distributionInfo = cn.fennonex.desktop.fenxiao.service.business.module.shop.OneKeyUpModule.ApproveDistribution(ap);
                     helper.showMsg("操作成功!", "提示", progressCycle, true);
                     // Setting DialogResult closes a window opened with ShowDialog and tells the
                     // caller the decision was saved.

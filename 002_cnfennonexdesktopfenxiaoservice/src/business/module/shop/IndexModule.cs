@@ -45,7 +45,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
         /// Runs SHOP/module through the engine and waits for its executed event; a failed run (the
         /// module's exception event, or an error status) throws with the reason.
         /// </summary>
-        private static IDictionary<string, object> Run(string module, IDictionary<string, object> parameters)
+        internal static IDictionary<string, object> Run(string module, IDictionary<string, object> parameters)
         {
             BusinessEngine engine = BusinessEngine.Default;
             if (!engine.IsExistModule("SHOP", module))

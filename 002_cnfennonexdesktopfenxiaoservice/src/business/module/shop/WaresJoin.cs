@@ -17,7 +17,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
     /// </summary>
     internal static class WaresJoin
     {
-        /// <summary>服务器一页的商品数（cn.fennonex.api.itemsearch 不传页大小）</summary>
+        /// <summary>服务器一页的默认商品数</summary>
         public const int PageSize = 20;
 
         /// <summary>SEARCH 的契约请求：按条件、按类别、用户自己的商品、用户全部商品</summary>
@@ -27,12 +27,14 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             var category = p.GetValueOrDefault("QueryWaresListByCategoryRequest", null) as QueryWaresListByCategoryRequest;
             var own = p.GetValueOrDefault("QUERYUSERWARESLIST_REQUEST", null) as QueryUserWaresListRequest;
             var all = p.GetValueOrDefault("request", null) as QueryWaresFullInfoListRequest;
-            if (condition == null && category == null && own == null && all == null)
+            var official = p.GetValueOrDefault("SEARCHAPPLYOFFICIAL", null) as GetOfficialRecommendedWaresListRequest;
+            if (condition == null && category == null && own == null && all == null && official == null)
             {
                 return;
             }
             p["cid"] = -1;
             p["page_no"] = -1;
+            p["page_size"] = -1;
             p["shelves"] = -1;
             p["examine"] = -1;
             p["reason"] = -1;
@@ -50,6 +52,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                 p["city"] = Blank(condition.City);
                 p["orderby"] = Blank(condition.OrderBy);
                 p["page_no"] = condition.PageNo;
+                p["page_size"] = condition.PageSize;
             }
             if (category != null)
             {
@@ -57,6 +60,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                 p["shelves"] = 1;
                 p["examine"] = 2;
                 p["page_no"] = category.PageNo;
+                p["page_size"] = category.PageSize;
             }
             if (own != null)
             {
@@ -66,18 +70,29 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                 p["cid"] = own.Category > 0 ? own.Category : -1;
                 p["shelves"] = own.ShelvesStatus;
                 p["page_no"] = own.PageNo;
+                p["page_size"] = own.PageSize;
             }
             if (all != null)
             {
                 p["owner"] = context.UserName;
-                p["shelves"] = all.ShelvesStatus == 0 || all.ShelvesStatus == 1 ? all.ShelvesStatus : -1;
+                p["shelves"] = all.ShelvesStatus == 2 ? 1 : all.ShelvesStatus == 1 ? 0 : -1;
+            }
+            if (official != null)
+            {
+                // Paged here, not by the server: the user's own items and the ids not asked for are left out first.
+                p["owner"] = Blank(official.SupplierName);
+                p["title"] = Blank(official.WaresName);
+                p["cid"] = official.Category > 0 ? official.Category : -1;
+                p["shelves"] = 1;
+                p["examine"] = 2;
             }
         }
 
         /// <summary>Adds the contract results that the SEARCH callers read, beside the module's own fields.</summary>
         public static void AddSearchResults(IDictionary<string, object> p, Context context, IDictionary<string, object> results, IEnumerable<ShopItem> items, int total)
         {
-            List<WaresSummaryInfo> list = (items ?? Enumerable.Empty<ShopItem>()).Select(i => ToSummary(i, context, total)).ToList();
+            int pageSize = p.GetValueOrDefault("page_size", -1) is int && (int)p["page_size"] > 0 ? (int)p["page_size"] : PageSize;
+            List<WaresSummaryInfo> list = (items ?? Enumerable.Empty<ShopItem>()).Select(i => ToSummary(i, context, total, pageSize)).ToList();
             if (p.ContainsKey("QueryWarseByConditionListRequest") || p.ContainsKey("QueryWaresListByCategoryRequest"))
             {
                 results["QueryWarseByConditionListResponse"] = new QueryWarseByConditionListResponse { WaresInfoList = list };
@@ -90,6 +105,20 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             if (p.GetValueOrDefault("request", null) is QueryWaresFullInfoListRequest)
             {
                 results["response"] = new QueryWaresFullInfoListResponse { WaresFullInfoList = (items ?? Enumerable.Empty<ShopItem>()).Select(i => ToFullInfo(i, context)).ToList() };
+            }
+            var official = p.GetValueOrDefault("SEARCHAPPLYOFFICIAL", null) as GetOfficialRecommendedWaresListRequest;
+            if (official != null)
+            {
+                string[] wids = (official.WaresIdStr ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                List<WaresWithTemplateInfo> found = (items ?? Enumerable.Empty<ShopItem>())
+                    .Where(i => i.Owner != context.UserId && (wids.Length == 0 || wids.Contains(i.WId)) && (official.CategoryII <= 0 || i.SubClass == official.CategoryII))
+                    .Select(i => new WaresWithTemplateInfo { waresInfo = ToWaresInfo(i, context) }).ToList();
+                found.ForEach(w => { w.RecordCount = found.Count; w.PageCount = (found.Count + official.PageSize - 1) / Math.Max(official.PageSize, 1); });
+                results["SEARCHAPPLYOFFICIAL"] = new GetOfficialRecommendedWaresListResponse
+                {
+                    WaresInfoListPage = wids.Length > 0 ? found : found.Skip((Math.Max(official.PageIndex, 1) - 1) * official.PageSize).Take(official.PageSize).ToList(),
+                    PageCount = found.Count == 0 ? 0 : found[0].PageCount
+                };
             }
         }
 
@@ -123,7 +152,16 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             return new BrandRecommandInfo { Company = b.Company, UserName = b.UserName, ImageUrl = b.Image, Mtype = mtype };
         }
 
-        public static WaresSummaryInfo ToSummary(ShopItem i, Context context, int total)
+        public static WaresInfo ToWaresInfo(ShopItem i, Context context)
+        {
+            return new WaresInfo
+            {
+                WaresId = i.WId, Title = i.Title, Owner = OwnerName(i.Owner, context), InPrice = i.InPrice, OutPrice = i.OutPrice, Stock = i.Num, ImageUrl = i.Image,
+                Province = i.Province, City = i.City, ShipType = i.PostType, ShipFee = i.PostFee, Category = i.Cid, CategoryOne = i.SubClass, Description = i.Desc
+            };
+        }
+
+        public static WaresSummaryInfo ToSummary(ShopItem i, Context context, int total, int pageSize)
         {
             return new WaresSummaryInfo
             {
@@ -138,7 +176,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                 ShelvesStatus = i.Shelves,
                 Examine = i.Examine,
                 RecordCount = total,
-                PageCount = (total + PageSize - 1) / PageSize
+                PageCount = (total + pageSize - 1) / pageSize
             };
         }
 

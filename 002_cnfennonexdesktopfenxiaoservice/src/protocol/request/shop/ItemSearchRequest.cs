@@ -166,5 +166,11 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.shop
 
         [MireVoRequestParameter("orderby", typeof(string), 1, 10, "{0}", AllowNull = true, CheckSkip = true)]
         public string OrderBy { get; set; }
+
+        /// <summary>
+        /// 每页条数；-1 不发送（服务器默认 20）
+        /// </summary>
+        [MireVoRequestParameter("page_size", typeof(int), 1, 4, "{0}", Int32Null = -1)]
+        public int PageSize { get; set; }
     }
 }

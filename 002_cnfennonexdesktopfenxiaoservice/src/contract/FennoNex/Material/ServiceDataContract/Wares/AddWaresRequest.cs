@@ -27,5 +27,11 @@ namespace FennoNex.Material.ServiceDataContract.Wares
         public int CategoryTwo { get; set; }
         public int CategoryThree { get; set; }
         public List<WaresSkuInfo> WaresSkuList { get; set; } = new List<WaresSkuInfo>();
+        public string OuterId { get; set; }
+        public string PropIdStrs { get; set; }
+        public string InputPropIdStrs { get; set; }
+        public string InputPropStrs { get; set; }
+        public string InputPropAliasStrs { get; set; }
+        public string TaobaoWaresId { get; set; }
     }
 }

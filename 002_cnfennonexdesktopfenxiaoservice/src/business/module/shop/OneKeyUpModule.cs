@@ -1,0 +1,44 @@
+namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using FennoNex.Material.DomainModule.Wares;
+    using FennoNex.Material.ServiceDataContract.Wares;
+
+    /// <summary>
+    /// 分销的同步调用：经引擎运行商品块的分销模块（SEARCHSUPPLIERSHOP、APPLYDISTRIBUTION、APPROVEDISTRIBUTION、SEARCH），等待其执行结束后返回
+    /// </summary>
+    public static class OneKeyUpModule
+    {
+        /// <summary>
+        /// 收到的分销申请逐条列出（type 0：按分销商店铺名称 shopName 查询；state 为审核状态，空为全部），分页并给出总页数与总条数
+        /// </summary>
+        public static List<DistributionDetailInfo> getFXShopList(int type, string shopName, string state, int pageNo, int pageSize, ref int totalPage, ref int totalSize)
+        {
+            var condition = new GetDistributionListRequest { DistributorName = shopName, Status = state, PageIndex = 0, PageSize = 0 };
+            var results = IndexModule.Run("SEARCHSUPPLIERSHOP", new Dictionary<string, object> { { "QueryCondition", condition } });
+            var all = (results["GetDistributionListResponse"] as GetDistributionListResponse).DistributionList.SelectMany(d => d.DistributionDetailInfoList).ToList();
+            totalSize = all.Count;
+            totalPage = DistJoin.Pages(all.Count, pageSize);
+            return DistJoin.Page(all, pageNo, pageSize).ToList();
+        }
+
+        /// <summary>申请分销商品（APPLYDISTRIBUTION）；失败时抛出异常</summary>
+        public static ApplyForDistributionResponse ApplyForDistribution(ApplyForDistributionRequest request)
+        {
+            return IndexModule.Run("APPLYDISTRIBUTION", new Dictionary<string, object> { { "request", request } })["response"] as ApplyForDistributionResponse;
+        }
+
+        /// <summary>可申请分销的商品（SEARCH）；失败时抛出异常</summary>
+        public static GetOfficialRecommendedWaresListResponse GetOfficialRecommendedWaresList(GetOfficialRecommendedWaresListRequest request)
+        {
+            return IndexModule.Run("SEARCH", new Dictionary<string, object> { { "SEARCHAPPLYOFFICIAL", request } })["SEARCHAPPLYOFFICIAL"] as GetOfficialRecommendedWaresListResponse;
+        }
+
+        /// <summary>审核分销申请（APPROVEDISTRIBUTION）；失败时抛出异常</summary>
+        public static ApproveDistributionResponse ApproveDistribution(ApproveDistributionRequest request)
+        {
+            return IndexModule.Run("APPROVEDISTRIBUTION", new Dictionary<string, object> { { "request", request } })["response"] as ApproveDistributionResponse;
+        }
+    }
+}
