@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using cn.fennonex.desktop.fenxiao.lib;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control
 {

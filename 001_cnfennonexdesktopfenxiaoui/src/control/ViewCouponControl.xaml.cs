@@ -1,7 +1,6 @@
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using cn.fennonex.desktop.fenxiao.service.synchronization;
 using FennoNex.Material.DomainModule;
 using FennoNex.Material.ServiceDataContract.User;
 using FennoNex.Material.ServiceDataContract;
@@ -50,7 +49,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             Dispatcher.BeginInvoke(
                   new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)
                   {
-                      GetCouponListResponse rsp = arg.Results[CommBusiness.getCoupnonList_key] as GetCouponListResponse;
+                      GetCouponListResponse rsp = arg.Results[BusinessFieldName.SERVICE_RESPONSE] as GetCouponListResponse;
                       this.IsEnabled = true;
                       this.comboCouponCode.ToolTip = null;
                       this.comboCouponCode.ItemsSource = new ObservableCollection<CouponInfo>(rsp.CouponList);
@@ -121,9 +120,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 req.Token = BusinessEngine.Default.CurrentContext.Token;
                 req.UserName = BusinessEngine.Default.CurrentContext.UserName;
                 // The executed handler reads the response under this same key.
-                dic.Add(CommBusiness.getCoupnonList_key, req);
+                dic.Add(BusinessFactor.SERVICE_INPUT, req);
                 //异步执行获取优惠券列表数据
-                BusinessEngine.Default.Execute(ConstBusiness.Module_User, ConstBusiness.ID_User_ViewCoupon, dic, null);
+                BusinessEngine.Default.Execute("USER", "VIEWCOUPON", dic, null);
             }
         }
     }

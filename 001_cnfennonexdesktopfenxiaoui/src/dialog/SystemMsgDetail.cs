@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using cn.fennonex.desktop.fenxiao.global.KeysForWcf;
-using cn.fennonex.desktop.fenxiao.service.wcf.user;
 using cn.fennonex.desktop.fenxiao.common;
-using ejPlugin.border;
-using ejConsole;
 using System.Windows.Threading;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog

@@ -64,7 +64,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
             QueryUserInfoRequest queryUserInfoRequest = new QueryUserInfoRequest();
             parameters.Add("getRequest", queryUserInfoRequest);
 
-            BusinessEngine.Default.Execute("USER", "UPGIF", parameters, null);
+            BusinessEngine.Default.Execute("USER", "FXLWVWLUP", parameters, null);
         }
 
         [BusinessEventHandler("USER", "QUERYINFO", typeof(BusinessExceptionEventArgs), "获取用户信息错误")]
@@ -205,11 +205,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 parameters.Add("updateRequest", request);
 
-                BusinessEngine.Default.Execute("USER", "UPFXGHLEVEL", parameters, this);
+                BusinessEngine.Default.Execute("USER", "FXLWVWLUP", parameters, this);
             }
         }
 
-        [BusinessEventHandler("USER", "UPFXGHLEVEL", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [BusinessEventHandler("USER", "FXLWVWLUP", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void NOT_BIND_UP_ExecuteHandler(Object sender, BusinessModuleExecuteEventArgs args)
         {
             if (args.CurrentExecutor == this)
@@ -222,7 +222,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
             }
         }
 
-        [BusinessEventHandler("USER", "UPFXGHLEVEL", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [BusinessEventHandler("USER", "FXLWVWLUP", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void NOT_BIND_UP_ExecutedHandler(Object sender, BusinessModuleExecutedEventArgs args)
         {
             if (args.CurrentExecutor == this)
@@ -246,7 +246,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
             }
         }
 
-        [BusinessEventHandler("USER", "UPFXGHLEVEL", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        [BusinessEventHandler("USER", "FXLWVWLUP", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void NOT_BIND_UP_ExceptionHandler(Object sender, BusinessExceptionEventArgs args)
         {
             if (args.CurrentExecutor == this)

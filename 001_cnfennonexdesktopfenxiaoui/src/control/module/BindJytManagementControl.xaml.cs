@@ -25,7 +25,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		/// <summary>
 		/// 业务执行出现异常信息。
 		/// </summary>
-		[BusinessEventHandler("USER", "JBBINDJYT", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+		[BusinessEventHandler("USER", "JBACTIVEJYT", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
 		public void USER_JBBINDJYT_ExceptionHandler(object sender, BusinessExceptionEventArgs args)
 		{
 			// These handlers touch UI elements, so the work is marshalled onto this control's
@@ -46,7 +46,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		/// <summary>
 		/// 业务执行完成事件，这是业务模块执行正常完成的情况下触发的。
 		/// </summary>
-		[BusinessEventHandler("USER", "JBBINDJYT", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+		[BusinessEventHandler("USER", "JBACTIVEJYT", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
 		public void USER_JBBINDJYT_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
 		{
 			this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -63,7 +63,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		/// <summary>
 		/// 业务模块开始执行
 		/// </summary>
-		[BusinessEventHandler("USER", "JBBINDJYT", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+		[BusinessEventHandler("USER", "JBACTIVEJYT", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
 		public void USER_JBBINDJYT_ExecuteHandler(object sender, BusinessModuleExecuteEventArgs args)
 		{
 			this.Dispatcher.BeginInvoke(new BusinessModuleExecuteDelegate(delegate(object obj, BusinessModuleExecuteEventArgs arg)
@@ -93,7 +93,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 				// The module reads the request under the key "Request".
 				objectDictionary.Add("Request", bindReq);
 				// Passing this as executor lets the handlers above recognise their own call.
-				BusinessEngine.Default.Execute(BusinessModule.User, BusinessEventName.User_JBBINDJYT, objectDictionary, this);
+				BusinessEngine.Default.Execute("USER", "JBACTIVEJYT", objectDictionary, this);
 			}
 		}
 

@@ -166,7 +166,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             if (arg.CurrentExecutor == this)
             {
-                JpayMessageBoxBig win = new JpayMessageBoxBig();
+                FennonexMessageBoxBig win = new FennonexMessageBoxBig();
                 win.Title = "优惠券";
                 win.Message = string.Format("优惠券记录读取错误： {0}", arg.TraceException.Message);
                 if (win.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))

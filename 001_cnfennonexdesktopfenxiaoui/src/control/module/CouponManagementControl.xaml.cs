@@ -103,7 +103,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             // Only a Success result reads the coupon list; any other result shows the error dialog
             // instead.
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {

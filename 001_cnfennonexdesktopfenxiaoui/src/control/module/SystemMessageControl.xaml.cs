@@ -5,6 +5,8 @@ using System.Windows.Controls;
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service;
 using cn.fennonex.desktop.fenxiao.service.business;
+using cn.fennonex.desktop.fenxiao.service.business.module;
+using System.Collections.Generic;
 using FennoNex.Material.ServiceDataContract;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control.module
@@ -12,7 +14,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
     /// <summary>
     /// SystemMessageControl.xaml 的交互逻辑
     /// </summary>
-    public partial class SysteSendMsg : Window
+    public partial class SysteSendMsg : Window, IBusinessEventHandler
     {
         /// <summary>
         /// Shared helper used to show the result dialog after a send.
@@ -22,6 +24,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         public SysteSendMsg()
         {            
             InitializeComponent();
+            BusinessEngine.Default.AutoAttachHandler(this);
         }
 
         /*
@@ -40,15 +43,28 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             request.PMsgID = int.Parse(mgsid.Content.ToString());
             request.PersonalReceivers = receiveName.Content.ToString();
  
-            SendMessagesResponse response = WSAgent.Invoke(RequestType.SendMessages.Name, request) as SendMessagesResponse;
+            var parameter = new Dictionary<string, object>();
+            parameter.Add(BusinessFactor.SERVICE_INPUT, request);
+            BusinessEngine.Default.Execute("USER", "SENDMESSAGES", parameter, this);
+        }
 
-            // A null response shows nothing, so the user gets no message when the call yields no
-            // SendMessagesResponse.
-            if (response != null)
+        [BusinessEventHandler("USER", "SENDMESSAGES", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        public void SENDMESSAGES_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
+        {
+            this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
             {
-                helper.showMsg("提示", "短信发送成功", true);
-            }
+                // Only a sent message is reported; a call that yields no SendMessagesResponse
+                // shows nothing.
+                if (arg.CurrentExecutor == this && arg.Results.GetValueOrDefault(BusinessFieldName.SERVICE_RESPONSE, null) is SendMessagesResponse)
+                {
+                    helper.showMsg("提示", "短信发送成功", true);
+                }
+            }), sender, args);
+        }
 
+        public void DeatchHandlers()
+        {
+            BusinessEngine.Default.AutoDetachHandler(this);
         }
 
         private void visualStateButton2_Click(object sender, RoutedEventArgs e)

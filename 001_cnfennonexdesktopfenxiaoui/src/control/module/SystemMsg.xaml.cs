@@ -6,11 +6,10 @@ using cn.fennonex.desktop.fenxiao.service.business;
 using System.Windows;
 using System.Windows.Input;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using JPay.Material.ServiceDataContract;
-using JPay.Material.DomainModule.Member;
-using JPay.Material.ServiceDataContract.Member;
+using FennoNex.Material.ServiceDataContract;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using cn.fennonex.desktop.fenxiao.ui.dialog;
 using JPay.Material.DomainModule.Message;
 using JPay.Material.ServiceDataContract.Message;
 
@@ -61,9 +60,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     }
                     else
                     {
-                        SystemMsgDetail sd = new SystemMsgDetail();
-
-
                           var request = new GetMessageDetailRequest();
 
                           request.MsgID = msg.MsgID;
@@ -72,42 +68,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                           request.Token = BusinessEngine.Default.CurrentContext.Token;
                           request.UserName = BusinessEngine.Default.CurrentContext.UserName;
 
-                        try
-                         {
-                             var response = WSAgent.Invoke(RequestType.GetMessageDetail.Name, request) as GetMessageDetailResponse;
-                             sd.webBrowser1.Document = response.Content;
-
-                             sd.receiveName.Content = msg.Sender;
-                             sd.status.Content = msg.HasReadName;
-                             sd.msgTitle.Content = msg.Title;
-                             sd.sendtime.Content = msg.EffectDate.ToString("yyyy-MM-dd");
-                             sd.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
-                             sd.ResizeMode = System.Windows.ResizeMode.CanMinimize;
-                             if (sd.ShowDialog(System.Windows.Window.GetWindow(this), false, false) == true)
-                             {
-
-                             }
-
-                             // Marks the row read locally after the dialog closes, so no reload is
-                             // needed. This loop is never reached if the detail fetch threw.
-                             foreach (var item in this.dataGridOnOfferShopItemList.Items)
-                             {
-                                 if ((item as MessageInfo).MsgID == msg.MsgID && (item as MessageInfo).HasReadName == "未阅读")
-                                 {
-                                     (item as MessageInfo).HasReadName = "已阅读";
-                                     (item as MessageInfo).HasRead = "2";
-                                 }
-                             }
-                             // Redraws the rows so the changed status text shows.
-                             dataGridOnOfferShopItemList.Items.Refresh();
-
-                         }
-                         catch (Exception ex)
-                         {
-                             helper.showMsg("系统消息", ex.Message + ";请重试!", false);
-                         }
-
-
+                          var parameter = new Dictionary<string, object>();
+                          parameter.Add(BusinessFactor.SERVICE_INPUT, request);
+                          BusinessEngine.Default.Execute("USER", "GETMESSAGEDETAIL", parameter, this);
                     }
 
                 }
@@ -115,12 +78,80 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             }
         }
 
+        [BusinessEventHandlerAttribute("USER", "GETMESSAGEDETAIL", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        public void GETMESSAGEDETAIL_ExceptionHandler(object sender, BusinessExceptionEventArgs args)
+        {
+            this.Dispatcher.BeginInvoke(new BusinessExceptionDelegate((obj, arg) =>
+            {
+                if (arg.CurrentExecutor == this)
+                {
+                    helper.showMsg("系统消息", arg.TraceException.Message + ";请重试!", false);
+                }
+            }), sender, args);
+        }
+
+        [BusinessEventHandlerAttribute("USER", "GETMESSAGEDETAIL", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        public void GETMESSAGEDETAIL_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
+        {
+            this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
+            {
+                if (arg.CurrentExecutor == this)
+                {
+                    if (!arg.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
+                    {
+                        helper.showMsg("系统消息", arg.Results["statusinfo"] + ";请重试!", false);
+                        return;
+                    }
+                    int msgId = (arg.Parameters[BusinessFactor.SERVICE_INPUT] as GetMessageDetailRequest).MsgID;
+                    MessageInfo msg = null;
+                    foreach (var item in this.dataGridOnOfferShopItemList.Items)
+                    {
+                        if ((item as MessageInfo).MsgID == msgId)
+                        {
+                            msg = item as MessageInfo;
+                        }
+                    }
+                    if (msg == null)
+                    {
+                        return;
+                    }
+                    SystemMsgDetail sd = new SystemMsgDetail();
+                    var response = arg.Results[BusinessFieldName.SERVICE_RESPONSE] as GetMessageDetailResponse;
+                    sd.webBrowser1.Document = response.Content;
+
+                    sd.receiveName.Content = msg.Sender;
+                    sd.status.Content = msg.HasReadName;
+                    sd.msgTitle.Content = msg.Title;
+                    sd.sendtime.Content = msg.EffectDate.ToString("yyyy-MM-dd");
+                    sd.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+                    sd.ResizeMode = System.Windows.ResizeMode.CanMinimize;
+                    if (sd.ShowDialog(System.Windows.Window.GetWindow(this), false, false) == true)
+                    {
+
+                    }
+
+                    // Marks the row read locally after the dialog closes, so no reload is
+                    // needed. This loop is never reached if the detail fetch failed.
+                    foreach (var item in this.dataGridOnOfferShopItemList.Items)
+                    {
+                        if ((item as MessageInfo).MsgID == msg.MsgID && (item as MessageInfo).HasReadName == "未阅读")
+                        {
+                            (item as MessageInfo).HasReadName = "已阅读";
+                            (item as MessageInfo).HasRead = "2";
+                        }
+                    }
+                    // Redraws the rows so the changed status text shows.
+                    dataGridOnOfferShopItemList.Items.Refresh();
+                }
+            }), sender, args);
+        }
+
         private void Serach_Click(object sender, RoutedEventArgs e)
         {
             bind(1);
         }
 
-        [BusinessEventHandlerAttribute(BusinessModule.USER, BusinessExecuteResult.GETSYSTEMMSG, typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        [BusinessEventHandlerAttribute("USER", "GETSYSTEMMSG", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void GETSYSTEMMSG_ExceptionHandler(object sender, BusinessExceptionEventArgs args)
         {
 
@@ -139,7 +170,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             }), sender, args);
 
         }
-        [BusinessEventHandlerAttribute(BusinessModule.USER, BusinessExecuteResult.GETSYSTEMMSG, typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [BusinessEventHandlerAttribute("USER", "GETSYSTEMMSG", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void GETSYSTEMMSG_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
             this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
@@ -211,7 +242,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 }
             }), sender, args);
         }
-        [BusinessEventHandlerAttribute(BusinessModule.USER, BusinessExecuteResult.GETSYSTEMMSG, typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [BusinessEventHandlerAttribute("USER", "GETSYSTEMMSG", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void GETSYSTEMMSG_ExecuteHandler(object sender, BusinessModuleExecuteEventArgs args)
         {
             this.Dispatcher.BeginInvoke(new BusinessModuleExecuteDelegate((obj, arg) =>
@@ -254,8 +285,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 Title = this.msgtitle.Text.Trim(),
             };
             var parameter = new Dictionary<string, object>();
-            parameter.Add(JPay.Material.ServiceDataContract.BusinessConst.REQUESTENTITY_NAME, request);
-            BusinessEngine.Default.Execute(BusinessModule.USER, BusinessExecuteResult.GETSYSTEMMSG, parameter, this);
+            parameter.Add(BusinessFactor.SERVICE_INPUT, request);
+            BusinessEngine.Default.Execute("USER", "GETSYSTEMMSG", parameter, this);
         }
 
 

@@ -9,6 +9,7 @@ using cn.fennonex.desktop.fenxiao.service.utils;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 using cn.fennonex.desktop.fenxiao.common;
 using FennoNex.Material.DomainModule;
+using FennoNex.Material.ServiceDataContract;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control.module
 {
@@ -61,14 +62,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                               "业务模块执行结束")]
         public void USER_QUERYINFO_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Succeeded))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(
                     object obj,
                     BusinessModuleExecutedEventArgs arg)
                 {
                     //更新数据
-                    UserInfo userInfo = arg.Results["USER_QUERYINFO_RESULTS"] as UserInfo;
+                    UserInfo userInfo = arg.Results["USERINFO"] as UserInfo;
                     bindInfo(userInfo.TaobaoName, userInfo.PaipaiName, userInfo.Tbcount, userInfo.Ppcount);
                     this.IsEnabled = true;
                     //隐藏进度条
@@ -109,7 +110,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
 
             // 绑定或换绑为淘宝会员名
-            if (visualStateButtonTaoBaoChangeConfirm.Content.Equals("立即绑定"))
+            if (visualStateButtonTaoBaoChangeConfirm.Content.Equals("立即绑定") || visualStateButtonTaoBaoChangeConfirm.Content.Equals("立即换绑"))
             {
                 RequestTaoBaoSessionDialog dialog = new RequestTaoBaoSessionDialog(true);
                 if (dialog.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
@@ -129,8 +130,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                         request.Token = BusinessEngine.Default.CurrentContext.Token;
                         request.UserName = BusinessEngine.Default.CurrentContext.User.UserName;
                         Dictionary<string, object> dic = new Dictionary<string, object>();
-                        dic.Add(BusinessModuleConfig.USER_BINDTBPP_REQUEST, request);
-                        BusinessEngine.Default.Execute(BusinessModuleConfig.USER, BusinessModuleConfig.USER_BINDTBPP, dic, this);
+                        dic.Add(BusinessFactor.SERVICE_INPUT, request);
+                        BusinessEngine.Default.Execute("USER", "BINDTBPP", dic, this);
                         LogHelper.WriteTraceLog("TaoBaoPaiPaiManagementControl",
                                                 "visualStateButtonTaoBaoChangeConfirm_Click",
                                                 "绑定淘宝会员名",
@@ -157,8 +158,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     request.Paypwd = GlobalHelper.GetMd5Str(buydialog.PayPassword.Trim());
                     request.Token = BusinessEngine.Default.CurrentContext.Token;
                     request.UserName = BusinessEngine.Default.CurrentContext.User.UserName;
-                    dic.Add(BusinessModuleConfig.USER_BUYBUNTBPP_REQUEST, request);
-                    BusinessEngine.Default.Execute(BusinessModuleConfig.USER, BusinessModuleConfig.USER_BUYTBCOUNT, dic, this);
+                    dic.Add(BusinessFactor.SERVICE_INPUT, request);
+                    BusinessEngine.Default.Execute("USER", "BUYTBCOUNT", dic, this);
                 }
                 else
                 {
@@ -212,7 +213,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                               "业务模块执行结束")]
         public void USER_BINDTBPP_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Succeeded))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(
                     object obj,
@@ -225,9 +226,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
                     Dictionary<string, object> dic = new Dictionary<string, object>();
                     QueryUserInfoRequest request = new QueryUserInfoRequest();
-                    dic.Add(BusinessModuleConfig.USER_QUERYINFO_REQUEST, request);
+                    dic.Add(BusinessFactor.SERVICE_INPUT, request);
                     //需要在主线程上执行，确保进度条显示正确
-                    BusinessEngine.Default.Execute(BusinessModuleConfig.USER, BusinessModuleConfig.USER_QUERYINFO, dic, null);
+                    BusinessEngine.Default.Execute("USER", "QUERYINFO", dic, null);
 
                 }), sender, args);
             }
@@ -317,7 +318,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     object obj,
                     BusinessModuleExecutedEventArgs arg)
                 {
-                    if (arg.Result.Equals(BusinessModuleExecuteResult.Succeeded))
+                    if (arg.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
                     {
                         helper.showMsg("成功提示", "您已经成功购买！", progressCycle, true);
                         this.IsEnabled = true;
@@ -400,8 +401,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             bindInfo(BusinessEngine.Default.CurrentContext.User.TaobaoName,
                      BusinessEngine.Default.CurrentContext.User.PaipaiName,
-                     BusinessEngine.Default.CurrentContext.User.Tbcount,
-                     BusinessEngine.Default.CurrentContext.User.Ppcount);
+                     BusinessEngine.Default.CurrentContext.User.TbCount,
+                     BusinessEngine.Default.CurrentContext.User.PpCount);
         }
 
         #region 销毁注册

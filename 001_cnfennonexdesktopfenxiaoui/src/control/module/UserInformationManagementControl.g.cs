@@ -12,7 +12,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
     /// <summary>
     /// UserInformationManagementControl
     /// </summary>
-    public class UserInformationManagementControl : System.Windows.Controls.UserControl, IBusinessEventHandler, System.Windows.Markup.IComponentConnector {
+    public partial class UserInformationManagementControl : System.Windows.Controls.UserControl, IBusinessEventHandler {
         
         private cn.fennonex.desktop.fenxiao.common.GlobalHelper helper = new cn.fennonex.desktop.fenxiao.common.GlobalHelper();
         
@@ -24,111 +24,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
         
         private string userName = "";
         
-        #line 53 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxUserName;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 76 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxTrueName;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 95 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxIdCard;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 115 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxMobile;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 135 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxEmail;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 155 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxFunds;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 175 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxBindJytUserid;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 195 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxRegistDate;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 216 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxLastLogonDate;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 236 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxLastLogonIP;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 257 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox textBoxUserLevel;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 298 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.ProgressCycle progressCycle;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 307 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateButton buttonUpdateUserInfo;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 314 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateButton buttonReSetUserInfo;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 295 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-        internal global::cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox visualStateTextBoxUserID;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
         
         public UserInformationManagementControl() {
             InitializeComponent();
@@ -143,7 +38,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
         
         [BusinessEventHandler("USER", "QUERYINFO", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void USER_QUERYINFO_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args) {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success)) {
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS)) {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(OnQueryInfoSucceeded), sender, args);
             } else {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(OnQueryInfoFailed), sender, args);
@@ -162,7 +57,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
         
         [BusinessEventHandler("USER", "UPDATEINFO", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void USER_UPDATEINFO_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args) {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success)) {
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS)) {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(OnUpdateInfoSucceeded), sender, args);
             } else {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(OnUpdateInfoFailed), sender, args);
@@ -185,8 +80,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             request.Mobile = textBoxMobile.Text;
             request.Email = textBoxEmail.Text;
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            parameters.Add("", request);
-            BusinessEngine.Default.Execute("", "", parameters, null);
+            parameters.Add(FennoNex.Material.ServiceDataContract.BusinessFactor.SERVICE_INPUT, request);
+            BusinessEngine.Default.Execute("USER", "UPDATEINFO", parameters, null);
             string logMessage = "" + idcard + "" + textBoxIdCard.Text
                 + "" + mobile + "" + textBoxMobile.Text
                 + "" + email + "" + textBoxEmail.Text
@@ -200,9 +95,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
                 return;
             }
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            parameters.Add("", activeCodeDialog.ActiveCode);
-            parameters.Add("", activeCodeDialog.ActiveCodeType);
-            BusinessEngine.Default.Execute("", "", parameters, null);
+            parameters.Add("activecode", activeCodeDialog.ActiveCode);
+            parameters.Add("mtype", activeCodeDialog.ActiveCodeType);
+            BusinessEngine.Default.Execute("USER", "LEVELUP", parameters, null);
         }
         
         public void DeatchHandlers() {
@@ -215,89 +110,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             textBoxEmail.Rollback();
         }
         
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/MireVoStudio;component/ui/control/module/userinformationmanagementcontrol.xaml" +
-                    "", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\..\ui\control\module\UserInformationManagementControl.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            this.textBoxUserName = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 2:
-            this.textBoxTrueName = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 3:
-            this.textBoxIdCard = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 4:
-            this.textBoxMobile = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 5:
-            this.textBoxEmail = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 6:
-            this.textBoxFunds = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 7:
-            this.textBoxBindJytUserid = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 8:
-            this.textBoxRegistDate = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 9:
-            this.textBoxLastLogonDate = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 10:
-            this.textBoxLastLogonIP = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 11:
-            this.textBoxUserLevel = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            case 12:
-            this.progressCycle = ((cn.fennonex.desktop.fenxiao.ui.control.ProgressCycle)(target));
-            return;
-            case 13:
-            this.buttonUpdateUserInfo = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateButton)(target));
-            return;
-            case 14:
-            this.buttonReSetUserInfo = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateButton)(target));
-            return;
-            case 15:
-            this.visualStateTextBoxUserID = ((cn.fennonex.desktop.fenxiao.ui.control.VisualStateTextBox)(target));
-            return;
-            }
-            this._contentLoaded = true;
-        }
-        
         private void OnQueryInfoException(object sender, BusinessExceptionEventArgs arg) {
             progressCycle.Close();
             IsEnabled = false;
@@ -306,7 +118,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
         private void OnQueryInfoSucceeded(object sender, BusinessModuleExecutedEventArgs arg) {
             progressCycle.Close();
             IsEnabled = true;
-            JPay.Material.DomainModule.UserInfo userInfo = ((IDictionary<string, object>)arg.Results)[""] as JPay.Material.DomainModule.UserInfo;
+            FennoNex.Material.DomainModule.UserInfo userInfo = ((IDictionary<string, object>)arg.Results)["USERINFO"] as FennoNex.Material.DomainModule.UserInfo;
             mobile = userInfo.Mobile;
             email = userInfo.Email;
             idcard = userInfo.Idcard;
@@ -322,8 +134,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
                 textBoxIdCard.Style = Resources[""] as Style;
             }
             textBoxLastLogonIP.OrigialText = userInfo.Lastip;
-            textBoxRegistDate.OrigialText = ((DateTime?)userInfo.Addtime).GetValueOrDefault(DateTime.MinValue).ToString().Replace("", "");
-            textBoxLastLogonDate.OrigialText = ((DateTime?)userInfo.Lasttime).GetValueOrDefault(DateTime.MinValue).ToString().Replace("", "");
+            textBoxRegistDate.OrigialText = ((DateTime?)userInfo.Addtime).GetValueOrDefault(DateTime.MinValue).ToString();
+            textBoxLastLogonDate.OrigialText = ((DateTime?)userInfo.Lasttime).GetValueOrDefault(DateTime.MinValue).ToString();
             string levelText;
             switch (arg.CurrentContext.UserLevelInt) {
                 case 1:
@@ -359,33 +171,33 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
         }
         
         private void OnUpdateInfoException(object sender, BusinessExceptionEventArgs arg) {
-            cn.fennonex.desktop.fenxiao.ui.dialog.JpayMessageBoxBig messageBox = new cn.fennonex.desktop.fenxiao.ui.dialog.JpayMessageBoxBig();
+            cn.fennonex.desktop.fenxiao.ui.dialog.FennonexMessageBoxBig messageBox = new cn.fennonex.desktop.fenxiao.ui.dialog.FennonexMessageBoxBig();
             messageBox.Title = "";
             messageBox.Message = string.Format("", arg.TraceException.Message);
             StudioExtension.ShowDialog(messageBox, Window.GetWindow(this), false, false);
             IsEnabled = true;
             progressCycle.Close();
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            parameters.Add("", new JPay.Material.ServiceDataContract.User.QueryUserInfoRequest());
-            BusinessEngine.Default.Execute("", "", parameters, null);
+            parameters.Add(FennoNex.Material.ServiceDataContract.BusinessFactor.SERVICE_INPUT, new FennoNex.Material.ServiceDataContract.User.QueryUserInfoRequest());
+            BusinessEngine.Default.Execute("USER", "QUERYINFO", parameters, null);
         }
         
         private void OnUpdateInfoSucceeded(object sender, BusinessModuleExecutedEventArgs arg) {
             IsEnabled = true;
             progressCycle.Close();
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            parameters.Add("", new JPay.Material.ServiceDataContract.User.QueryUserInfoRequest());
-            BusinessEngine.Default.Execute("", "", parameters, null);
+            parameters.Add(FennoNex.Material.ServiceDataContract.BusinessFactor.SERVICE_INPUT, new FennoNex.Material.ServiceDataContract.User.QueryUserInfoRequest());
+            BusinessEngine.Default.Execute("USER", "QUERYINFO", parameters, null);
         }
         
         private void OnUpdateInfoFailed(object sender, BusinessModuleExecutedEventArgs arg) {
-            string failureMessage = string.Format("", ((IDictionary<string, object>)arg.Results)[""].ToString());
+            string failureMessage = string.Format("", ((IDictionary<string, object>)arg.Results)["statusinfo"].ToString());
             helper.showMsg("", failureMessage, progressCycle);
             IsEnabled = true;
             progressCycle.Close();
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            parameters.Add("", new JPay.Material.ServiceDataContract.User.QueryUserInfoRequest());
-            BusinessEngine.Default.Execute("", "", parameters, null);
+            parameters.Add(FennoNex.Material.ServiceDataContract.BusinessFactor.SERVICE_INPUT, new FennoNex.Material.ServiceDataContract.User.QueryUserInfoRequest());
+            BusinessEngine.Default.Execute("USER", "QUERYINFO", parameters, null);
         }
         
         private void OnUpdateInfoExecuting(object sender, BusinessModuleExecuteEventArgs arg) {

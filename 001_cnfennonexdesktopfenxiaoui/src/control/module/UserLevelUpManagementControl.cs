@@ -137,7 +137,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 					RefreshPageLayout();
 					// The executor is null, so this control's LEVELUP handlers ignore the events
 					// from this reload.
-					BusinessEngine.Default.Execute("USER_LOAD", "GetCurrentUser", (Dictionary<string, object>)BusinessEngine.EmptyParameters, null);
+					BusinessEngine.Default.Execute("USER", "QUERYINFO", (Dictionary<string, object>)BusinessEngine.EmptyParameters, null);
 					// Clearing the code raises TextChanged. For a normal user, the length becomes
 					// 0 and ValidateParameters disables the button again.
 					ClearTextBoxActiveCode();
@@ -181,7 +181,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		[BusinessEventHandler("USER", "QUERYINFO", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
 		public void USER_QUERYINFO_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
 		{
-			if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+			if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
 			{
 				this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((object obj, BusinessModuleExecutedEventArgs arg) =>
 				{

@@ -1,8 +1,4 @@
 using FennoNex.Common;
-using FennoNex.Common.DataSafty.Tea;
-using FennoNex.Common.Util;
-using FennoNex.Material.DomainModule.Subscriber.SingleSubscriber;
-using FennoNex.Material.ServiceDataContract.LoginOut;
 using FennoNex.Material.ServiceDataContract.User;
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.converter;
@@ -17,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Shapes;
-using FennoNex.Material.ServiceDataContract.Merchant;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control.module
 {
@@ -65,13 +60,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             UpdatePwdRequest request = new UpdatePwdRequest
             {
                 PwdType = this.radioButtonLogon.IsChecked.GetValueOrDefault(false) ? 1 : 2,
-                OldPwd = passwordBoxOld.Password.GetMd5Str(),
-                NewPwd = passwordBoxNew.Password.GetMd5Str(),
+                OldPwd = GlobalHelper.GetMd5Str(passwordBoxOld.Password),
+                NewPwd = GlobalHelper.GetMd5Str(passwordBoxNew.Password),
             };
 
             Parameters.Add("RequestBody", request);
 
-            BusinessEngine.Default.Execute(BUSINESS.UPDATEPWD, BUSINESS.UPDATEPWD_DESCRIPTION, Parameters, this);
+            BusinessEngine.Default.Execute("USER", "UPDATEPWD", Parameters, this);
 
             if (this.radioButtonLogon.IsChecked.GetValueOrDefault())
             {
@@ -101,7 +96,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("USER", "UPDATEPWD", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void USER_UPDATEPWD_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successful))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(UpdatedCallSuccessful), sender, args);
             }
@@ -139,7 +134,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("USER", "LOGOUT", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void USER_LOGOUT_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successful))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(OnLogOutSuccessful), sender, args);
             }
@@ -198,7 +193,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 if (MessageBox.Show("修改密码成功，是否要退出重新登录？", "询问你", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    BusinessEngine.Default.Execute(BUSINESS.LOGOUT, BUSINESS.LOGOUT_DESCRIPTION, BusinessEngine.EmptyParameters, null);
+                    BusinessEngine.Default.Execute("USER", "LOGOUT", BusinessEngine.EmptyParameters, null);
                 }
                 else
                 {
@@ -218,7 +213,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 FennonexMessageBox msgBox = new FennonexMessageBox()
                 {
                     Title = "修改密码操作失败",
-                    Message = string.Format("修改密码失败，系统返回的错误信息为：\r\n{0}", arg.Results[PUBLIC.ERROR_CODE]),
+                    Message = string.Format("修改密码失败，系统返回的错误信息为：\r\n{0}", arg.Results["statusinfo"]),
                 };
 
                 if (msgBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))

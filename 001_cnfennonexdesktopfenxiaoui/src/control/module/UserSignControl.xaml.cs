@@ -48,7 +48,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("SOFT", "SIGN", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void SOFT_SIGN_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            base.Dispatcher.BeginInvoke(args.Result.Equals(BusinessModuleExecuteResult.Success) ? ((BusinessModuleExecutedDelegate) ((obj, arg) => {
+            base.Dispatcher.BeginInvoke(args.Result.Equals(BusinessModuleExecuteResult.SUCCESS) ? ((BusinessModuleExecutedDelegate) ((obj, arg) => {
                 FennonexMessageBox box = new FennonexMessageBox {
                     Title = "签到结果",
                     ImgAddr = "../../../Resources/icons/yellow-tip50.png",
@@ -67,7 +67,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             })) : ((BusinessModuleExecutedDelegate) ((obj, arg) => {
                 FennonexMessageBox box = new FennonexMessageBox {
                     Title = "签到结果",
-                    Message = string.Format("对不起，：{0}", arg.Results[BusinessModuleExecuteResult.Failure.ToString()])
+                    Message = string.Format("对不起，：{0}", arg.Results[BusinessModuleExecuteResult.ERROR_STATUS.ToString()])
                 };
                 if (box.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
                 {
@@ -97,7 +97,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             // A missing user counts as not signed in and enables the button. Only Issign == 1
             // shows the signed-in state.
-            if ((BusinessEngine.Default.CurrentContext.User == null) || (BusinessEngine.Default.CurrentContext.User.Issign != 1))
+            if ((BusinessEngine.Default.CurrentContext.User == null) || !BusinessEngine.Default.CurrentContext.User.IsSign)
             {
                 base.IsEnabled = true;
                 this.visualStateButtonConfirm.Content = "确认";
@@ -122,7 +122,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             };
             // Sends the request. The three handlers above report start, finish and error, and they
             // lock and unlock this control.
-            BusinessEngine.Default.Execute(cn.fennonex.desktop.fenxiao.service.business.module.UserSignBusinessModule.Code, cn.fennonex.desktop.fenxiao.service.business.module.UserSignBusinessModule.COMMAND_Confim, dictionary, null);
+            BusinessEngine.Default.Execute("SOFT", "SIGN", dictionary, null);
         }
 
         private void webBrowser_BrowserContextMenuShowing(object sender, System.Windows.Forms.HtmlElementEventArgs e)

@@ -54,5 +54,10 @@ namespace cn.fennonex.desktop.fenxiao.service.model.user
         bool IsSign { get; set; }
 
         bool IsJYT { get; set; }
+
+        /// <summary>
+        /// The number of the bound JYT account; null while none is bound.
+        /// </summary>
+        int? Jytuserid { get; set; }
     }
 }

@@ -60,6 +60,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.soft
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
                         outputs.Add("statusinfo", response.StatusInformation.Description);
                         outputs.Add("status", response.StatusInformation.StatusCode);
+                        outputs.Add(BusinessModuleExecuteResult.ERROR_STATUS.ToString(), response.StatusInformation.Description);
                     }
                     else
                     {

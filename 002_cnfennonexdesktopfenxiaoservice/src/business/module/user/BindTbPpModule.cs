@@ -8,6 +8,8 @@ using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
 using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.business.block;
+using FennoNex.Material.ServiceDataContract;
+using FennoNex.Material.ServiceDataContract.User;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {
@@ -38,6 +40,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     OnExecute(exeContext);
                     Dictionary<string, object> resultParameters = new Dictionary<string, object>();
                     BusinessModuleExecuteResult resultMessage = BusinessModuleExecuteResult.SUCCESS;
+                    var bind = exeContext.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as BindTaobaoOrPaipaiRequest;
+                    if (bind != null)
+                    {
+                        exeContext.CurrentParameters["type"] = bind.DestShopType;
+                        exeContext.CurrentParameters["name"] = bind.ShopName;
+                        exeContext.CurrentParameters["paypwd"] = bind.Paypwd;
+                    }
                     var request = new BindTbPpRequest();
                     // Caller parameters are applied first so the token and user id set below from
                     // the context override any supplied in them.
@@ -52,6 +61,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                         resultMessage = BusinessModuleExecuteResult.ERROR_STATUS;
                         resultParameters.Add("statusinfo", response.StatusInformation.Description);
                         resultParameters.Add("status", response.StatusInformation.StatusCode);
+                        resultParameters.Add("USER_BINDTBPP_RESPONSE_MESSAGE", response.StatusInformation.Description);
                     }
                     else
                     {

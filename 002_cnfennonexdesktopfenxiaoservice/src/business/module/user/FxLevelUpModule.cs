@@ -32,10 +32,15 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     BusinessModuleExecuteResult executeResult = BusinessModuleExecuteResult.SUCCESS;
                     FxlevelupRequest request = new FxlevelupRequest();
                     request.AutoApply(executeContext.CurrentParameters);
+                    request.UserId = executeContext.CurrentContext.UserId;
+                    request.Token = executeContext.CurrentContext.Token;
                     FxLevelUpResponse response = request.Execute(executeContext.CurrentConfig);
                     if (response.StatusInformation.IsError)
                     {
                         executeResult = BusinessModuleExecuteResult.ERROR_STATUS;
+                        responseFields.Add("statusinfo", response.StatusInformation.Description);
+                        responseFields.Add("status", response.StatusInformation.StatusCode);
+                        responseFields.Add("MODULEERROR", response.StatusInformation.Description);
                     }
                     else
                     {

@@ -6,6 +6,8 @@ using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using FennoNex.Material.ServiceDataContract;
+using FennoNex.Material.ServiceDataContract.User;
 namespace cn.fennonex.desktop.fenxiao.service.business.module.user
 {
     [BusinessModuleAttribute(
@@ -30,6 +32,12 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     OnExecute(executeContext);
                     Dictionary<string, object> responseFields = new Dictionary<string, object>();
                     BusinessModuleExecuteResult executeResult = BusinessModuleExecuteResult.SUCCESS;
+                    UserUpgradeRequest upgrade = executeContext.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as UserUpgradeRequest;
+                    if (upgrade != null)
+                    {
+                        executeContext.CurrentParameters["activecode"] = upgrade.ActiveCode;
+                        executeContext.CurrentParameters["mtype"] = upgrade.UpgradeType;
+                    }
                     LevelUpRequest request = new LevelUpRequest();
                     request.AutoApply(executeContext.CurrentParameters);
                     request.UserId = executeContext.CurrentContext.UserId;

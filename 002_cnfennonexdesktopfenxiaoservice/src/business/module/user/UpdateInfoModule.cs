@@ -6,6 +6,8 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user {
     using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
     using cn.fennonex.desktop.fenxiao.service.model;
     using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+    using FennoNex.Material.ServiceDataContract;
+    using JPay.Material.ServiceDataContract.User;
 
     /// <summary>
     /// Registered under the name "UPDATEINFO" in UserBlock. It requires the LOGON flag, which
@@ -28,6 +30,12 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user {
                     OnExecute(bmContext);
                     Dictionary<string, object> output = new Dictionary<string, object>();
                     BusinessModuleExecuteResult result = BusinessModuleExecuteResult.SUCCESS;
+                    UpdateUserInfoRequest update = bmContext.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as UpdateUserInfoRequest;
+                    if (update != null) {
+                        bmContext.CurrentParameters["paypwd"] = update.PayPwd;
+                        bmContext.CurrentParameters["mobile"] = update.Mobile;
+                        bmContext.CurrentParameters["email"] = update.Email;
+                    }
                     UpdateInfoRequest request = new UpdateInfoRequest();
                     // AutoApply runs before UserId and Token are assigned. That lets the logged-in
                     // identity overwrite any "userid" or "token" that arrived in the caller's

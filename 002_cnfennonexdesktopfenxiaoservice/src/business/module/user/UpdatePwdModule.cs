@@ -4,6 +4,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
     using System.Collections.Generic;
     using cn.fennonex.desktop.fenxiao.service.model.user;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
+    using PwdChange = FennoNex.Material.ServiceDataContract.User.UpdatePwdRequest;
 
     [BusinessModuleAttribute(Name = "UPDATEPWD", UserLevel = UserLevel.LOGON,
         Description = "修改用户密码",
@@ -36,6 +37,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     BusinessModuleExecuteResult result = BusinessModuleExecuteResult.SUCCESS;
 
                     // Do execute
+                    PwdChange change = bizContext.CurrentParameters.GetValueOrDefault("RequestBody", null) as PwdChange;
+                    if (change != null)
+                    {
+                        bizContext.CurrentParameters["mtype"] = change.PwdType;
+                        bizContext.CurrentParameters["oldpass"] = change.OldPwd;
+                        bizContext.CurrentParameters["newpass"] = change.NewPwd;
+                    }
                     UpdatePwdRequest request = new UpdatePwdRequest();
                     // AutoApply runs first so the session's UserId and Token below overwrite any
                     // same-named values in the caller parameters.

@@ -87,6 +87,22 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.user
         [MireVoResponseField("company", typeof(string), NeedUrlDecode = true)]
         public string Company {set;get;}
         /// <summary>
+        /// The raw "jytuserid" text: the number of the user's JYT account, absent while none is bound.
+        /// </summary>
+        [MireVoResponseField("jytuserid", typeof(string), AllowNull = true, SkipOutput = true)]
+        public string JytUserIdString {set;get;}
+        [MireVoResponseField("jytuserid", typeof(int), AllowNull = true)]
+        [XmlIgnore]
+        public int? Jytuserid {
+            get {
+                int id;
+                return int.TryParse(JytUserIdString, out id) ? id : (int?)null;
+            }
+            set {
+                JytUserIdString = value.HasValue ? value.Value.ToString() : null;
+            }
+        }
+        /// <summary>
         /// Casts the raw Status number onto the user status enum. Numbers with no named member pass
         /// through unchanged.
         /// </summary>

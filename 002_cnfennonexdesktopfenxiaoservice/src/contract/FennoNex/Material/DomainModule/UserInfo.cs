@@ -1,3 +1,5 @@
+using System;
+
 namespace FennoNex.Material.DomainModule
 {
     /// <summary>
@@ -22,5 +24,41 @@ namespace FennoNex.Material.DomainModule
 
         /// <summary>账户余额</summary>
         public decimal Money { get; set; }
+
+        /// <summary>用户编号</summary>
+        public string UserID { get; set; }
+
+        /// <summary>真实姓名</summary>
+        public string TrueName { get; set; }
+
+        /// <summary>身份证号</summary>
+        public string Idcard { get; set; }
+
+        /// <summary>手机号码</summary>
+        public string Mobile { get; set; }
+
+        /// <summary>电子邮件</summary>
+        public string Email { get; set; }
+
+        /// <summary>注册时间</summary>
+        public DateTime Addtime { get; set; }
+
+        /// <summary>最后登录时间</summary>
+        public DateTime Lasttime { get; set; }
+
+        /// <summary>最后登录 IP</summary>
+        public string Lastip { get; set; }
+
+        /// <summary>绑定的淘宝会员名</summary>
+        public string TaobaoName { get; set; }
+
+        /// <summary>淘宝会员名剩余的换绑次数</summary>
+        public int Tbcount { get; set; }
+
+        /// <summary>绑定的拍拍会员名</summary>
+        public string PaipaiName { get; set; }
+
+        /// <summary>拍拍会员名剩余的换绑次数</summary>
+        public int Ppcount { get; set; }
     }
 }

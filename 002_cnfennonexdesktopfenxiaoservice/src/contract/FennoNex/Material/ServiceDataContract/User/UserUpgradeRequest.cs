@@ -13,5 +13,14 @@ namespace FennoNex.Material.ServiceDataContract.User
 
         /// <summary>支付密码（GlobalHelper.GetMd5Str 的结果）</summary>
         public string PayPwd { get; set; }
+
+        /// <summary>激活码（升级方式 1）</summary>
+        public string ActiveCode { get; set; }
+
+        /// <summary>升级类型</summary>
+        public int UpgradeType { get; set; }
+
+        /// <summary>升级方式：1 激活码，2 支付密码</summary>
+        public int UpgradeWay { get; set; }
     }
 }

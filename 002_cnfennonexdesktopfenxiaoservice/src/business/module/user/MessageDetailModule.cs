@@ -1,0 +1,76 @@
+namespace cn.fennonex.desktop.fenxiao.service.business.module.user
+{
+    using System;
+    using System.Collections.Generic;
+    using JPay.Material.ServiceDataContract.Message;
+    using cn.fennonex.desktop.fenxiao.service.model.user;
+    using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
+    using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+    using FennoNex.Material.ServiceDataContract;
+
+    /// <summary>
+    /// 查看一条系统消息的内容。SystemMsg 把 GetMessageDetailRequest 放在 BusinessFactor.SERVICE_INPUT 下，
+    /// 从结果的 BusinessFieldName.SERVICE_RESPONSE 读回 GetMessageDetailResponse。
+    /// </summary>
+    [BusinessModuleAttribute(Name = "GETMESSAGEDETAIL", UserLevel = UserLevel.LOGON,
+        Description = "查看消息内容",
+        BlockType = typeof(business.block.UserBlock))]
+    public class MessageDetailModule : business.module.BusinessModule
+    {
+        protected override void Execute(object context)
+        {
+            try
+            {
+                if (context == null || !(context is BusinessModuleExecuteContext))
+                {
+                    throw new InvalidOperationException("Invalid Context");
+                }
+
+                BusinessModuleExecuteContext bizContext = (BusinessModuleExecuteContext)context;
+
+                try
+                {
+                    this.OnExecute(bizContext);
+
+                    Dictionary<string, object> fields = new Dictionary<string, object>();
+                    BusinessModuleExecuteResult result = BusinessModuleExecuteResult.SUCCESS;
+
+                    GetMessageDetailRequest input = bizContext.CurrentParameters.GetValueOrDefault(BusinessFactor.SERVICE_INPUT, null) as GetMessageDetailRequest;
+                    if (input != null)
+                    {
+                        bizContext.CurrentParameters["msgid"] = input.MsgID;
+                    }
+
+                    MessageDetailRequest request = new MessageDetailRequest();
+                    request.AutoApply(bizContext.CurrentParameters);
+                    request.UserId = bizContext.CurrentContext.UserId;
+                    request.Token = bizContext.CurrentContext.Token;
+
+                    MessageDetailResponse response = request.Execute(bizContext.CurrentConfig);
+                    if (response.StatusInformation.IsError)
+                    {
+                        result = BusinessModuleExecuteResult.ERROR_STATUS;
+                        fields.Add("statusinfo", response.StatusInformation.Description);
+                        fields.Add("status", response.StatusInformation.StatusCode);
+                    }
+                    else
+                    {
+                        fields = response.Fields;
+                        fields.Add(BusinessFieldName.SERVICE_RESPONSE, new GetMessageDetailResponse { Content = response.Content });
+                    }
+
+                    this.OnExecuted(bizContext, result, fields);
+                }
+                catch (Exception ex)
+                {
+                    this.OnException(ex,
+                       string.Format("Block {0} Module {1} occurred exception {2}",
+                       this.ModuleInfo.BlockType, this.ModuleInfo.Name, ex.Message),
+                       bizContext);
+                }
+            }
+            catch (Exception)
+            { }
+        }
+    }
+}

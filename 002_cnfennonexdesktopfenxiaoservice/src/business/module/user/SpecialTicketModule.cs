@@ -1,0 +1,100 @@
+namespace cn.fennonex.desktop.fenxiao.service.business.module.user
+{
+    using System;
+    using System.Collections.Generic;
+    using FennoNex.Material.DomainModule;
+    using FennoNex.Material.ServiceDataContract.User;
+    using cn.fennonex.desktop.fenxiao.service.model.user;
+    using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
+    using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+    using FennoNex.Material.ServiceDataContract;
+
+    /// <summary>
+    /// 查询优惠券。CouponManagementControl 把 GetCouponListRequest 放在 "GetCouponListRequest" 下，
+    /// 从结果的 "GetCouponListResponse" 读回 GetCouponListResponse，失败时读 "ExceptionMessage"。
+    /// </summary>
+    [BusinessModuleAttribute(Name = "SPECIALTICKET", UserLevel = UserLevel.LOGON,
+        Description = "查询优惠券",
+        BlockType = typeof(business.block.UserBlock))]
+    public class SpecialTicketModule : business.module.BusinessModule
+    {
+        protected override void Execute(object context)
+        {
+            try
+            {
+                if (context == null || !(context is BusinessModuleExecuteContext))
+                {
+                    throw new InvalidOperationException("Invalid Context");
+                }
+
+                BusinessModuleExecuteContext bizContext = (BusinessModuleExecuteContext)context;
+
+                try
+                {
+                    this.OnExecute(bizContext);
+
+                    Dictionary<string, object> fields = new Dictionary<string, object>();
+                    BusinessModuleExecuteResult result = BusinessModuleExecuteResult.SUCCESS;
+
+                    GetCouponListRequest input = bizContext.CurrentParameters.GetValueOrDefault("GetCouponListRequest", null) as GetCouponListRequest;
+                    if (input != null)
+                    {
+                        bizContext.CurrentParameters["type"] = input.couponType;
+                        bizContext.CurrentParameters["status"] = input.Status;
+                        bizContext.CurrentParameters["pageindex"] = input.PageIndex;
+                        bizContext.CurrentParameters["pagesize"] = input.PageSize;
+                    }
+
+                    CouponListRequest request = new CouponListRequest();
+                    request.AutoApply(bizContext.CurrentParameters);
+                    request.UserId = bizContext.CurrentContext.UserId;
+                    request.Token = bizContext.CurrentContext.Token;
+
+                    CouponListResponse response = request.Execute(bizContext.CurrentConfig);
+                    if (response.StatusInformation.IsError)
+                    {
+                        result = BusinessModuleExecuteResult.ERROR_STATUS;
+                        fields.Add("statusinfo", response.StatusInformation.Description);
+                        fields.Add("status", response.StatusInformation.StatusCode);
+                        fields.Add("ExceptionMessage", response.StatusInformation.Description);
+                    }
+                    else
+                    {
+                        fields = response.Fields;
+                        fields.Add("GetCouponListResponse", ToCouponList(response, input == null ? 0 : input.PageSize));
+                    }
+
+                    this.OnExecuted(bizContext, result, fields);
+                }
+                catch (Exception ex)
+                {
+                    this.OnException(ex,
+                       string.Format("Block {0} Module {1} occurred exception {2}",
+                       this.ModuleInfo.BlockType, this.ModuleInfo.Name, ex.Message),
+                       bizContext);
+                }
+            }
+            catch (Exception)
+            { }
+        }
+
+        /// <summary>
+        /// The coupons of the page, each carrying the total count and the page count.
+        /// </summary>
+        internal static GetCouponListResponse ToCouponList(CouponListResponse response, int pageSize)
+        {
+            List<CouponInfo> coupons = new List<CouponInfo>();
+            foreach (Coupon coupon in response.CouponList ?? new System.Collections.ObjectModel.ObservableCollection<Coupon>())
+            {
+                coupons.Add(new CouponInfo
+                {
+                    CouponCode = coupon.Code,
+                    CouponDetails = coupon.Details,
+                    RecordCount = response.TotalCount,
+                    PageCount = pageSize > 0 ? (response.TotalCount + pageSize - 1) / pageSize : 1
+                });
+            }
+            return new GetCouponListResponse { CouponList = coupons };
+        }
+    }
+}
