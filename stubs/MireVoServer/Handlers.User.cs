@@ -1,11 +1,13 @@
 // Stand-in for the platform server (the MireVo API), which can't be had: the user and soft
-// services. Passwords are kept as the client sends them (the MD5 form, where IsMD5). Level-ups and
-// activation codes are licence and billing checks: they are always refused.
+// services. Passwords are kept as the client sends them (the MD5 form, where IsMD5). Level-ups,
+// activation codes and bought bind counts are licence and billing checks: they are always refused.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text.RegularExpressions;
 using cn.fennonex.desktop.fenxiao.service.model.soft;
+using cn.fennonex.desktop.fenxiao.service.model.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.soft;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
@@ -133,6 +135,7 @@ namespace MireVoServer
             r.IsSign = user.IsSign;
             r.IsJYT = user.IsJYT;
             r.Company = Enc(user.Company);
+            r.JytUserIdString = user.JytUserId == 0 ? null : user.JytUserId.ToString();
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
@@ -314,8 +317,18 @@ namespace MireVoServer
             {
                 return Set(r, Code.USERNAME_NOT_EXIST);
             }
-            user.IsJYT = true;
+            BindJyt(user);
             return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>Marks the user a JYT user, under the number of its JYT account.</summary>
+        private void BindJyt(User user)
+        {
+            user.IsJYT = true;
+            if (user.JytUserId == 0)
+            {
+                user.JytUserId = S.NewJytUserId();
+            }
         }
 
         /// <summary>Opens a JYT account for the user, under its name and login password.</summary>
@@ -340,7 +353,7 @@ namespace MireVoServer
                 return Set(r, Code.JIEYITONG_ACCOUNT_ALREADY_EXIST);
             }
             S.JytAccounts[user.Name] = user.Password;
-            user.IsJYT = true;
+            BindJyt(user);
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
@@ -419,6 +432,142 @@ namespace MireVoServer
         {
             var r = new QueryAllCodeResponse();
             return Auth(f, r) == null ? r : Set(r, SoftResponseStatusCode.NO_KEY);
+        }
+
+        /// <summary>Bind counts are sold for money: billing, which this stand-in never takes, so it answers unpaid.</summary>
+        private BuyTbCountResponse BuyTbCount(Form f)
+        {
+            var r = new BuyTbCountResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            if (!StubState.PayPassMatches(user, f["paypwd"]))
+            {
+                return Set(r, Code.PAY_PASSWORD_INCORRECT);
+            }
+            return Set(r, Code.BUY_NOT_PAID);
+        }
+
+        /// <summary>Paging of a list: false when pageindex or pagesize is below 1.</summary>
+        private static bool Page<T>(Form f, IEnumerable<T> all, out List<T> page)
+        {
+            int index = f.Int("pageindex", 0), size = f.Int("pagesize", 0);
+            page = index < 1 || size < 1 ? null : all.Skip((index - 1) * size).Take(size).ToList();
+            return page != null;
+        }
+
+        private IEnumerable<MessageEntry> MessagesOf(User user)
+        {
+            return S.Messages.Where(m => m.Receiver == null || m.Receiver == user.Id);
+        }
+
+        /// <summary>The user's messages, newest first; hasread 1 keeps the unread, 2 the read ones.</summary>
+        private MessageListResponse MessageList(Form f)
+        {
+            var r = new MessageListResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            string hasRead = f["hasread"], module = f["module"], sender = f["sender"], title = f["title"];
+            List<MessageEntry> found = MessagesOf(user)
+                .Where(m => hasRead == null || (hasRead == "2") == m.ReadBy.Contains(user.Id))
+                .Where(m => module == null || m.Module == module)
+                .Where(m => sender == null || m.Sender.Contains(sender))
+                .Where(m => title == null || m.Title.Contains(title))
+                .OrderByDescending(m => m.Id).ToList();
+            List<MessageEntry> page;
+            if (!Page(f, found, out page))
+            {
+                return Set(r, Code.POST_DATA_INCORRECT);
+            }
+            r.TotalCount = found.Count;
+            r.MessageList = new ObservableCollection<Message>(page.Select(m => new Message
+            {
+                MsgId = m.Id, Title = Enc(m.Title), Sender = Enc(m.Sender), HasRead = m.ReadBy.Contains(user.Id) ? "1" : "0", EffectDateString = Time(m.Time)
+            }));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The content of one of the user's messages, which is read from then on.</summary>
+        private MessageDetailResponse MessageDetail(Form f)
+        {
+            var r = new MessageDetailResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            MessageEntry message = MessagesOf(user).FirstOrDefault(m => m.Id == f.Int("msgid", 0));
+            if (message == null)
+            {
+                return Set(r, Code.POST_DATA_INCORRECT);
+            }
+            message.ReadBy.Add(user.Id);
+            r.Content = Enc(message.Content);
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>A reply to one of the user's messages: to the user of that name, or else to the platform.</summary>
+        private SendMessageResponse SendMessage(Form f)
+        {
+            var r = new SendMessageResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            MessageEntry replied = MessagesOf(user).FirstOrDefault(m => m.Id == f.Int("pmsgid", 0));
+            if (replied == null || f["receiver"] == null || f["title"] == null || f["content"] == null)
+            {
+                return Set(r, Code.POST_DATA_INCORRECT);
+            }
+            User receiver = S.FindByName(f["receiver"]);
+            r.MsgId = S.NewMessage(receiver == null ? string.Empty : receiver.Id, user.Name, f["title"], f["content"], replied.Module).Id;
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The user's coupons, newest first; type and status 0 do not filter, nor do absent dates.</summary>
+        private CouponListResponse CouponList(Form f)
+        {
+            var r = new CouponListResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            int type = f.Int("type", 0), status = f.Int("status", 0);
+            DateTime? start = f.Date("startdate"), end = f.Date("enddate");
+            List<CouponEntry> found = S.Coupons.Where(c => c.Owner == user.Id)
+                .Where(c => type == 0 || c.Type == type)
+                .Where(c => status == 0 || (status == 2) == c.UseTime.HasValue)
+                .Where(c => (start == null || c.Issued >= start) && (end == null || c.Issued <= end))
+                .OrderByDescending(c => c.Issued).ToList();
+            List<CouponEntry> page;
+            if (!Page(f, found, out page))
+            {
+                return Set(r, Code.POST_DATA_INCORRECT);
+            }
+            r.TotalCount = found.Count;
+            r.CouponList = new ObservableCollection<Coupon>(page.Select(c => new Coupon
+            {
+                Code = c.Code, Details = Enc(c.Details), UseTime = c.UseTime.HasValue ? Time(c.UseTime.Value) : null
+            }));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        private VersionSwitchQuestionListResponse VersionSwitchQuestionList(Form f)
+        {
+            var r = new VersionSwitchQuestionListResponse();
+            if (Auth(f, r) == null)
+            {
+                return r;
+            }
+            r.QuestionList = new ObservableCollection<VersionSwitchQuestion>(S.QuestionAnswers.Select(a => new VersionSwitchQuestion { Answer = a }));
+            return Set(r, Code.REQUEST_SUCCESS);
         }
     }
 }

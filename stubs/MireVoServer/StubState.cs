@@ -29,8 +29,12 @@ namespace MireVoServer
         internal readonly Dictionary<string, string> JytAccounts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         internal readonly List<NoticeSeed> Notices = new List<NoticeSeed>();
         internal readonly List<BrandSeed> Brands = new List<BrandSeed>();
+        internal readonly List<MessageEntry> Messages = new List<MessageEntry>();
+        internal readonly List<string> QuestionAnswers = new List<string>();
+        internal readonly List<CouponEntry> Coupons = new List<CouponEntry>();
         internal readonly Random Random = new Random();
         private int nextUser = 10001, nextTrade = 10001, nextOrder = 1, nextMove = 1, nextItem = 1;
+        private int nextMessage = 1, nextJyt = 800001, nextCoupon = 1;
 
         public StubState()
         {
@@ -44,6 +48,14 @@ namespace MireVoServer
                 foreach (XElement b in root.Elements("brand"))
                 {
                     Brands.Add(new BrandSeed { Class = (int)b.Attribute("class"), Company = (string)b.Attribute("company"), Image = (string)b.Attribute("image") ?? string.Empty, UserName = (string)b.Attribute("username") });
+                }
+                foreach (XElement m in root.Elements("message"))
+                {
+                    NewMessage(null, (string)m.Attribute("sender"), (string)m.Attribute("title"), m.Value.Trim(), (string)m.Attribute("module"));
+                }
+                foreach (XElement q in root.Elements("question"))
+                {
+                    QuestionAnswers.Add((string)q.Attribute("answer"));
                 }
             }
         }
@@ -97,6 +109,17 @@ namespace MireVoServer
             {
                 User user = FindByName(userName);
                 return user == null ? null : user.Vcode;
+            }
+        }
+
+        /// <summary>Issues a coupon (type 1 merchant, 2 ticket, 3 hotel, 4 travel) to a user; nothing in the server issues one.</summary>
+        public string AddCoupon(string userId, int type, string details)
+        {
+            lock (Sync)
+            {
+                var coupon = new CouponEntry { Code = "C" + DateTime.Now.ToString("yyyyMMdd") + (nextCoupon++).ToString("D6"), Owner = userId, Type = type, Details = details, Issued = DateTime.Now };
+                Coupons.Add(coupon);
+                return coupon.Code;
             }
         }
 
@@ -155,6 +178,19 @@ namespace MireVoServer
             return DateTime.Now.ToString("yyyyMMddHHmm") + (nextItem++).ToString("D5");
         }
 
+        /// <summary>A message to one user (receiver is a user id), to every user (null), or to the platform ("").</summary>
+        internal MessageEntry NewMessage(string receiver, string sender, string title, string content, string module)
+        {
+            var message = new MessageEntry { Id = nextMessage++, Receiver = receiver, Sender = sender, Title = title, Content = content, Module = module, Time = DateTime.Now };
+            Messages.Add(message);
+            return message;
+        }
+
+        internal int NewJytUserId()
+        {
+            return nextJyt++;
+        }
+
         internal int NewTradeId()
         {
             return nextTrade++;
@@ -192,7 +228,7 @@ namespace MireVoServer
         public string Token, LastIP = string.Empty, TaobaoName = string.Empty, PaipaiName = string.Empty, Company = string.Empty;
         public string Vcode;
         public DateTime VcodeTime;
-        public int Level, TbChanges, PpChanges;
+        public int Level, TbChanges, PpChanges, JytUserId;
         public decimal Money;
         public DateTime AddTime, LastTime;
         public bool IsSign, IsJYT;
@@ -257,6 +293,22 @@ namespace MireVoServer
     {
         public string Content, Url;
         public bool Highlight;
+    }
+
+    internal class MessageEntry
+    {
+        public int Id;
+        public string Receiver, Sender, Title, Content, Module;
+        public DateTime Time;
+        public readonly HashSet<string> ReadBy = new HashSet<string>();
+    }
+
+    internal class CouponEntry
+    {
+        public string Code, Owner, Details;
+        public int Type;
+        public DateTime Issued;
+        public DateTime? UseTime;
     }
 
     internal class BrandSeed

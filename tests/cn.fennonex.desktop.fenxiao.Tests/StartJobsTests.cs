@@ -6,6 +6,7 @@ using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.model.user;
 using UserLogonRequest = cn.fennonex.desktop.fenxiao.service.protocol.request.user.UserLogonRequest;
+using UserLevel = cn.fennonex.desktop.fenxiao.service.model.user.UserLevel;
 using FennoNex.Material.DomainModule;
 using FennoNex.Material.ServiceDataContract;
 using FennoNex.Material.ServiceDataContract.User;

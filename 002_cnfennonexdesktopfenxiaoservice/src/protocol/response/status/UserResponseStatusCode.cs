@@ -106,6 +106,9 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.status
         NO_ACTIVE_NO_JIEYITONG = 28,
 
         [MireVoResponseStatusCode(true, 29, "其他类型错误")]
-        OTHER_ERROR = 29
+        OTHER_ERROR = 29,
+
+        [MireVoResponseStatusCode(true, 30, "购买未支付")]
+        BUY_NOT_PAID = 30
     }
 }
