@@ -52,7 +52,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                     else
                     {
                         parameters = response.Fields;
-                        parameters.Add("USERINFO", new UserInfo { UserName = response.UserName, UserLevel = response.UserLevel, Money = response.Money });
+                        parameters.Add("USERINFO", new UserInfo
+                        {
+                            UserName = response.UserName, UserLevel = response.UserLevel, Money = response.Money,
+                            UserID = response.UserId, TrueName = response.TrueName, Idcard = response.IdCard, Mobile = response.Mobile, Email = response.Email,
+                            Addtime = response.AddTime, Lasttime = response.LastTime, Lastip = response.LastIP, Jytuserid = response.Jytuserid.GetValueOrDefault(),
+                            TaobaoName = response.TaobaoName, Tbcount = response.TbCount, PaipaiName = response.PaipaiName, Ppcount = response.PpCount
+                        });
 
                         currentContext.CurrentContext.User = response;
 
