@@ -98,6 +98,23 @@ namespace MireVoServer
                     Write(context, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(State.DescribeOrder(name)));
                     return;
                 }
+                if (segments[0] == "top")
+                {
+                    // The Taobao open platform's side: Handlers.Top.cs.
+                    string topForm;
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        topForm = reader.ReadToEnd();
+                    }
+                    TopAnswer answer;
+                    lock (State.Sync)
+                    {
+                        answer = handlers.Top(segments, HttpUtility.ParseQueryString(context.Request.Url.Query, Encoding.UTF8), ParseForm(topForm));
+                    }
+                    context.Response.RedirectLocation = answer.Location;
+                    Write(context, answer.Status, answer.ContentType, answer.Body);
+                    return;
+                }
                 List<Route> candidates;
                 if (context.Request.HttpMethod != "POST" || !routes.TryGetValue(name, out candidates))
                 {

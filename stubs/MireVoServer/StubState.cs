@@ -29,11 +29,14 @@ namespace MireVoServer
         internal readonly Dictionary<string, string> JytAccounts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         internal readonly List<NoticeSeed> Notices = new List<NoticeSeed>();
         internal readonly List<BrandSeed> Brands = new List<BrandSeed>();
+        /// <summary>The Taobao open platform's side (TopState.cs).</summary>
+        public readonly TopState Top;
         internal readonly Random Random = new Random();
         private int nextUser = 10001, nextTrade = 10001, nextOrder = 1, nextMove = 1, nextItem = 1;
 
         public StubState()
         {
+            Top = new TopState(Sync);
             using (Stream seed = typeof(StubState).Assembly.GetManifestResourceStream("MireVoServer.Seed.xml"))
             {
                 XElement root = XDocument.Load(seed).Root;

@@ -48,7 +48,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             if (NeedLogout)
             {
                 cn.fennonex.desktop.fenxiao.ui.control.WebBrowser _webBrowser = new cn.fennonex.desktop.fenxiao.ui.control.WebBrowser();
-                _webBrowser.URL = new Uri("http://logout.taobao.com/user/logout.jhtml");
+                _webBrowser.URL = new Uri(GlobalParameters.TAOBAO_LOGOUT_URL);
             }
             // The authorisation result arrives later, through webBrowser_BrowserNavigated, once
             // the browser lands on the fallback URL.
@@ -189,7 +189,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             {
                                 // The response is not inspected; only an exception produces a
                                 // message.
-                                AddUserTaobaoInfoResponse response = WSAgent.Invoke(RequestType.AddUserTaobaoInfo.Name, addTaobaoUser) as AddUserTaobaoInfoResponse;
+                                BusinessEngine.Default.Execute("USER", "ADDTAOBAOINFO", new Dictionary<string, object> { { BusinessFactor.SERVICE_INPUT, addTaobaoUser } });
                             }
                             catch (Exception exp)
                             {

@@ -5,7 +5,11 @@ namespace cn.fennonex.desktop.fenxiao.service.utils
         internal const string MIREVO_TAOBAO_APPSECRET = "YOUR_APP_SECRET";
         internal const string MIREVO_TAOBAO_APPKEY = "YOUR_APP_KEY";
 
-        public static readonly string TAOBAO_GETSESSION_URL = string.Format("http://container.api.taobao.com/container?appkey={0}&encode=utf-8", MIREVO_TAOBAO_APPKEY);
-        public static readonly string TAOBAO_FALLBACK_URL_HEAD = string.Format("http://portal.example/member/getret.aspx?top_appkey={0}", MIREVO_TAOBAO_APPKEY);
+        // The Taobao addresses are settings (SERVICEURL of the program's IConfigUtils), which point
+        // at this machine; {0} is the app key.
+        public static string TAOBAO_API_URL { get { return business.BusinessEngine.Default.CurrentConfig.SERVICEURL("TAOBAO_API_URL"); } }
+        public static string TAOBAO_GETSESSION_URL { get { return string.Format(business.BusinessEngine.Default.CurrentConfig.SERVICEURL("TAOBAO_GETSESSION_URL"), MIREVO_TAOBAO_APPKEY); } }
+        public static string TAOBAO_LOGOUT_URL { get { return business.BusinessEngine.Default.CurrentConfig.SERVICEURL("TAOBAO_LOGOUT_URL"); } }
+        public static string TAOBAO_FALLBACK_URL_HEAD { get { return string.Format(business.BusinessEngine.Default.CurrentConfig.SERVICEURL("TAOBAO_FALLBACK_URL_HEAD"), MIREVO_TAOBAO_APPKEY); } }
     }
 }
