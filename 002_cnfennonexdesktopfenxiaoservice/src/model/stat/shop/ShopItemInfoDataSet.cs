@@ -5,7 +5,7 @@ namespace cn.fennonex.desktop.fenxiao.service.model.stat.shop
     /// <summary>
     /// 商品相关的静态字段数据集，架构见 ShopItemInfoDataSet.xsd
     /// </summary>
-    public class ShopItemInfoDataSet : DataSet
+    public partial class ShopItemInfoDataSet : DataSet
     {
         public ShopItemInfoDataSet()
         {
