@@ -1,11 +1,14 @@
 // Stand-in for the platform server (the MireVo API), which can't be had: the trade services.
 // The buyer pays on ordering (the money is held); the seller sends; the buyer confirms and the
 // seller is paid. A refund asked for may be refused (the trade goes on) or agreed (the trade is
-// revoked, the refund goes back to the buyer and the rest to the seller).
+// revoked, the refund goes back to the buyer and the rest to the seller). Buyer and seller may
+// leave messages under a refund; a refund asked for again (or after a refusal) replaces the ask.
 using System;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using cn.fennonex.desktop.fenxiao.service.model.fund;
+using cn.fennonex.desktop.fenxiao.service.model.trade;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
 using Code = cn.fennonex.desktop.fenxiao.service.protocol.response.status.TradeResponseStatusCode;
 
@@ -104,6 +107,7 @@ namespace MireVoServer
                 item.Reason = 1;
             }
             Console.WriteLine("Trade {0}: user {1} bought {2} x {3} from user {4}", trade.Id, buyer.Id, num, item.Wid, seller.Id);
+            r.Orderid = trade.Id;
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
@@ -161,7 +165,10 @@ namespace MireVoServer
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
-        /// <summary>The buyer asks for (part of) the money back, before the trade is finished.</summary>
+        /// <summary>
+        /// The buyer asks for (part of) the money back, before the trade is finished; asked again
+        /// while asked or after a refusal, the new ask replaces the old one.
+        /// </summary>
         private TraderefundResponse TradeRefund(Form f)
         {
             var r = new TraderefundResponse();
@@ -176,7 +183,7 @@ namespace MireVoServer
             {
                 return Set(r, code);
             }
-            if ((trade.State != TradeState.Paid && trade.State != TradeState.Sent) || trade.Refund == RefundState.Asked)
+            if (trade.State != TradeState.Paid && trade.State != TradeState.Sent)
             {
                 return Set(r, Code.ORDER_EXCEPTION);
             }
@@ -188,6 +195,10 @@ namespace MireVoServer
             trade.Refund = RefundState.Asked;
             trade.RefundAmount = amount.Value;
             trade.RefundExplain = f["explain"] ?? string.Empty;
+            trade.RefundReason = f.Int("reason", 0);
+            trade.RefundRecState = f.Int("recstate", 0);
+            trade.RefundRetState = f.Int("retstate", 0);
+            trade.RefundTime = DateTime.Now;
             Item item = S.Items.FirstOrDefault(i => i.Wid == trade.Wid) ?? new Item();
             r.Userid = buyer.Id;
             r.Orderid = trade.Id;
@@ -224,6 +235,10 @@ namespace MireVoServer
             }
             trade.Refund = RefundState.Refused;
             trade.RefuseMemo = f["memo"] ?? string.Empty;
+            if (trade.RefuseMemo.Length > 0)
+            {
+                trade.Messages.Add(new TradeMessage { UserId = seller.Id, Content = trade.RefuseMemo, Time = DateTime.Now });
+            }
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
@@ -282,12 +297,30 @@ namespace MireVoServer
             r.Addtime = Stamp(trade.SendTime);
             r.Dgtime = Stamp(trade.OrderTime);
             r.Tid = trade.Tid;
+            TradeInfoItem info = Info(trade);
+            r.SellerName = info.Seller;
+            r.BuyerName = info.Buyer;
+            r.Waresid = info.Waresid;
+            r.Title = info.Title;
+            r.Image = info.Image;
+            r.Total = info.Total;
+            r.TradeStatus = info.Status;
+            r.Rfstatus = info.Rfstatus;
+            r.ReceiverName = info.ReceiverName;
+            r.ReceiverAddress = info.ReceiverAddress;
+            r.ReceiverMobile = info.ReceiverMobile;
+            r.ReceiverState = info.ReceiverState;
+            r.ReceiverCity = info.ReceiverCity;
+            r.Outsid = info.Outsid;
+            r.CompanyCode = info.CompanyCode;
+            r.Memo = info.Memo;
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
         /// <summary>
-        /// Whether the user has trades of the status (0: any) ordered between starttime and endtime
-        /// whose buyer or seller is the one named (id or user name). The answer class carries no list.
+        /// The user's trades of the status (0: any) ordered between starttime and endtime, whose
+        /// buyer and seller are the ones named (id or user name; a side not named matches any),
+        /// newest first, page pageno (from 1) of pagesize trades (0: all of them).
         /// </summary>
         private TradesearchResponse TradeSearch(Form f)
         {
@@ -300,12 +333,119 @@ namespace MireVoServer
             int status = f.Int("status", 0);
             DateTime start = f.Date("starttime") ?? DateTime.MinValue, end = f.Date("endtime") ?? DateTime.MaxValue;
             string buyer = f["buyer"], seller = f["seller"];
-            Func<string, string, bool> named = (id, name) => name != null && (id == name || string.Equals(S.FindById(id).Name, name, StringComparison.OrdinalIgnoreCase));
-            bool any = S.Trades.Any(t => (t.Buyer == user.Id || t.Seller == user.Id)
+            Func<string, string, bool> named = (id, name) => name == null || id == name || string.Equals(S.FindById(id).Name, name, StringComparison.OrdinalIgnoreCase);
+            var found = S.Trades.Where(t => (t.Buyer == user.Id || t.Seller == user.Id)
                 && (status == 0 || (int)t.State == status)
                 && t.OrderTime >= start && t.OrderTime <= end
-                && (named(t.Buyer, buyer) || named(t.Seller, seller)));
-            return Set(r, any ? Code.REQUEST_SUCCESS : Code.DATA_NOT_EXIST);
+                && named(t.Buyer, buyer) && named(t.Seller, seller))
+                .OrderByDescending(t => t.Id).ToList();
+            int pageSize = f.Int("pagesize", 0), pageNo = Math.Max(f.Int("pageno", 1), 1);
+            r.Total = found.Count;
+            r.Trades = new ObservableCollection<TradeInfoItem>((pageSize > 0 ? found.Skip((pageNo - 1) * pageSize).Take(pageSize) : found).Select(Info));
+            return Set(r, found.Count > 0 ? Code.REQUEST_SUCCESS : Code.DATA_NOT_EXIST);
+        }
+
+        /// <summary>A trade as the trade answers list it, with user names for buyer and seller.</summary>
+        private TradeInfoItem Info(Trade t)
+        {
+            Item item = S.Items.FirstOrDefault(i => i.Wid == t.Wid) ?? new Item();
+            return new TradeInfoItem
+            {
+                Orderid = t.Id, Tid = t.Tid, Waresid = t.Wid, Title = item.Title ?? string.Empty, Image = item.Image ?? string.Empty,
+                Seller = S.FindById(t.Seller).Name, Buyer = S.FindById(t.Buyer).Name, Inprice = t.InPrice, Num = t.Num, Total = t.Total,
+                Status = (int)t.State, Rfstatus = (int)t.Refund, Dgtime = Time(t.OrderTime),
+                ReceiverName = t.ReceiverName, ReceiverAddress = t.ReceiverAddress, ReceiverMobile = t.ReceiverMobile,
+                ReceiverState = t.ReceiverState, ReceiverCity = t.ReceiverCity,
+                Outsid = t.OutSid ?? string.Empty, CompanyCode = t.CompanyCode ?? string.Empty, Memo = t.Memo
+            };
+        }
+
+        /// <summary>The trade orderid names, when the user is its buyer or its seller; else null with the status set.</summary>
+        private Trade Own(Form f, User user, out Code code)
+        {
+            int id;
+            Trade trade = int.TryParse(f["orderid"], out id) ? S.Trades.FirstOrDefault(t => t.Id == id) : null;
+            code = trade == null ? Code.ORDER_NUM_NOT_EXIST
+                : trade.Buyer != user.Id && trade.Seller != user.Id ? Code.OPERATION_ILLEGALITY
+                : Code.REQUEST_SUCCESS;
+            return code == Code.REQUEST_SUCCESS ? trade : null;
+        }
+
+        /// <summary>Buyer or seller leaves a message under the refund of a trade.</summary>
+        private TraderefusepublishResponse TradeRefusePublish(Form f)
+        {
+            var r = new TraderefusepublishResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            Code code;
+            Trade trade = Own(f, user, out code);
+            if (trade == null)
+            {
+                return Set(r, code);
+            }
+            if (trade.Refund == RefundState.None)
+            {
+                return Set(r, Code.ORDER_EXCEPTION);
+            }
+            if (f["explain"] == null)
+            {
+                return Set(r, Code.OPERATION_ILLEGALITY);
+            }
+            trade.Messages.Add(new TradeMessage { UserId = user.Id, Content = f["explain"], Time = DateTime.Now });
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The messages under the refund of a trade, oldest first.</summary>
+        private TraderflistResponse TradeRfList(Form f)
+        {
+            var r = new TraderflistResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            Code code;
+            Trade trade = Own(f, user, out code);
+            if (trade == null)
+            {
+                return Set(r, code);
+            }
+            r.Messages = new ObservableCollection<TradeMessageItem>(trade.Messages.Select(m => new TradeMessageItem { UserName = S.FindById(m.UserId).Name, Content = m.Content, Addtime = Time(m.Time) }));
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The refund asked for on a trade: 1 refund only or 2 goods returned too (retstate 2).</summary>
+        private GettraderfResponse GetTradeRf(Form f)
+        {
+            var r = new GettraderfResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            Code code;
+            Trade trade = Own(f, user, out code);
+            if (trade == null)
+            {
+                return Set(r, code);
+            }
+            if (trade.Refund == RefundState.None)
+            {
+                return Set(r, Code.DATA_NOT_EXIST);
+            }
+            r.Orderid = trade.Id;
+            r.Rftype = trade.RefundRetState == 2 ? 2 : 1;
+            r.Rfstatus = (int)trade.Refund;
+            r.Reason = trade.RefundReason;
+            r.Recstate = trade.RefundRecState;
+            r.Amount = trade.RefundAmount;
+            r.Explain = trade.RefundExplain;
+            r.Addtime = Time(trade.RefundTime);
+            r.Memo = trade.RefuseMemo ?? string.Empty;
+            return Set(r, Code.REQUEST_SUCCESS);
         }
     }
 }

@@ -232,9 +232,20 @@ namespace MireVoServer
         public string OutSid, CompanyCode, RefundExplain, RefuseMemo;
         public decimal InPrice, Total, RefundAmount;
         public int Num;
+        /// <summary>The refund asked for: reason, goods received (recstate) and returned (retstate), as the client numbers them.</summary>
+        public int RefundReason, RefundRecState, RefundRetState;
+        public DateTime RefundTime;
+        /// <summary>What buyer and seller wrote under the refund, in order.</summary>
+        public readonly List<TradeMessage> Messages = new List<TradeMessage>();
         public TradeState State = TradeState.Paid;
         public RefundState Refund = RefundState.None;
         public DateTime OrderTime, SendTime;
+    }
+
+    internal class TradeMessage
+    {
+        public string UserId, Content;
+        public DateTime Time;
     }
 
     internal class PayOrder

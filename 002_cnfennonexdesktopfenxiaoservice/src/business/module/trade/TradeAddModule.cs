@@ -7,6 +7,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
     using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
     using System;
     using System.Collections.Generic;
+    using FennoNex.Material.ServiceDataContract.Order;
     
 /**
  * 新增一笔淘宝或拍拍订单的模块类
@@ -41,6 +42,24 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
 
                     BusinessModuleExecuteResult resultCode = BusinessModuleExecuteResult.SUCCESS;
                     TradeAddRequest request = new TradeAddRequest();
+                    // The screens put an AddOrderRequest under "Order".
+                    AddOrderRequest order = bmec.CurrentParameters.GetValueOrDefault("Order", null) as AddOrderRequest;
+                    if (order != null)
+                    {
+                        bmec.CurrentParameters["waresid"] = order.Waresid;
+                        bmec.CurrentParameters["num"] = order.Num;
+                        bmec.CurrentParameters["paypass"] = order.PayPwd;
+                        bmec.CurrentParameters["tid"] = TradeContractJoin.Text(order.Tid);
+                        bmec.CurrentParameters["memo"] = TradeContractJoin.Text(order.Remark);
+                        if (order.LogisticsInfo != null)
+                        {
+                            bmec.CurrentParameters["receivername"] = order.LogisticsInfo.Consignee;
+                            bmec.CurrentParameters["receiveraddress"] = order.LogisticsInfo.Address;
+                            bmec.CurrentParameters["receivermobile"] = order.LogisticsInfo.Telphone;
+                            bmec.CurrentParameters["receiverstate"] = order.LogisticsInfo.Province;
+                            bmec.CurrentParameters["receivercity"] = order.LogisticsInfo.City;
+                        }
+                    }
                     request.AutoApply(bmec.CurrentParameters);
                     // Set after AutoApply so that the logged-on session's UserId and Token
                     // override any same-named parameters.
@@ -54,12 +73,14 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
                         resultCode = BusinessModuleExecuteResult.ERROR_STATUS;
                         results.Add("statusinfo", response.StatusInformation.Description); //直接返回错误信息
                         results.Add("status", response.StatusInformation.StatusCode);
+                        results.Add("errorMessage", response.StatusInformation.Description);
                     }
                     else
                     {
                         // On success, the response's field dictionary becomes the result set
                         // passed to OnExecuted.
                         results = response.Fields;
+                        results.Add("OrderID", response.Orderid.ToString());
                     }
 
                     //调用该方法触发 模块执行后事件Executed

@@ -7,6 +7,7 @@ using cn.fennonex.desktop.fenxiao.service.utils.config;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
 using cn.fennonex.desktop.fenxiao.service.model.user;
+using FennoNex.Material.ServiceDataContract.Order;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
 {
@@ -35,16 +36,28 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
                     Dictionary<string, object> resultParameters = new Dictionary<string, object>();
                     BusinessModuleExecuteResult resultMessage = BusinessModuleExecuteResult.SUCCESS;
                     var request = new TradeagreeRequest();
-                    // Only the caller's parameters are applied; no token or user id is taken from
-                    // the context here.
+                    // The refund handling dialogs put an AgreeRefundRequest or an
+                    // AgreeApplyRefundRequest under "request".
+                    object agree = exeContext.CurrentParameters.GetValueOrDefault("request", null);
+                    if (agree is AgreeRefundRequest)
+                    {
+                        exeContext.CurrentParameters["orderid"] = ((AgreeRefundRequest)agree).OrderId;
+                        exeContext.CurrentParameters["paypass"] = ((AgreeRefundRequest)agree).PayPwd;
+                    }
+                    else if (agree is AgreeApplyRefundRequest)
+                    {
+                        exeContext.CurrentParameters["orderid"] = ((AgreeApplyRefundRequest)agree).OrderId;
+                        exeContext.CurrentParameters["paypass"] = ((AgreeApplyRefundRequest)agree).PayPwd;
+                    }
                     request.AutoApply(exeContext.CurrentParameters);
+                    request.UserId = exeContext.CurrentContext.UserId;
+                    request.Token = exeContext.CurrentContext.Token;
 
                     var response = request.Execute(exeContext.CurrentConfig);
-                    // On an error status the result dictionary stays empty, so the caller gets
-                    // ERROR_STATUS with no status code or description.
                     if (response.StatusInformation.IsError)
                     {
                         resultMessage = BusinessModuleExecuteResult.ERROR_STATUS;
+                        TradeContractJoin.AddError(resultParameters, response.StatusInformation.Description, response.StatusInformation.StatusCode, "Message");
                     }
                     else
                     {

@@ -6,6 +6,7 @@ using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using FennoNex.Material.ServiceDataContract.Order;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
 {
@@ -38,6 +39,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
                     #region MODULE EXECUTE CODE HERE
                     cn.fennonex.desktop.fenxiao.service.protocol.request.trade.TradefinishRequest request = new cn.fennonex.desktop.fenxiao.service.protocol.request.trade.TradefinishRequest();
 
+                    // The finish dialog puts a ReceiveAndConfirmOrderRequest under "RequestService".
+                    ReceiveAndConfirmOrderRequest confirm = currentContext.CurrentParameters.GetValueOrDefault("RequestService", null) as ReceiveAndConfirmOrderRequest;
+                    if (confirm != null)
+                    {
+                        currentContext.CurrentParameters["orderid"] = confirm.OrderId;
+                        currentContext.CurrentParameters["paypass"] = confirm.Paypwd;
+                    }
                     request.AutoApply(currentContext.CurrentParameters);
                     request.UserId = currentContext.CurrentContext.UserId;
                     request.Token = currentContext.CurrentContext.Token;
@@ -46,6 +54,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
                     if (response.StatusInformation.IsError)
                     {
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
+                        TradeContractJoin.AddError(parameters, response.StatusInformation.Description, response.StatusInformation.StatusCode, "ResultMessage");
                     }
                     else
                     {

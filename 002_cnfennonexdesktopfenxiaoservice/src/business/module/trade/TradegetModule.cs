@@ -2,6 +2,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
 {
     using System;
     using System.Collections.Generic;
+    using FennoNex.Material.ServiceDataContract.Order;
     using cn.fennonex.desktop.fenxiao.service.model.user;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
     using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
@@ -43,20 +44,27 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
 
                     // Do execute
                     TradegetRequest request = new TradegetRequest();
-                    // Only caller parameters are applied here. This module does not add UserId or
-                    // Token from the session.
+                    // The screens put a GetOrderInfoRequest under "requestItem".
+                    GetOrderInfoRequest item = bizContext.CurrentParameters.GetValueOrDefault("requestItem", null) as GetOrderInfoRequest;
+                    if (item != null)
+                    {
+                        bizContext.CurrentParameters["orderid"] = TradeContractJoin.Text(item.OrderId);
+                        bizContext.CurrentParameters["tid"] = TradeContractJoin.Text(item.TaobaoOrderId);
+                    }
                     request.AutoApply(bizContext.CurrentParameters);
+                    request.UserId = bizContext.CurrentContext.UserId;
+                    request.Token = bizContext.CurrentContext.Token;
 
                     var response = request.Execute(bizContext.CurrentConfig);
-                    // On error the fields dictionary stays empty, so listeners get ERROR_STATUS
-                    // with no status code or description.
                     if (response.StatusInformation.IsError)
                     {
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
+                        TradeContractJoin.AddError(fields, response.StatusInformation.Description, response.StatusInformation.StatusCode, "message");
                     }
                     else
                     {
                         fields = response.Fields;
+                        fields.Add("responseItem", new GetOrderInfoResponse { orderInfo = TradeContractJoin.ToOrderInfo(response) });
                     }
 
                     // OnExecuted

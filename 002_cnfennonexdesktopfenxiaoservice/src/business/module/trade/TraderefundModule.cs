@@ -6,6 +6,7 @@ using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
 
 using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
 using cn.fennonex.desktop.fenxiao.service.model.user;
+using FennoNex.Material.ServiceDataContract.Order;
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
 {
@@ -53,8 +54,22 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
                     //新建请求
                 	TraderefundRequest request = new TraderefundRequest();
 
+                    // The refund dialog puts an ApplyRefundRequest under "request".
+                    ApplyRefundRequest apply = executeContext.CurrentParameters.GetValueOrDefault("request", null) as ApplyRefundRequest;
+                    if (apply != null)
+                    {
+                        executeContext.CurrentParameters["orderid"] = apply.OrderId;
+                        executeContext.CurrentParameters["paypass"] = apply.Paypwd;
+                        executeContext.CurrentParameters["recstate"] = apply.IsReceived;
+                        executeContext.CurrentParameters["retstate"] = apply.RefundStatus;
+                        executeContext.CurrentParameters["reason"] = apply.RefundReason;
+                        executeContext.CurrentParameters["amount"] = apply.RefundAmount;
+                        executeContext.CurrentParameters["explain"] = apply.Explain;
+                    }
                 	//使用参数
                 	request.AutoApply(executeContext.CurrentParameters);
+                    request.UserId = executeContext.CurrentContext.UserId;
+                    request.Token = executeContext.CurrentContext.Token;
 
                     //执行获得返回
                     var response = request.Execute(executeContext.CurrentConfig);
@@ -62,9 +77,8 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
                     //如果应答有问题
                     if (response.StatusInformation.IsError)
                     {
-                        // Unlike the other modules, an error reports an empty field set, without
-                        // the status text or code.
                         execResult = BusinessModuleExecuteResult.ERROR_STATUS;
+                        TradeContractJoin.AddError(fields, response.StatusInformation.Description, response.StatusInformation.StatusCode, "state");
                     }
                     //正常的应答
                     else

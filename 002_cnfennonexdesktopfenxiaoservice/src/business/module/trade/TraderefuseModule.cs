@@ -9,6 +9,7 @@ using cn.fennonex.desktop.fenxiao.service.protocol.response;
 using cn.fennonex.desktop.fenxiao.service.business.block;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
+using FennoNex.Material.ServiceDataContract.Order;
 #endregion
 
 namespace cn.fennonex.desktop.fenxiao.service.business.module.trade {
@@ -40,15 +41,29 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade {
 
                     // build and execute request
                     var request = new TraderefuseRequest();
+                    // The refund handling dialog puts a DisAgreeApplyRefundRequest or a
+                    // DisAgreeRefundRequest under "request".
+                    object refuse = mContext.CurrentParameters.GetValueOrDefault("request", null);
+                    if (refuse is DisAgreeApplyRefundRequest)
+                    {
+                        mContext.CurrentParameters["orderid"] = ((DisAgreeApplyRefundRequest)refuse).OrderId;
+                        mContext.CurrentParameters["paypass"] = ((DisAgreeApplyRefundRequest)refuse).PayPwd;
+                        mContext.CurrentParameters["memo"] = ((DisAgreeApplyRefundRequest)refuse).Explain;
+                    }
+                    else if (refuse is DisAgreeRefundRequest)
+                    {
+                        mContext.CurrentParameters["orderid"] = ((DisAgreeRefundRequest)refuse).OrderId;
+                        mContext.CurrentParameters["paypass"] = ((DisAgreeRefundRequest)refuse).PayPwd;
+                        mContext.CurrentParameters["memo"] = ((DisAgreeRefundRequest)refuse).Explan;
+                    }
                     request.AutoApply(mContext.CurrentParameters);
                     request.UserId = mContext.CurrentContext.UserId;
                     request.Token = mContext.CurrentContext.Token;
                     var rsp = request.Execute(mContext.CurrentConfig);
-                    // On error the result is an empty dictionary with no status details, unlike
-                    // the shop modules.
                     if(rsp.StatusInformation.IsError)
                     {
                         execResult = BusinessModuleExecuteResult.ERROR_STATUS;
+                        TradeContractJoin.AddError(objResult, rsp.StatusInformation.Description, rsp.StatusInformation.StatusCode, "Message");
                     }
                     else
                     {

@@ -1,6 +1,9 @@
 namespace cn.fennonex.desktop.fenxiao.service.business.module.trade {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
+    using FennoNex.Material.DomainModule.Order;
+    using FennoNex.Material.ServiceDataContract.Order;
     using cn.fennonex.desktop.fenxiao.service.business.block;
     using cn.fennonex.desktop.fenxiao.service.model.user;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
@@ -29,6 +32,18 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade {
                     Dictionary<string, object> output = new Dictionary<string, object>();
                     BusinessModuleExecuteResult result = BusinessModuleExecuteResult.SUCCESS;
                     TradesearchRequest request = new TradesearchRequest();
+                    // The screens put a GetOrderListRequest under "request".
+                    GetOrderListRequest search = bmContext.CurrentParameters.GetValueOrDefault("request", null) as GetOrderListRequest;
+                    if (search != null)
+                    {
+                        bmContext.CurrentParameters["status"] = search.OrderStatus;
+                        bmContext.CurrentParameters["buyer"] = TradeContractJoin.Text(search.Buyer);
+                        bmContext.CurrentParameters["seller"] = TradeContractJoin.Text(search.Seller);
+                        bmContext.CurrentParameters["starttime"] = search.StartTime;
+                        bmContext.CurrentParameters["endtime"] = search.EndTime;
+                        bmContext.CurrentParameters["pageno"] = search.PageIndex;
+                        bmContext.CurrentParameters["pagesize"] = search.PageSize;
+                    }
                     // Caller parameters are applied first. The assignments below then force the id
                     // and token from the logged-in context.
                     request.AutoApply(bmContext.CurrentParameters);
@@ -39,9 +54,18 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade {
                     // with only the result set to ERROR_STATUS.
                     if (response.StatusInformation.IsError) {
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
+                        TradeContractJoin.AddError(output, response.StatusInformation.Description, response.StatusInformation.StatusCode, "message");
                     } else {
                         // The reply's Fields replace the output dictionary as a whole.
                         output = response.Fields;
+                        List<OrderInfo> orders = (response.Trades ?? new System.Collections.ObjectModel.ObservableCollection<model.trade.TradeInfoItem>()).Select(TradeContractJoin.ToOrderInfo).ToList();
+                        int pageSize = request.PageSize > 0 ? request.PageSize : Math.Max(response.Total, 1);
+                        foreach (OrderInfo order in orders)
+                        {
+                            order.RecordCount = response.Total;
+                            order.PageCount = (response.Total + pageSize - 1) / pageSize;
+                        }
+                        output.Add("response", new GetOrderListResponse { OrderInfoList = orders });
                     }
                     OnExecuted(bmContext, result, output);
                 } catch (Exception ex) { OnException(ex, string.Format("Block {0} Module {1} occurred exception {2}", ModuleInfo.BlockType, ModuleInfo.Name, ex.Message), bmContext); }

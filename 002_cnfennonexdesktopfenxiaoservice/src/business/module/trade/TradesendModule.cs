@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Security;
+using FennoNex.Material.ServiceDataContract.Order;
 
 using cn.fennonex.desktop.fenxiao.service.model;
 using cn.fennonex.desktop.fenxiao.service.model.user;
@@ -45,24 +46,40 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.trade
                     var outputs = new Dictionary<string, Object>();
                     var result = BusinessModuleExecuteResult.SUCCESS;
 
-                    // Unlike the other session modules here, this one never copies UserId or Token
-                    // from CurrentContext, so they must come through CurrentParameters.
                     var request = new TradesendRequest();
+                    // The details dialog puts a SendGoodsRequest under "requestItem"; the send
+                    // dialog gives TradeId, TransferId (the waybill) and Transfer (the carrier).
+                    SendGoodsRequest send = command.CurrentParameters.GetValueOrDefault("requestItem", null) as SendGoodsRequest;
+                    if (send != null)
+                    {
+                        command.CurrentParameters["orderid"] = send.OrderId;
+                        command.CurrentParameters["outsid"] = send.PostId;
+                        command.CurrentParameters["companycode"] = send.CompanyCode;
+                    }
+                    else if (command.CurrentParameters.ContainsKey("TradeId"))
+                    {
+                        command.CurrentParameters["orderid"] = command.CurrentParameters["TradeId"];
+                        command.CurrentParameters["outsid"] = command.CurrentParameters.GetValueOrDefault("TransferId", null);
+                        command.CurrentParameters["companycode"] = command.CurrentParameters.GetValueOrDefault("Transfer", null);
+                    }
                     request.AutoApply(command.CurrentParameters);
+                    request.UserId = command.CurrentContext.UserId;
+                    request.Token = command.CurrentContext.Token;
 
                     var response = request.Execute(command.CurrentConfig);
 
-                    // An error status is reported with empty outputs. The status description and
-                    // code are not passed on here, unlike the other modules.
                     if (response.StatusInformation.IsError)
                     {
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
+                        TradeContractJoin.AddError(outputs, response.StatusInformation.Description, response.StatusInformation.StatusCode, "message", "MessageText");
                     }
                     else
                     {
                         // Success replaces the outputs with the response fields themselves, so
                         // OnExecuted receives that same dictionary.
                         outputs = response.Fields;
+                        outputs.Add("state", "ok");
+                        outputs.Add("message", response.StatusInformation.Description);
                     }
 
                     OnExecuted(command, result, outputs);

@@ -32,7 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
         }
 
         private string _inprice;
-        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("inprice", typeof(decimal), 1, 10, "{0}", false, false, "", false, false, false, false, "", false, -2147483648)]
+        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("inprice", typeof(decimal), 1, 10, "{0}", false, false, "", false, false, false, false, "", false, -2147483648, AllowNull = true)]
         public string Inprice
         {
             get { return this._inprice; }
@@ -104,7 +104,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
         }
 
         private string _memo;
-        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("memo", typeof(string), 1, 20, "{0}", false, false, "", false, false, false, false, "", false, -2147483648)]
+        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("memo", typeof(string), 1, 20, "{0}", false, false, "", false, false, false, false, "", false, -2147483648, AllowNull = true)]
         public string Memo
         {
             get { return this._memo; }

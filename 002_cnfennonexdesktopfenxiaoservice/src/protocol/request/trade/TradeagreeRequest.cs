@@ -26,7 +26,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
         /// <summary>
         /// 支付便签密码
         /// </summary>
-        [MireVoRequestParameter("paypass", typeof(string), 3, 10)]
+        [MireVoRequestParameter("paypass", typeof(string), 3, 16)]
         public string Paypass { get; set; }
     }
 

@@ -48,9 +48,9 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade {
         private string _paypass;
 
         /// <summary>
-        /// Sent as the "paypass" parameter, with the same declared numbers as "orderid".
+        /// Sent as the "paypass" parameter: 3 to 16 characters (an MD5 form has 16).
         /// </summary>
-        [MireVoRequestParameter("paypass", typeof(System.String), 3, 10)]
+        [MireVoRequestParameter("paypass", typeof(System.String), 3, 16)]
         public string Paypass {
             get { return _paypass; }
             set { _paypass = value; }

@@ -7,7 +7,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
 /**
  * 查看单笔订单详情请求类
  */
-    [MireVoRequest("cn.fennonex.api.tradeadd", "查看单笔订单详情")]
+    [MireVoRequest("cn.fennonex.api.tradeget", "查看单笔订单详情")]
     public class TradegetRequest : MireVoRequest<TradegetResponse, TradeResponseStatusCode>
     {
         /// <summary>
@@ -19,11 +19,11 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
         public string Token {set;get;}
         /// <summary>
         /// orderid and tid each take 5 to 30 characters, so a 4-character id falls outside the
-        /// declared range.
+        /// declared range. A trade is asked for by one of them; the other is sent empty.
         /// </summary>
-        [MireVoRequestParameter("orderid", typeof(string), 5, 30)]
+        [MireVoRequestParameter("orderid", typeof(string), 5, 30, AllowNull = true)]
         public string Orderid {set;get;}
-        [MireVoRequestParameter("tid", typeof(string), 5, 30)]
+        [MireVoRequestParameter("tid", typeof(string), 5, 30, AllowNull = true)]
         public string Tid {set;get;}
     }
 }

@@ -34,7 +34,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
         }
 
         /// <summary>
-        /// Orderid and Paypass keep the same 3 to 10 character range used by TradefinishRequest.
+        /// Orderid takes 3 to 10 characters, Paypass 3 to 16 (an MD5 form has 16).
         /// </summary>
         [MireVoRequestParameter("orderid", typeof(string), 3, 10, "{0}")]
         public string Orderid
@@ -43,7 +43,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
             set { _orderid = value; }
         }
 
-        [MireVoRequestParameter("paypass", typeof(string), 3, 10, "{0}")]
+        [MireVoRequestParameter("paypass", typeof(string), 3, 16, "{0}")]
         public string Paypass
         {
             get { return _paypass; }
@@ -95,7 +95,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
         /// <summary>
         /// Screenshot has the same 1 to 50 range as Explain.
         /// </summary>
-        [MireVoRequestParameter("screenshot", typeof(string), 1, 50, "{0}")]
+        [MireVoRequestParameter("screenshot", typeof(string), 1, 50, "{0}", AllowNull = true)]
         public string Screenshot
         {
             get { return _screenshot; }

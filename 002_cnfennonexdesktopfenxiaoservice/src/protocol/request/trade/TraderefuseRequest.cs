@@ -32,7 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade
         }
 
         private string _paypass;
-        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("paypass", typeof(string), 3, 10, "{0}", false, false, "", false, false, false, false, "", false, -2147483648)]
+        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("paypass", typeof(string), 3, 16, "{0}", false, false, "", false, false, false, false, "", false, -2147483648)]
         public string Paypass
         {
             get { return this._paypass; }

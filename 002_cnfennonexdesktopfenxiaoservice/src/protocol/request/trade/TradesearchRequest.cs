@@ -30,19 +30,26 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade {
         /// <summary>
         /// The buyer name must be 5–30 characters, and the seller 1–10.
         /// </summary>
-        [MireVoRequestParameter("buyer", typeof(string), 5, 30, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue)]
+        [MireVoRequestParameter("buyer", typeof(string), 5, 30, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue, AllowNull = true)]
         public string Buyer { get; set; }
 
-        [MireVoRequestParameter("seller", typeof(string), 1, 10, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue)]
+        [MireVoRequestParameter("seller", typeof(string), 1, 10, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue, AllowNull = true)]
         public string Seller { get; set; }
 
         /// <summary>
-        /// Times are formatted with "{0:G}" and must come out at 16–20 characters. The result
-        /// depends on the current culture's general date format.
+        /// Times are formatted as "yyyy-MM-dd HH:mm:ss" (19 characters, within 16–20).
         /// </summary>
-        [MireVoRequestParameter("starttime", typeof(DateTime), 16, 20, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue, ParamFormat = "{0:G}")]
+        [MireVoRequestParameter("starttime", typeof(DateTime), 16, 20, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue, ParamFormat = "{0:yyyy-MM-dd HH:mm:ss}")]
         public DateTime Starttime { get; set; }
-        [MireVoRequestParameter("endtime", typeof(DateTime), 16, 20, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue, ParamFormat = "{0:G}")]
+        [MireVoRequestParameter("endtime", typeof(DateTime), 16, 20, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue, ParamFormat = "{0:yyyy-MM-dd HH:mm:ss}")]
         public DateTime Endtime { get; set; }
+
+        /// <summary>
+        /// 页码（从 1 开始）与每页行数；每页行数为 0 时返回全部
+        /// </summary>
+        [MireVoRequestParameter("pageno", typeof(int), 1, 5, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue)]
+        public int PageNo { get; set; }
+        [MireVoRequestParameter("pagesize", typeof(int), 1, 5, "{0}", false, false, "", false, false, false, false, "", false, int.MinValue)]
+        public int PageSize { get; set; }
     }
 }

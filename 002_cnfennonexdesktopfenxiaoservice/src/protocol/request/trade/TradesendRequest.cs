@@ -45,16 +45,12 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.trade {
             set { this.orderid = value; }
         }
 
+        private string outsid;
         /// <summary>
-        /// Declared as decimal while the other ids are strings, so it is serialized from a numeric
-        /// value.
+        /// 外部订单编号（运单号）
         /// </summary>
-        private decimal outsid;
-        /// <summary>
-        /// 外部订单编号
-        /// </summary>
-        [MireVoRequestParameter("outsid", typeof(decimal), 1, 10)]
-        public decimal Outsid {
+        [MireVoRequestParameter("outsid", typeof(string), 1, 20)]
+        public string Outsid {
             get { return this.outsid; }
             set { this.outsid = value; }
         }

@@ -11,6 +11,12 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.trade {
     public class TradeAddResponse : MireVoResponse<TradeResponseStatusCode> {
 
         /// <summary>
+        /// 新订单的系统订单号
+        /// </summary>
+        [MireVoResponseField("orderid", typeof(int), false, false, "", false, false, false)]
+        public int Orderid { get; set; }
+
+        /// <summary>
         /// 获取响应包状态
         /// </summary>
         public override TradeResponseStatusCode GetStatusCode() {

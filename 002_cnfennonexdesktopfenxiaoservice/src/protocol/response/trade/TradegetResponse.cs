@@ -72,6 +72,118 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.trade
 	    [MireVoResponseField("tid",typeof(string),false,false,"",false,false,false)]
 	    public string Tid {get; set;}
 	    #endregion
+        #region 卖家用户名
+	    /// <summary> 
+	    /// 卖家用户名
+	    /// </summary>
+	    [MireVoResponseField("sellername",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string SellerName {get; set;}
+	    #endregion
+        #region 买家用户名
+	    /// <summary> 
+	    /// 买家用户名
+	    /// </summary>
+	    [MireVoResponseField("buyername",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string BuyerName {get; set;}
+	    #endregion
+        #region 商品编号
+	    /// <summary> 
+	    /// 商品编号
+	    /// </summary>
+	    [MireVoResponseField("waresid",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string Waresid {get; set;}
+	    #endregion
+        #region 商品标题
+	    /// <summary> 
+	    /// 商品标题
+	    /// </summary>
+	    [MireVoResponseField("title",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string Title {get; set;}
+	    #endregion
+        #region 商品图片
+	    /// <summary> 
+	    /// 商品图片
+	    /// </summary>
+	    [MireVoResponseField("image",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string Image {get; set;}
+	    #endregion
+        #region 订单总额
+	    /// <summary> 
+	    /// 订单总额
+	    /// </summary>
+	    [MireVoResponseField("total",typeof(decimal),false,false,"",false,false,false)]
+	    public decimal Total {get; set;}
+	    #endregion
+        #region 交易状态：1 已付款，2 已发货，3 交易成功，4 交易撤销
+	    /// <summary> 
+	    /// 交易状态：1 已付款，2 已发货，3 交易成功，4 交易撤销
+	    /// </summary>
+	    [MireVoResponseField("tradestatus",typeof(int),false,false,"",false,false,false)]
+	    public int TradeStatus {get; set;}
+	    #endregion
+        #region 退款状态：0 无，1 申请中，2 已拒绝，3 已同意
+	    /// <summary> 
+	    /// 退款状态：0 无，1 申请中，2 已拒绝，3 已同意
+	    /// </summary>
+	    [MireVoResponseField("rfstatus",typeof(int),false,false,"",false,false,false)]
+	    public int Rfstatus {get; set;}
+	    #endregion
+        #region 收货人
+	    /// <summary> 
+	    /// 收货人
+	    /// </summary>
+	    [MireVoResponseField("receivername",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string ReceiverName {get; set;}
+	    #endregion
+        #region 收货地址
+	    /// <summary> 
+	    /// 收货地址
+	    /// </summary>
+	    [MireVoResponseField("receiveraddress",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string ReceiverAddress {get; set;}
+	    #endregion
+        #region 收货人手机
+	    /// <summary> 
+	    /// 收货人手机
+	    /// </summary>
+	    [MireVoResponseField("receivermobile",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string ReceiverMobile {get; set;}
+	    #endregion
+        #region 收货地点-省
+	    /// <summary> 
+	    /// 收货地点-省
+	    /// </summary>
+	    [MireVoResponseField("receiverstate",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string ReceiverState {get; set;}
+	    #endregion
+        #region 收货地点-市
+	    /// <summary> 
+	    /// 收货地点-市
+	    /// </summary>
+	    [MireVoResponseField("receivercity",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string ReceiverCity {get; set;}
+	    #endregion
+        #region 运单号
+	    /// <summary> 
+	    /// 运单号
+	    /// </summary>
+	    [MireVoResponseField("outsid",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string Outsid {get; set;}
+	    #endregion
+        #region 物流公司代码
+	    /// <summary> 
+	    /// 物流公司代码
+	    /// </summary>
+	    [MireVoResponseField("companycode",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string CompanyCode {get; set;}
+	    #endregion
+        #region 买家留言
+	    /// <summary> 
+	    /// 买家留言
+	    /// </summary>
+	    [MireVoResponseField("memo",typeof(string),false,false,"",false,false,false, AllowNull = true)]
+	    public string Memo {get; set;}
+	    #endregion
         #endregion
         /// <summary>
         /// 根据应答中的状态码返回对应的状态码

@@ -1,0 +1,12 @@
+namespace FennoNex.Material.ServiceDataContract.Order
+{
+    /// <summary>
+    /// 同意退款申请请求
+    /// </summary>
+    public class AgreeApplyRefundRequest
+    {
+        public string OrderId { get; set; }
+        /// <summary>支付密码（GlobalHelper.GetMd5Str 的结果）</summary>
+        public string PayPwd { get; set; }
+    }
+}
