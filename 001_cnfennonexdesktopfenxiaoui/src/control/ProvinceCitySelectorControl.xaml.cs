@@ -6,6 +6,8 @@ using System.Windows.Documents;
 using JPay.Material.ServiceDataContract;
 using JPay.Material.DomainModule;
 using System.Collections.ObjectModel;
+using System.Linq;
+using cn.fennonex.desktop.fenxiao.service.model.stat;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service;
 
@@ -19,8 +21,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         public ProvinceCitySelectorControl()
         {
             InitializeComponent();
-            // The province list is fetched synchronously from the service when the control is
-            // built, so the current context must already hold a token and user name.
+            // The province list is read from the program's area data when the control is built.
             this.RefreshProvinceItems();
         }
 
@@ -39,7 +40,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 request.Token = BusinessEngine.Default.CurrentContext.Token;
                 request.UserName = BusinessEngine.Default.CurrentContext.UserName;
 
-                GetCityListResponse response = WSAgent.Invoke(RequestType.GetCityList.Name, request) as GetCityListResponse;
+                // The area lists are the program's own data (StaticFieldsFactory.TemplateAreaSelectedInstance).
+                GetCityListResponse response = new GetCityListResponse { CityList = StaticFieldsFactory.TemplateAreaSelectedInstance.Cities.Where(c => c.ProvinceID == request.ProvinceID).Select(c => new CityInfo { ID = c.ID, Name = c.Name }).ToList() };
                 // On a null or empty reply the previous city list is kept.
                 if (response != null && response.CityList.Count > 0)
                 {
@@ -76,7 +78,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 request.Token = BusinessEngine.Default.CurrentContext.Token;
                 request.UserName = BusinessEngine.Default.CurrentContext.UserName;
 
-                var response = WSAgent.Invoke(RequestType.GetDistrictList.Name, request) as GetDistrictListResponse;
+                // The area data holds no districts: the zip is typed in.
+                var response = new GetDistrictListResponse { DistrictList = new List<DistrictInfo>() };
                 if (response != null && response.DistrictList.Count > 0)
                 {
 
@@ -128,7 +131,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             request.Token = BusinessEngine.Default.CurrentContext.Token;
             request.UserName = BusinessEngine.Default.CurrentContext.UserName;
 
-            GetProvinceListResponse response = WSAgent.Invoke(RequestType.GetProvinceList.Name, request) as GetProvinceListResponse;
+            GetProvinceListResponse response = new GetProvinceListResponse { ProvinceList = StaticFieldsFactory.TemplateAreaSelectedInstance.Provinces.Select(p => new ProvinceInfo { ID = p.ID, Name = p.Name }).ToList() };
             if (response != null)
             {
                 // Adding the "请选择" entry with ID 0 at the front keeps the list non-empty whenever

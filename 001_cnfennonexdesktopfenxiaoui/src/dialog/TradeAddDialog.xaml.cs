@@ -1,12 +1,9 @@
 using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using cn.fennonex.desktop.fenxiao.service.invoke;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using FennoNex.Material.DomainModule.Order;
 using FennoNex.Material.ServiceDataContract.Order;
-using ServiceProxy;
-using StudioUI;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -203,7 +200,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandler("SHOP", "QUERY", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void SHOP_QUERY_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(SHOP_QUERY_SuccessHandler), sender, args);
             }
@@ -271,7 +268,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandler("TRADE", "TRADEADD", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEADD_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(TRADE_TRADEADD_SuccessHandler), sender, args);
             }

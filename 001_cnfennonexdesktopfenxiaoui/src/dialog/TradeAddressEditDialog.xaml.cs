@@ -7,6 +7,7 @@ using System.Windows.Media.Animation;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
 using cn.fennonex.desktop.fenxiao.ui.control;
+using JPay.Material.DomainModule;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog
 {
@@ -129,16 +130,16 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
 
 		private void visualStateButtonConfirm_Click(object sender, RoutedEventArgs e)
 		{
-            // Province, city and district store the Name of the selected data-set rows, not the
-            // combo box text.
+            // Province and city store the Name of the selected area rows; the district, which the
+            // area data leaves to the user, the combo box text.
             var tempTradeAddress = new TradeAddressClass
             {
                 AddressAlias = visualStateTextBoxAddressAlias.Text,
                 ReceiverName = visualStateTextBoxReceiverName.Text,
                 ReceiverMobile = visualStateTextBoxReceiverMobile.Text,
-                ReceiverProvince = (provinceCitySelectorProvinceCity.comboBoxProvince.SelectedItem as ChinaAllCitiesDataSet.ProvincesRow).Name,
-                ReceiverCity = (provinceCitySelectorProvinceCity.comboBoxCity.SelectedItem as ChinaAllCitiesDataSet.CitiesRow).Name,
-                ReceiverDistrict = (provinceCitySelectorProvinceCity.comboBoxDistrict.SelectedItem as ChinaAllCitiesDataSet.DistrictsRow).Name,
+                ReceiverProvince = (provinceCitySelectorProvinceCity.comboBoxProvince.SelectedItem as ProvinceInfo).Name,
+                ReceiverCity = (provinceCitySelectorProvinceCity.comboBoxCity.SelectedItem as CityInfo).Name,
+                ReceiverDistrict = provinceCitySelectorProvinceCity.comboBoxDistrict.Text,
                 ReceiverAddress = visualStateTextBoxReceiverAddress.Text
             };
 			var addAddress = tempTradeAddress;

@@ -10,7 +10,6 @@ using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using FennoNex.Material.DomainModule.Order;
-using FennoNex.Material.DomainModule.Product.Category;
 using FennoNex.Material.ServiceDataContract.Order;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog {
@@ -156,14 +155,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
             applyRequest.IsReceived = System.Convert.ToInt32(comboBoxRecState.SelectedValue);
             applyRequest.RefundStatus = System.Convert.ToInt32(comboBoxRetState.SelectedValue);
             inputs.Add("request", applyRequest);
-            BusinessEngine.Default.Execute("TRADE", "ApplyRefund", inputs, this);
+            BusinessEngine.Default.Execute("TRADE", "TRADEREFUND", inputs, this);
         }
         #endregion
         #region 事件处理器的实现
         /// <summary>
         /// 业务模块执行时异常
         /// </summary>
-        [BusinessEventHandler("TRADE", "TRADEREFUNDTREATY", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        [BusinessEventHandler("TRADE", "TRADEREFUND", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void TRADE_TRADEREFUNDTREATY_ExceptionHandler(object sender, BusinessExceptionEventArgs args) { Dispatcher.BeginInvoke(new BusinessExceptionDelegate(
                                           (obj, arg) => {
                                               if (arg.CurrentExecutor == this) {
@@ -179,9 +178,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
         /// <summary>
         /// 业务模块执行完成
         /// </summary>
-        [BusinessEventHandler("TRADE", "TRADEREFUNDTREATY", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [BusinessEventHandler("TRADE", "TRADEREFUND", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUNDTREATY_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args) {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Succeed)) {
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS)) {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                                           (obj, arg) => {
                                               if (arg.CurrentExecutor == this) {
@@ -216,7 +215,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
         /// <summary>
         /// 业务模块开始执行
         /// </summary>
-        [BusinessEventHandler("TRADE", "TRADEREFUNDTREATY", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [BusinessEventHandler("TRADE", "TRADEREFUND", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void TRADE_TRADEREFUNDTREATY_ExecuteHandler(object sender, BusinessModuleExecuteEventArgs args) { Dispatcher.BeginInvoke(new BusinessModuleExecuteDelegate(
                                           (obj, arg) => {
                                               if(arg.CurrentExecutor == this) {

@@ -115,7 +115,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandlerAttribute("TRADE", "TRADEFINISH", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEFINISH_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                 (obj, arg) =>

@@ -126,7 +126,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         {
             // The result is checked on the raising thread; only the message work is queued to the
             // dispatcher.
-            if (args.Result.Equals(BusinessModuleExecuteResult.OK))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(
                     new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -200,7 +200,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         #region 拒绝接受模块的事件
 
         #region 业务模块执行错误
-        [BusinessEventHandler("TRADE", "TRADEREFUSETREATY", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        [BusinessEventHandler("TRADE", "TRADEAGREE", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void TRADE_TRADEREFUSETREATY_ExceptionHandler(object sender, BusinessExceptionEventArgs args)
         {
             Dispatcher.BeginInvoke(
@@ -231,10 +231,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        [BusinessEventHandler("TRADE", "TRADEREFUSETREATY", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [BusinessEventHandler("TRADE", "TRADEAGREE", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUSETREATY_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.OK))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(
                     new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -291,7 +291,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
 
         #endregion
         #region 业务模块开始执行
-        [BusinessEventHandler("TRADE", "TRADEREFUSETREATY", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [BusinessEventHandler("TRADE", "TRADEAGREE", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void TRADE_TRADEREFUSETREATY_ExecuteHandler(object sender, BusinessModuleExecuteEventArgs args)
         {
             Dispatcher.BeginInvoke(

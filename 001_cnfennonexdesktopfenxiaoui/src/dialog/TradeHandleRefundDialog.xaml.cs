@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using FennoNex.Material.DomainModule.User;
 using FennoNex.Material.DomainModule.Order;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog
@@ -92,7 +91,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandlerAttribute("TRADE", "DisAgreeApplyRefund", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_DisAgreeApplyRefund_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -169,7 +168,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandlerAttribute("TRADE", "TRADEREFUSE", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUSE_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -245,7 +244,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandlerAttribute("TRADE", "TRADEREFUSEPUBLISH", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUSEPUBLISH_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -298,7 +297,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         /// <summary>
         ///　交易批准(同意申请退款) 业务模块执行错误
         /// </summary>
-        [BusinessEventHandlerAttribute("TRADE", "AgreeApplyRefund", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
+        [BusinessEventHandlerAttribute("TRADE", "TRADEAGREE", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
         public void TRADE_AgreeApplyRefund_ExceptionHandler(object sender, BusinessExceptionEventArgs args)
         {
             this.Dispatcher.BeginInvoke(new BusinessExceptionDelegate((obj, arg) =>
@@ -320,10 +319,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         /// <summary>
         /// 交易批准(同意申请退款) 业务模块执行结束
         /// </summary>
-        [BusinessEventHandlerAttribute("TRADE", "AgreeApplyRefund", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [BusinessEventHandlerAttribute("TRADE", "TRADEAGREE", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_AgreeApplyRefund_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -366,7 +365,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         /// <summary>
         /// 交易批准(同意申请退款) 业务模块开始执行
         /// </summary>
-        [BusinessEventHandlerAttribute("TRADE", "AgreeApplyRefund", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [BusinessEventHandlerAttribute("TRADE", "TRADEAGREE", typeof(BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void TRADE_AgreeApplyRefund_ExecuteHandler(object sender, BusinessModuleExecuteEventArgs args)
         {
             this.Dispatcher.BeginInvoke(new BusinessModuleExecuteDelegate((obj, arg) =>
@@ -408,7 +407,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandlerAttribute("TRADE", "TRADEREFUSETREATY", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUSETREATY_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -493,7 +492,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandlerAttribute("TRADE", "TRADERFLIST", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADERFLIST_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {

@@ -5,13 +5,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.desktop.fenxiao.service.business.interactivity;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using FennoNex.Common.Util;
 using FennoNex.Material.DomainModule.Order;
 using FennoNex.Material.ServiceDataContract.Order;
-using Microsoft.Windows.Controls;
 using RefundType = cn.fennonex.desktop.fenxiao.dictionary.RefundType;
 
 
@@ -181,7 +179,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 // TradeItem.
                 tradeInfo.PropNames = tradeInfo.PropNames.Replace(";", ";\n");
             }
-            Microsoft.Windows.Controls.DataGrid dataGrid = control.dataGridTradeShopItemList;
+            System.Windows.Controls.DataGrid dataGrid = control.dataGridTradeShopItemList;
             #region 加载交易列表
             // The grid always shows exactly this one order.
             var tradeItemList = new ObservableCollection<OrderInfo>() { tradeInfo };
@@ -668,7 +666,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         )]
         public void TRADE_TRADEGET_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Succeed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                         (obj, arg) =>
@@ -800,7 +798,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         )]
         public void TRADE_TRADESEND_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Succeed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                         (obj, arg) =>
@@ -924,7 +922,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         )]
         public void TRADE_GETTRADERF_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Succeed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                         (obj, arg) =>

@@ -1,13 +1,9 @@
 using cn.fennonex.desktop.fenxiao;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.desktop.fenxiao.service.business.context;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using cn.fennonex.desktop.fenxiao.service.consts;
-using cn.fennonex.desktop.fenxiao.service.extend;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using FennoNex.Material.DomainModule.Order;
 using FennoNex.Material.ServiceDataContract.Order;
-using Microsoft.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -141,7 +137,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
          typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADERFLIST_ExecutedHandler(Object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -231,7 +227,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
          typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUNDPUBLISH_ExecutedHandler(Object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -311,7 +307,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
          typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUSEPUBLISH_ExecutedHandler(Object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -387,7 +383,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
          typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUNDRERUTN_ExecutedHandler(Object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -471,7 +467,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
          typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_GETTRADERF_ExecutedHandler(Object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {

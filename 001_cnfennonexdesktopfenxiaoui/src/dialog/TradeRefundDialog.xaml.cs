@@ -207,7 +207,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandler(BusinessModules.TRADE, BusinessModules.TRADE_TRADERFLIST, typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADERFLIST_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Completed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 // Completed results are shown on the UI thread. Any other result falls to the
                 // error branch below.
@@ -288,7 +288,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         {
             // Only a Completed result counts as success. Every other result shows the backend
             // message in the branch below.
-            if (args.Result.Equals(BusinessModuleExecuteResult.Completed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -362,7 +362,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         public void TRADE_TRADEREFUNDTREATY_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
             // A successful amend shows the name of the selected type, which is 1 or 2.
-            if (args.Result.Equals(BusinessModuleExecuteResult.Completed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -436,7 +436,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         public void TRADE_TRADEREFUSE_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
             // A failure message here falls back to the text for starting a negotiation.
-            if (args.Result.Equals(BusinessModuleExecuteResult.Completed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -510,7 +510,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         public void TRADE_TRADEREFUSEPUBLISH_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
             // A failure message here falls back to the text for reshipping.
-            if (args.Result.Equals(BusinessModuleExecuteResult.Completed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
@@ -583,7 +583,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         [BusinessEventHandler(BusinessModules.TRADE, BusinessModules.TRADE_TRADEREFUSETREATY, typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEREFUSETREATY_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Completed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Shapes;
 
 using System.Windows.Markup;
 
 using cn.fennonex.desktop.fenxiao.ui.control;
-using cn.fennonex.desktop.fenxiao.ui.util;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 
@@ -102,7 +100,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         public void TRADE_TRADESEND_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
 
-                if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+                if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
                 {
                     this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                       (obj, arg) =>

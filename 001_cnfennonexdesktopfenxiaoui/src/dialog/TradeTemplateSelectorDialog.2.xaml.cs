@@ -214,7 +214,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
             // Handlers are attached engine-wide, so results for other executors are ignored here.
             if (args.CurrentExecutor != this) return;
 
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success)) {
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS)) {
                 Dispatcher.BeginInvoke(
                    new BusinessModuleExecutedDelegate((obj, arg) => {
                        // This expects the result under "GetTemplateByIdResult". A missing or

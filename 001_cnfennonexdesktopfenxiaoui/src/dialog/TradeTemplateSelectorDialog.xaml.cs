@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 
-using Microsoft.Windows.Controls;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
@@ -175,7 +174,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         )]
         public void TRADE_TRADETEMPLATEGET_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 // Success and failure are both dispatched to the UI thread, each to its own
                 // handler.

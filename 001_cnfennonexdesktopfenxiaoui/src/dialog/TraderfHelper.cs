@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using FennoNex.Material.DomainModule.Wares;
 using FennoNex.Material.DomainModule;
 using cn.fennonex.desktop.fenxiao.service.business;
 

@@ -264,7 +264,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             if (args.CurrentExecutor != this)
                 return;
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)
                 {
@@ -442,7 +442,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		[BusinessEventHandler("TRADE", "TOP_TRADE_GET", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TOP_TRADE_GET_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)
                 {
@@ -529,7 +529,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		[BusinessEventHandler("TRADE", "TRADEADD", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void TRADE_TRADEADD_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Successed))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
 
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)

@@ -5,18 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
-using cn.fennonex.desktop.fenxiao.ui.window;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
-using cn.fennonex.desktop.fenxiao.ui.control.model.item;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
-using FennoNex.Material.ServiceDataContract.Account;
-using FennoNex.Material.DomainModule.Account;
-using cn.fennonex.desktop.fenxiao.ui.model;
 using cn.fennonex.desktop.fenxiao.service;
 using cn.fennonex.desktop.fenxiao.service.model;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
-using FennoNex.Material.ServiceDataContract.Notice;
 using FennoNex.Material.ServiceDataContract.Order;
 using FennoNex.Material.DomainModule.Order;
 namespace cn.fennonex.desktop.fenxiao.ui.control.module {
@@ -133,7 +127,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
 
         [BusinessEventHandler ("TRADE" , "TRADESEARCH" , typeof (BusinessModuleExecutedEventArgs) , "业务模块执行结束")]
         public void TRADE_TRADESEARCH_ExecutedHandler (object sender , BusinessModuleExecutedEventArgs args) {
-            if (args.Result.Equals (BusinessModuleExecuteResult.Success)) {
+            if (args.Result.Equals (BusinessModuleExecuteResult.SUCCESS)) {
                 this.Dispatcher.BeginInvoke (new BusinessModuleExecutedDelegate (delegate (object obj , BusinessModuleExecutedEventArgs arg) {
                     // Responses meant for other executors are ignored, because they passed
                     // themselves to the engine.

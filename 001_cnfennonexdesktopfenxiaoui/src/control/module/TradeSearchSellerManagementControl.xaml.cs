@@ -341,7 +341,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("TRADE", "TRADESEARCH", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束"), ]
         public void TRADE_TRADESEARCH_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                     delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -439,7 +439,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("TRADE", "TOP_TRADESOLDGET", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束"), ]
         public void TRADE_SEARCH_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                     delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -597,7 +597,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("TRADE", "ITEMQUERYBYTID", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束"), ]
         public void ITEMQUERYBYTID_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                     delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -931,7 +931,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("TRADE", "TRADEADD", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束"), ]
         public void TRADE_TRADEADD_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                     delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -1085,7 +1085,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("TRADE", "TOP_TRADESEND", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束"), ]
         public void TRADE_TOP_TRADESEND_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                     delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -1156,7 +1156,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("TRADE", "TRADEGET", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束"), ]
         public void TRADE_TRADEGET_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                     delegate(object obj, BusinessModuleExecutedEventArgs arg)
@@ -1380,7 +1380,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         [BusinessEventHandler("TRADE", "GETWARESTRADEADD", typeof(BusinessModuleExecutedEventArgs), "业务模块执行结束"), ]
         public void TRADE_GETWARESTRADEADD_ExecutedHandler(object sender, BusinessModuleExecutedEventArgs args)
         {
-            if (args.Result.Equals(BusinessModuleExecuteResult.Success))
+            if (args.Result.Equals(BusinessModuleExecuteResult.SUCCESS))
             {
                 this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
                     delegate(object obj, BusinessModuleExecutedEventArgs arg)

@@ -1,14 +1,7 @@
-using ejConsole;
-using FennoNex.Common.SOA.Contract;
 using FennoNex.Material.ServiceDataContract;
-using FennoNex.Material.ServiceDataContract.Funds;
 using cn.fennonex.desktop.fenxiao.common;
-using cn.fennonex.desktop.fenxiao.global;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.desktop.fenxiao.service.wcf;
-using cn.fennonex.desktop.fenxiao.service.wcf.user;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
-using cn.fennonex.desktop.fenxiao.ui.module;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;

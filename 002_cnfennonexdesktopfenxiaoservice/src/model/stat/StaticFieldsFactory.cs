@@ -114,6 +114,33 @@ namespace cn.fennonex.desktop.fenxiao.service.model.stat
                     _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(2, "卖家已经发货");
                     _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(3, "交易成功");
                     _TradeItemInfoInstance.TradeStatus.AddTradeStatusRow(4, "交易撤销");
+                    // 售后类型：买家一方 1 至 4，卖家一方 5 至 9
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(1, "平台介入");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(2, "买家拒绝");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(3, "发起协商");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(4, "拒绝退款协议");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(5, "同意退款协议");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(6, "补寄发货");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(7, "卖家发起协商");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(8, "拒绝退款");
+                    _TradeItemInfoInstance.TradeRefuseType.AddTradeRefuseTypeRow(9, "确认退款");
+                    // 申请退款时是否已收到货
+                    _TradeItemInfoInstance.TradeRefuseRecStatus.AddTradeRefuseRecStatusRow(1, "未收到货");
+                    _TradeItemInfoInstance.TradeRefuseRecStatus.AddTradeRefuseRecStatusRow(2, "已收到货");
+                    // 申请退款时是否退货
+                    _TradeItemInfoInstance.TradeRefuseRetStatus.AddTradeRefuseRetStatusRow(1, "不退货");
+                    _TradeItemInfoInstance.TradeRefuseRetStatus.AddTradeRefuseRetStatusRow(2, "需要退货");
+                    // 退款原因
+                    _TradeItemInfoInstance.TradeRefuseReason.AddTradeRefuseReasonRow(1, "商品质量问题");
+                    _TradeItemInfoInstance.TradeRefuseReason.AddTradeRefuseReasonRow(2, "商品与描述不符");
+                    _TradeItemInfoInstance.TradeRefuseReason.AddTradeRefuseReasonRow(3, "尺码不合适");
+                    _TradeItemInfoInstance.TradeRefuseReason.AddTradeRefuseReasonRow(4, "未收到货");
+                    _TradeItemInfoInstance.TradeRefuseReason.AddTradeRefuseReasonRow(5, "其他原因");
+                    // 邮寄方式：4 为卖家承担运费
+                    _TradeItemInfoInstance.PostWay.AddPostWayRow(1, "快递");
+                    _TradeItemInfoInstance.PostWay.AddPostWayRow(2, "EMS");
+                    _TradeItemInfoInstance.PostWay.AddPostWayRow(3, "平邮");
+                    _TradeItemInfoInstance.PostWay.AddPostWayRow(4, "卖家承担运费");
                 }
                 return _TradeItemInfoInstance;
             }
@@ -133,6 +160,10 @@ namespace cn.fennonex.desktop.fenxiao.service.model.stat
                 if (_TemplateAreaSelectedInstance == null)
                 {
                     _TemplateAreaSelectedInstance = new TemplateAreaDataSet();
+                    using (var stream = typeof(StaticFieldsFactory).Assembly.GetManifestResourceStream("cn.fennonex.desktop.fenxiao.service.model.stat.shop.TemplateAreaDataSet.xml"))
+                    {
+                        _TemplateAreaSelectedInstance.ReadXml(stream, System.Data.XmlReadMode.IgnoreSchema);
+                    }
                 }
                 return _TemplateAreaSelectedInstance;
             }
