@@ -30,6 +30,8 @@ namespace MireVoServer
         internal readonly List<NoticeSeed> Notices = new List<NoticeSeed>();
         internal readonly List<BrandSeed> Brands = new List<BrandSeed>();
         internal readonly List<Dist> Dists = new List<Dist>();
+        /// <summary>The Taobao open platform's side (TopState.cs).</summary>
+        public readonly TopState Top;
         internal readonly List<MessageEntry> Messages = new List<MessageEntry>();
         internal readonly List<string> QuestionAnswers = new List<string>();
         internal readonly List<CouponEntry> Coupons = new List<CouponEntry>();
@@ -39,6 +41,7 @@ namespace MireVoServer
 
         public StubState()
         {
+            Top = new TopState(Sync);
             using (Stream seed = typeof(StubState).Assembly.GetManifestResourceStream("MireVoServer.Seed.xml"))
             {
                 XElement root = XDocument.Load(seed).Root;
@@ -269,9 +272,20 @@ namespace MireVoServer
         public string OutSid, CompanyCode, RefundExplain, RefuseMemo;
         public decimal InPrice, Total, RefundAmount;
         public int Num;
+        /// <summary>The refund asked for: reason, goods received (recstate) and returned (retstate), as the client numbers them.</summary>
+        public int RefundReason, RefundRecState, RefundRetState;
+        public DateTime RefundTime;
+        /// <summary>What buyer and seller wrote under the refund, in order.</summary>
+        public readonly List<TradeMessage> Messages = new List<TradeMessage>();
         public TradeState State = TradeState.Paid;
         public RefundState Refund = RefundState.None;
         public DateTime OrderTime, SendTime;
+    }
+
+    internal class TradeMessage
+    {
+        public string UserId, Content;
+        public DateTime Time;
     }
 
     internal class PayOrder

@@ -1,7 +1,9 @@
-// Stand-in for the Taobao open-platform SDK's client (outside code, not served by any registry here).
-// It posts each call to the URL it is given (a setting on this machine): the method name, app key,
-// session and the call's parameters as form fields, files as multipart/form-data. The answer is XML
-// whose root is the response element, or "error_response" with code and msg.
+// Stand-in for the Taobao open-platform SDK (outside code, not served by any registry here): the
+// client. It posts the request's parameters, form-encoded (UTF-8), to the URL it is given, with
+// method (the API name), app_key, session, timestamp, format=xml and v=2.0. A file parameter
+// travels as Base64 of its bytes under its name, with its file name under name + "_filename".
+// The answer is XML whose root is the response class's root (serialized by the stub server with
+// XmlSerializer), or error_response with code/msg/sub_code/sub_msg.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,88 +11,101 @@ using System.Net;
 using System.Text;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using Top.Api.Request;
 using Top.Api.Util;
 
 namespace Top.Api
 {
     public class DefaultTopClient : ITopClient
     {
-        private readonly string serverUrl, appKey;
+        private readonly string serverUrl;
+        private readonly string appKey;
+        private readonly string appSecret;
 
         public DefaultTopClient(string serverUrl, string appKey, string appSecret)
         {
             this.serverUrl = serverUrl;
             this.appKey = appKey;
+            this.appSecret = appSecret;
         }
 
         public T Execute<T>(ITopRequest<T> request, string session) where T : TopResponse, new()
         {
-            var fields = new Dictionary<string, string>(request.GetParameters());
-            fields["method"] = request.GetApiName();
-            fields["app_key"] = appKey;
-            fields["session"] = session;
-            fields["format"] = "xml";
+            var form = new TopDictionary();
+            form.Add("method", request.GetApiName());
+            form.Add("app_key", appKey);
+            form.Add("session", session);
+            form.Add("timestamp", DateTime.Now);
+            form.Add("format", "xml");
+            form.Add("v", "2.0");
+            foreach (KeyValuePair<string, string> kv in request.GetParameters())
+            {
+                form[kv.Key] = kv.Value;
+            }
             var upload = request as ITopUploadRequest<T>;
-            try
+            if (upload != null)
             {
-                using (var client = new WebClient())
+                foreach (KeyValuePair<string, FileItem> kv in upload.GetFileParameters())
                 {
-                    byte[] answer = upload == null ? client.UploadValues(serverUrl, ToCollection(fields)) : PostFiles(client, fields, upload.GetFileParameters());
-                    return Parse<T>(Encoding.UTF8.GetString(answer));
+                    if (kv.Value != null)
+                    {
+                        form[kv.Key] = Convert.ToBase64String(kv.Value.GetContent());
+                        form[kv.Key + "_filename"] = kv.Value.GetFileName();
+                    }
                 }
             }
-            catch (Exception ex)
+            return Parse<T>(Post(form));
+        }
+
+        private string Post(IDictionary<string, string> form)
+        {
+            var query = new StringBuilder();
+            foreach (KeyValuePair<string, string> kv in form)
             {
-                return new T { ErrCode = "client-error", ErrMsg = ex.Message };
+                if (string.IsNullOrEmpty(kv.Value))
+                {
+                    continue;
+                }
+                query.Append(query.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(kv.Key)).Append('=').Append(Uri.EscapeDataString(kv.Value));
+            }
+            byte[] data = Encoding.UTF8.GetBytes(query.ToString());
+            var req = (HttpWebRequest)WebRequest.Create(serverUrl);
+            req.Method = "POST";
+            req.ContentType = "application/x-www-form-urlencoded;charset=utf-8";
+            req.ServicePoint.Expect100Continue = false;
+            using (Stream stream = req.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            using (var rsp = (HttpWebResponse)req.GetResponse())
+            using (var reader = new StreamReader(rsp.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
             }
         }
 
-        private static System.Collections.Specialized.NameValueCollection ToCollection(IDictionary<string, string> fields)
+        private static T Parse<T>(string body) where T : TopResponse, new()
         {
-            var values = new System.Collections.Specialized.NameValueCollection();
-            foreach (KeyValuePair<string, string> field in fields)
+            XElement root = XDocument.Parse(body).Root;
+            T response;
+            if (root.Name.LocalName == "error_response")
             {
-                if (field.Value != null)
+                response = new T
                 {
-                    values.Add(field.Key, field.Value);
+                    ErrCode = (string)root.Element("code"),
+                    ErrMsg = (string)root.Element("msg"),
+                    SubErrCode = (string)root.Element("sub_code"),
+                    SubErrMsg = (string)root.Element("sub_msg")
+                };
+            }
+            else
+            {
+                using (var reader = new StringReader(body))
+                {
+                    response = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
                 }
             }
-            return values;
-        }
-
-        private byte[] PostFiles(WebClient client, IDictionary<string, string> fields, IDictionary<string, FileItem> files)
-        {
-            string boundary = "----top" + DateTime.Now.Ticks.ToString("x");
-            var body = new MemoryStream();
-            Action<string> write = text => { byte[] b = Encoding.UTF8.GetBytes(text); body.Write(b, 0, b.Length); };
-            foreach (KeyValuePair<string, string> field in fields)
-            {
-                if (field.Value != null)
-                {
-                    write(string.Format("--{0}\r\nContent-Disposition: form-data; name=\"{1}\"\r\n\r\n{2}\r\n", boundary, field.Key, field.Value));
-                }
-            }
-            foreach (KeyValuePair<string, FileItem> file in files)
-            {
-                if (file.Value != null)
-                {
-                    write(string.Format("--{0}\r\nContent-Disposition: form-data; name=\"{1}\"; filename=\"{2}\"\r\nContent-Type: application/octet-stream\r\n\r\n", boundary, file.Key, file.Value.FileName));
-                    body.Write(file.Value.Content, 0, file.Value.Content.Length);
-                    write("\r\n");
-                }
-            }
-            write("--" + boundary + "--\r\n");
-            client.Headers[HttpRequestHeader.ContentType] = "multipart/form-data; boundary=" + boundary;
-            return client.UploadData(serverUrl, body.ToArray());
-        }
-
-        private static T Parse<T>(string xml) where T : TopResponse, new()
-        {
-            XElement root = XDocument.Parse(xml).Root;
-            T response = root.Name.LocalName == "error_response"
-                ? new T { ErrCode = (string)root.Element("code"), ErrMsg = (string)root.Element("msg") }
-                : (T)new XmlSerializer(typeof(T), new XmlRootAttribute(root.Name.LocalName)).Deserialize(root.CreateReader());
-            response.Body = xml;
+            response.Body = body;
             return response;
         }
     }

@@ -1,25 +1,10 @@
-// Stand-in for the Taobao open-platform SDK's client interfaces (outside code, not served by any registry here).
-using System.Collections.Generic;
-using Top.Api.Util;
-
+// Stand-in for the Taobao open-platform SDK (outside code, not served by any registry here): the
+// client interface the project's code holds its clients by.
 namespace Top.Api
 {
     public interface ITopClient
     {
-        T Execute<T>(ITopRequest<T> request, string session) where T : TopResponse, new();
-    }
-
-    /// <summary>One call of the open platform: its method name and its text parameters.</summary>
-    public interface ITopRequest<T> where T : TopResponse
-    {
-        string GetApiName();
-
-        IDictionary<string, string> GetParameters();
-    }
-
-    /// <summary>A call that also sends files.</summary>
-    public interface ITopUploadRequest<T> : ITopRequest<T> where T : TopResponse
-    {
-        IDictionary<string, FileItem> GetFileParameters();
+        /// <summary>Sends the request with the seller's session and returns its parsed answer.</summary>
+        T Execute<T>(Top.Api.Request.ITopRequest<T> request, string session) where T : TopResponse, new();
     }
 }

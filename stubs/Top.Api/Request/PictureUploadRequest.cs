@@ -1,20 +1,20 @@
-// Stand-in for the Taobao open-platform SDK's picture upload call (outside code, not served by any registry here).
+// Stand-in for the Taobao open-platform SDK (outside code, not served by any registry here): taobao.picture.upload.
+using System;
 using System.Collections.Generic;
 using Top.Api.Response;
 using Top.Api.Util;
 
 namespace Top.Api.Request
 {
-    /// <summary>taobao.picture.upload: puts a picture into the shop's picture space.</summary>
     public class PictureUploadRequest : ITopUploadRequest<PictureUploadResponse>
     {
-        public long? PictureCategoryId { get; set; }
+        public Nullable<long> PictureCategoryId { get; set; }
 
         public FileItem Img { get; set; }
 
-        public string Title { get; set; }
-
         public string ImageInputTitle { get; set; }
+
+        public string Title { get; set; }
 
         public string GetApiName()
         {
@@ -23,12 +23,11 @@ namespace Top.Api.Request
 
         public IDictionary<string, string> GetParameters()
         {
-            return new Dictionary<string, string>
-            {
-                { "picture_category_id", PictureCategoryId.HasValue ? PictureCategoryId.Value.ToString() : null },
-                { "title", Title },
-                { "image_input_title", ImageInputTitle }
-            };
+            var parameters = new TopDictionary();
+            parameters.Add("picture_category_id", PictureCategoryId);
+            parameters.Add("image_input_title", ImageInputTitle);
+            parameters.Add("title", Title);
+            return parameters;
         }
 
         public IDictionary<string, FileItem> GetFileParameters()

@@ -1,17 +1,26 @@
-// Stand-in for the Taobao open-platform SDK's FileItem (outside code, not served by any registry here).
+// Stand-in for the Taobao open-platform SDK (outside code, not served by any registry here): a
+// file sent with a request (a picture upload), held in memory.
 namespace Top.Api.Util
 {
-    /// <summary>A file sent with a call: its name and bytes.</summary>
     public class FileItem
     {
+        private readonly string fileName;
+        private readonly byte[] content;
+
         public FileItem(string fileName, byte[] content)
         {
-            FileName = fileName;
-            Content = content;
+            this.fileName = fileName;
+            this.content = content;
         }
 
-        public string FileName { get; private set; }
+        public string GetFileName()
+        {
+            return fileName;
+        }
 
-        public byte[] Content { get; private set; }
+        public byte[] GetContent()
+        {
+            return content;
+        }
     }
 }
