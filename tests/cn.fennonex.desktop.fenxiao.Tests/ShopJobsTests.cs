@@ -140,7 +140,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             foreach (int shelves in new[] { 2, 1 })
             {
                 var request = new QueryWaresFullInfoListRequest { ShelvesStatus = shelves };
-                var args = Jobs.Run(Constants.Businesses.SHOP_MANAGEMENT, "SEARCH", new Dictionary<string, object> { { UIModelUtil.REQUEST_ID, request } });
+                var args = Jobs.Run(Constants.Businesses.SHOP_MANAGEMENT, "SEARCHALLITEM", new Dictionary<string, object> { { UIModelUtil.REQUEST_ID, request } });
                 var item = (args.Results[UIModelUtil.RESULT_ID] as QueryWaresFullInfoListResponse).WaresFullInfoList.Single();
                 Assert.Equal("shop_csv1", item.Owner);
                 Assert.Equal(shelves == 2 ? onSale : down, item.WaresId);

@@ -51,7 +51,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <param name="arg"></param>
         [BusinessEventHandler(
           "SHOP",
-          "SEARCH",
+          "SEARCHAPPLYOFFICIAL",
           typeof(cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs), "业务模块执行错误")]
         public void SEARCHAPPLYOFFICIAL_ExceptionHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs args)
         {
@@ -79,7 +79,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <param name="arg"></param>
         [BusinessEventHandler(
           "SHOP",
-          "SEARCH",
+          "SEARCHAPPLYOFFICIAL",
           typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         public void SEARCHAPPLYOFFICIAL_ExecutedHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs args)
         {
@@ -144,7 +144,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <param name="sender"></param>
         /// <param name="arg"></param>
         [BusinessEventHandler(
-          "SHOP", "SEARCH",
+          "SHOP", "SEARCHAPPLYOFFICIAL",
           typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         public void SEARCHAPPLYOFFICIAL_ExecuteHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs args)
         {
@@ -270,7 +270,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             paramarter.Add("SEARCHAPPLYOFFICIAL", request);
             // The result comes back through the SEARCHAPPLYOFFICIAL handlers above, keyed by this
             // same name.
-            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute("SHOP", "SEARCH", paramarter, this);
+            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute("SHOP", "SEARCHAPPLYOFFICIAL", paramarter, this);
         }
 
         private void TextBlock_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

@@ -150,7 +150,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 var request = new QueryUserWaresListRequest();
-                // The ID search goes through SHOP/QUERYUSERWARES, so its results fill the grid
+                // The ID search goes through SHOP/SEARCH, so its results fill the grid
                 // through the same handlers as paging.
                 request.WaresId = this.visualStateTextBoxOuterId.Text;
                 request.ShelvesStatus = 0;

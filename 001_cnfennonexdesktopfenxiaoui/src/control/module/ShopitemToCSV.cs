@@ -16,7 +16,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.AutoAttachHandler(this);
         }
         
-        [cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("SHOP", "SEARCH", typeof(cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs), "业务模块执行错误")]
+        [cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("SHOP", "SEARCHALLITEM", typeof(cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs), "业务模块执行错误")]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SHOP_SEARCHALLITEM_ExceptionHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.BusinessExceptionEventArgs args) {
             // Controls are only touched through the Dispatcher, so this handler may be raised from
@@ -33,7 +33,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             }), sender, args) ;
         }
         
-        [cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("SHOP", "SEARCH", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs), "业务模块执行结束")]
+        [cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("SHOP", "SEARCHALLITEM", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs), "业务模块执行结束")]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SHOP_SEARCHALLITEM_ExecutedHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs args) {
             this.Dispatcher.BeginInvoke(new cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedDelegate(delegate(object obj, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecutedEventArgs arg)
@@ -58,7 +58,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             }), sender, args);
         }
         
-        [cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("SHOP", "SEARCH", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs), "业务模块开始执行")]
+        [cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("SHOP", "SEARCHALLITEM", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SHOP_SEARCHALLITEM_ExecuteHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs args) {
             // There is no executor check here, so any SEARCHALLITEM start disables this control
@@ -102,7 +102,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             request.UserName = cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.CurrentContext.UserName;
             System.Collections.Generic.Dictionary<string, object> param = new System.Collections.Generic.Dictionary<string, object>();
             param.Add(cn.fennonex.desktop.fenxiao.ui.control.common.UIModelUtil.REQUEST_ID, request);
-            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute(cn.fennonex.desktop.fenxiao.service.business.Constants.Businesses.SHOP_MANAGEMENT, "SEARCH", param, this);
+            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute(cn.fennonex.desktop.fenxiao.service.business.Constants.Businesses.SHOP_MANAGEMENT, "SEARCHALLITEM", param, this);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -395,7 +395,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             request.UserName = cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.CurrentContext.UserName;
             System.Collections.Generic.Dictionary<string, object> param = new System.Collections.Generic.Dictionary<string, object>();
             param.Add(cn.fennonex.desktop.fenxiao.ui.control.common.UIModelUtil.REQUEST_ID, request);
-            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute(cn.fennonex.desktop.fenxiao.service.business.Constants.Businesses.SHOP_MANAGEMENT, "SEARCH", param, this);
+            cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.Execute(cn.fennonex.desktop.fenxiao.service.business.Constants.Businesses.SHOP_MANAGEMENT, "SEARCHALLITEM", param, this);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -6,7 +6,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
     using FennoNex.Material.ServiceDataContract.Wares;
 
     /// <summary>
-    /// 分销的同步调用：经引擎运行商品块的分销模块（SEARCHSUPPLIERSHOP、APPLYDISTRIBUTION、APPROVEDISTRIBUTION、SEARCH），等待其执行结束后返回
+    /// 分销的同步调用：经引擎运行商品块的分销模块（SEARCHSUPPLIERSHOP、APPLYDISTRIBUTION、APPROVEDISTRIBUTION、SEARCHAPPLYOFFICIAL），等待其执行结束后返回
     /// </summary>
     public static class OneKeyUpModule
     {
@@ -29,10 +29,10 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             return IndexModule.Run("APPLYDISTRIBUTION", new Dictionary<string, object> { { "request", request } })["response"] as ApplyForDistributionResponse;
         }
 
-        /// <summary>可申请分销的商品（SEARCH）；失败时抛出异常</summary>
+        /// <summary>可申请分销的商品（SEARCHAPPLYOFFICIAL）；失败时抛出异常</summary>
         public static GetOfficialRecommendedWaresListResponse GetOfficialRecommendedWaresList(GetOfficialRecommendedWaresListRequest request)
         {
-            return IndexModule.Run("SEARCH", new Dictionary<string, object> { { "SEARCHAPPLYOFFICIAL", request } })["SEARCHAPPLYOFFICIAL"] as GetOfficialRecommendedWaresListResponse;
+            return IndexModule.Run("SEARCHAPPLYOFFICIAL", new Dictionary<string, object> { { "SEARCHAPPLYOFFICIAL", request } })["SEARCHAPPLYOFFICIAL"] as GetOfficialRecommendedWaresListResponse;
         }
 
         /// <summary>审核分销申请（APPROVEDISTRIBUTION）；失败时抛出异常</summary>
