@@ -404,7 +404,8 @@ namespace MireVoServer
                 return new DistItem
                 {
                     Id = d.Id, WId = d.Wid, Title = Enc(i.Title), Supplier = Enc(Name(d.Supplier)), Distributor = Enc(Name(d.Distributor)), Cid = i.Cid, SubClass = i.SubClass,
-                    InPrice = i.InPrice, OutPrice = i.OutPrice, Status = d.Status, ApplyTime = Time(d.ApplyTime), ApproveTime = Time(d.ApproveTime), Remark = Enc(d.Remark)
+                    InPrice = i.InPrice, OutPrice = i.OutPrice, Status = d.Status, ApplyTime = Time(d.ApplyTime), ApproveTime = Time(d.ApproveTime), Remark = Enc(d.Remark),
+                    Publish = d.Publish, PublishRemark = Enc(d.PublishRemark)
                 };
             }));
             return Set(r, Code.REQUEST_SUCCESS);
@@ -447,6 +448,33 @@ namespace MireVoServer
                 {
                     S.Items.First(i => i.Wid == d.Wid).Authorized.Add(d.Distributor);
                 }
+            }
+            return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The distributor reports how putting its approved items up to its shop went (states success or failure).</summary>
+        private DistCallbackResponse DistCallback(Form f)
+        {
+            var r = new DistCallbackResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            string[] wids = (f["wids"] ?? string.Empty).Split(','), states = (f["states"] ?? string.Empty).Split(','), remarks = (f["remarks"] ?? string.Empty).Split('|');
+            if (wids.Length != states.Length || states.Any(s => s != "success" && s != "failure"))
+            {
+                return Set(r, Code.DATA_EXCEPTION);
+            }
+            List<Dist> dists = wids.Select(w => S.Dists.FirstOrDefault(x => x.Wid == w && x.Distributor == user.Id && x.Status == "APPROVED_OK")).ToList();
+            if (dists.Contains(null))
+            {
+                return Set(r, Code.SHOP_KEY_ERROR);
+            }
+            for (int n = 0; n < dists.Count; n++)
+            {
+                dists[n].Publish = states[n];
+                dists[n].PublishRemark = n < remarks.Length ? remarks[n] : string.Empty;
             }
             return Set(r, Code.REQUEST_SUCCESS);
         }

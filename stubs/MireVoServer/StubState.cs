@@ -308,7 +308,7 @@ namespace MireVoServer
     internal class Dist
     {
         public int Id;
-        public string Wid, Supplier, Distributor, Status = "WAITCHECK", Remark = string.Empty;
+        public string Wid, Supplier, Distributor, Status = "WAITCHECK", Remark = string.Empty, Publish, PublishRemark;
         public DateTime ApplyTime, ApproveTime;
     }
 

@@ -190,6 +190,12 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             var result = (approved.Results["response"] as GetDistributionedWaresListResponse).DistributionedWaresInfoList.Single();
             Assert.Equal("分销测试的商品", result.WaresName);
             Assert.Equal("shop_dis1", result.DistributorName);
+
+            // OnekeyUpShop reports the put-up; ApplyOnOfficialRecommandList lists it as success
+            StartJobsTests.Logon("shop_dis1", "secret1");
+            OneKeyUpModule.CallBackInfo(new List<DistributionWaresCallBackInfo> { new DistributionWaresCallBackInfo { WaresId = ware.WaresId, DistributionStatus = "成功" } });
+            mine = Jobs.Run(AppDefinition.MODULE_SHOP, BusinessDefines.ACTION_SEARCHONAPPLYOFFICIAL, new Dictionary<string, object> { { cn.fennonex.desktop.fenxiao.ui.control.module.BusinessParameters.PARA_SHOP_CLASS, new GetDistributionDetailListRequest { DistributionStatus = "success", PageIndex = 1, PageSize = 20 } } });
+            Assert.Equal(ware.WaresId, (mine.Results["Shop.SearchOnApplyOfficial.Response"] as GetDistributionDetailListResponse).DistributionDetailList.Single().WaresId);
         }
 
         [Fact]

@@ -50,5 +50,12 @@ namespace cn.fennonex.desktop.fenxiao.service.model.shop
 
         [MireVoResponseField("remark", typeof(string), false, AllowNull = true, NeedUrlDecode = true)]
         public string Remark { get; set; }
+
+        /// <summary>上传到分销商网店的结果（success、failure），未上传为空</summary>
+        [MireVoResponseField("publish", typeof(string), false, AllowNull = true)]
+        public string Publish { get; set; }
+
+        [MireVoResponseField("publishremark", typeof(string), false, AllowNull = true, NeedUrlDecode = true)]
+        public string PublishRemark { get; set; }
     }
 }

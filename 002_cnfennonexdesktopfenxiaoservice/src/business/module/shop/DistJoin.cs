@@ -35,6 +35,18 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             };
         }
 
+        /// <summary>An application as its distributor sees it: once approved, its put-up state (processing until reported).</summary>
+        public static DistributionDetailInfo ToPublished(DistItem d)
+        {
+            DistributionDetailInfo detail = ToDetail(d, 0, 0);
+            if (d.Status == ApproveStatus.APPROVED_OK)
+            {
+                detail.DistributionStatus = string.IsNullOrEmpty(d.Publish) ? "processing" : d.Publish;
+                detail.Remark = d.PublishRemark;
+            }
+            return detail;
+        }
+
         public static int Pages(int total, int pageSize)
         {
             return pageSize < 1 ? 1 : (total + pageSize - 1) / pageSize;

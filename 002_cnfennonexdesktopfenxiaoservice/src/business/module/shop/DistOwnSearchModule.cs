@@ -29,9 +29,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                     Dictionary<string, object> output = new Dictionary<string, object>();
                     BusinessModuleExecuteResult result = BusinessModuleExecuteResult.SUCCESS;
                     var condition = bmContext.CurrentParameters["Shop.SearchOnApplyOfficial.Request"] as GetDistributionDetailListRequest;
+                    // processing (approved, not put up yet), success and failure are the put-up states of approved applications.
+                    string[] published = { "processing", BizObjectConst.DISTRIBUTION_STATUS_Normal, BizObjectConst.DISTRIBUTION_STATUS_Exception };
+                    bool byPublish = published.Contains(condition.DistributionStatus);
                     var request = new DistListRequest
                     {
-                        UserId = bmContext.CurrentContext.UserId, Token = bmContext.CurrentContext.Token, Role = 2, Status = DistJoin.Blank(condition.DistributionStatus),
+                        UserId = bmContext.CurrentContext.UserId, Token = bmContext.CurrentContext.Token, Role = 2,
+                        Status = byPublish ? ApproveStatus.APPROVED_OK : DistJoin.Blank(condition.DistributionStatus),
                         Supplier = DistJoin.Blank(condition.SupplierName), Title = DistJoin.Blank(condition.WaresName),
                         Cid = condition.Category > 0 ? condition.Category : -1, PageNo = -1, PageSize = -1
                     };
@@ -45,8 +49,9 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                     else
                     {
                         output = response.Fields;
-                        var found = response.DistList.Select(d => DistJoin.ToDetail(d, 0, 0))
-                            .Where(d => (condition.CategoryII <= 0 || d.CategoryII == condition.CategoryII) && DistJoin.Within(d.CreateTime, condition.ApplyDateFrom, condition.ApplyDateTo)).ToList();
+                        var found = response.DistList.Select(d => DistJoin.ToPublished(d))
+                            .Where(d => (condition.CategoryII <= 0 || d.CategoryII == condition.CategoryII) && DistJoin.Within(d.CreateTime, condition.ApplyDateFrom, condition.ApplyDateTo)
+                                && (!byPublish || d.DistributionStatus == condition.DistributionStatus)).ToList();
                         found.ForEach(d => { d.RecordCount = found.Count; d.PageCount = DistJoin.Pages(found.Count, condition.PageSize); });
                         output["Shop.SearchOnApplyOfficial.Response"] = new GetDistributionDetailListResponse
                         {

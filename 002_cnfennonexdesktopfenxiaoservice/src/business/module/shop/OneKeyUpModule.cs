@@ -6,7 +6,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
     using FennoNex.Material.ServiceDataContract.Wares;
 
     /// <summary>
-    /// 分销的同步调用：经引擎运行商品块的分销模块（SEARCHSUPPLIERSHOP、APPLYDISTRIBUTION、APPROVEDISTRIBUTION、SEARCHAPPLYOFFICIAL），等待其执行结束后返回
+    /// 分销的同步调用：经引擎运行商品块的分销模块（SEARCHSUPPLIERSHOP、APPLYDISTRIBUTION、APPROVEDISTRIBUTION、SEARCHAPPLYOFFICIAL、DISTRIBUTIONCALLBACK），等待其执行结束后返回
     /// </summary>
     public static class OneKeyUpModule
     {
@@ -33,6 +33,33 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
         public static GetOfficialRecommendedWaresListResponse GetOfficialRecommendedWaresList(GetOfficialRecommendedWaresListRequest request)
         {
             return IndexModule.Run("SEARCHAPPLYOFFICIAL", new Dictionary<string, object> { { "SEARCHAPPLYOFFICIAL", request } })["SEARCHAPPLYOFFICIAL"] as GetOfficialRecommendedWaresListResponse;
+        }
+
+        /// <summary>可申请分销的商品的一页（SEARCHAPPLYOFFICIAL），并给出总条数与总页数</summary>
+        public static List<WaresWithTemplateInfo> getAllShop(ref int total, ref int size, getShopParmeter parameter)
+        {
+            var response = GetOfficialRecommendedWaresList(new GetOfficialRecommendedWaresListRequest
+            {
+                Category = parameter.Category, CategoryII = parameter.CategoryII, PageIndex = parameter.PageIndex, PageSize = parameter.PageSize,
+                WaresIdStr = parameter.WaresIdStr, WaresName = parameter.WaresName, Username = parameter.Username
+            });
+            total = response.WaresInfoListPage.Count == 0 ? 0 : response.WaresInfoListPage[0].RecordCount;
+            size = response.PageCount;
+            return response.WaresInfoListPage;
+        }
+
+        /// <summary>批量申请分销（APPLYDISTRIBUTION）</summary>
+        public static void SendAplayWares(List<ApplyForDistributionInfo> wares)
+        {
+            var request = new ApplyForDistributionRequest();
+            request.ApplyForDistributionList.AddRange(wares);
+            ApplyForDistribution(request);
+        }
+
+        /// <summary>报告商品上传到网店的结果（DISTRIBUTIONCALLBACK）</summary>
+        public static void CallBackInfo(List<DistributionWaresCallBackInfo> results)
+        {
+            IndexModule.Run("DISTRIBUTIONCALLBACK", new Dictionary<string, object> { { "request", results } });
         }
 
         /// <summary>审核分销申请（APPROVEDISTRIBUTION）；失败时抛出异常</summary>

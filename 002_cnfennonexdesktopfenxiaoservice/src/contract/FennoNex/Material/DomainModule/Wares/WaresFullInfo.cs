@@ -31,6 +31,9 @@ namespace FennoNex.Material.DomainModule.Wares
         public string PropIdStrs { get; set; }
         public string InputPropIdStrs { get; set; }
         public string InputPropStrs { get; set; }
+        public string InputPropAliasStrs { get; set; }
+        public string PropNameValueStrs { get; set; }
+        public int Volume { get; set; }
         public List<WaresSkuInfo> WaresSkuList { get; set; } = new List<WaresSkuInfo>();
         public ParsedWaresSkuInfo ParsedWaresSku { get; set; } = new ParsedWaresSkuInfo();
         public bool Back_IsSelected { get; set; }

@@ -21,6 +21,12 @@ namespace FennoNex.Material.DomainModule.Wares
         public int CategoryOne { get; set; }
         public string TaobaoCategory { get; set; }
         public string Description { get; set; }
+        public string PropIdStrs { get; set; }
+        public string InputPropIdStrs { get; set; }
+        public string InputPropStrs { get; set; }
+        public string InputPropAliasStrs { get; set; }
+        public string PropNameValueStrs { get; set; }
+        public List<WaresSkuInfo> WaresSkuList { get; set; } = new List<WaresSkuInfo>();
         public bool Back_IsSelected { get; set; }
         public string Back_Remark { get; set; }
     }

@@ -32,6 +32,7 @@ namespace FennoNex.Material.ServiceDataContract.Wares
         public string InputPropIdStrs { get; set; }
         public string InputPropStrs { get; set; }
         public string InputPropAliasStrs { get; set; }
+        public string PropNameValueStrs { get; set; }
         public string TaobaoWaresId { get; set; }
     }
 }
