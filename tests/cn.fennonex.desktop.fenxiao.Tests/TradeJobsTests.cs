@@ -58,7 +58,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
 
             StartJobsTests.RegisterAndLogon(buyer);
             string returl = (string)Jobs.Run("FUNDS", "ALIPAYIN", new Dictionary<string, object> { { "amount", 1000m } }).Results["returl"];
-            Assert.True(fixture.Server.State.MarkOrderPaid(returl.Substring(returl.LastIndexOf('/') + 1)));
+            Assert.True(fixture.Server.State.MarkOrderPaid(new Uri(returl).Segments.Last()));
             return wid;
         }
 
