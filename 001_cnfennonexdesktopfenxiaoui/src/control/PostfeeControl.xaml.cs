@@ -1,3 +1,5 @@
+using cn.fennonex.desktop.fenxiao.Amalgamation;
+using cn.fennonex.desktop.fenxiao.util;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 
 
