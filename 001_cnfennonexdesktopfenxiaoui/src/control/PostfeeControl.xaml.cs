@@ -1,5 +1,3 @@
-using cn.fennonex.desktop.fenxiao.Amalgamation;
-using cn.fennonex.desktop.fenxiao.util;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 
 
