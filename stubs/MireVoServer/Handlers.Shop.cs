@@ -1,4 +1,4 @@
-// Stand-in for the platform server (the MireVo API), which can't be had: the shop services.
+// Stand-in for the platform server (the MireVo API), which can't be had: the shop services and the postage templates items are sent with.
 // Items belong to the user who adds them; there is no reviewer here, so a new item is passed
 // (examine 2) and on sale (shelves 1). Others see an item only while it is on sale.
 using System;
@@ -7,6 +7,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using cn.fennonex.desktop.fenxiao.service.model.shop;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
 using Code = cn.fennonex.desktop.fenxiao.service.protocol.response.status.ShopResponseStatusCode;
 
 namespace MireVoServer
@@ -477,6 +479,26 @@ namespace MireVoServer
                 dists[n].PublishRemark = n < remarks.Length ? remarks[n] : string.Empty;
             }
             return Set(r, Code.REQUEST_SUCCESS);
+        }
+
+        /// <summary>The postage templates of the seed file, which every user may choose.</summary>
+        private TradeTemplateGetResponse TradeTemplateGet(Form f)
+        {
+            var r = new TradeTemplateGetResponse();
+            if (Auth(f, r) == null)
+            {
+                return r;
+            }
+            r.Templates = new ObservableCollection<TemplateItem>(S.Templates.Select(t => new TemplateItem
+            {
+                TempId = (string)t.Attribute("id"), TempName = Enc((string)t.Attribute("name")), TempSource = 0, TempValuation = (int)t.Attribute("valuation"),
+                TemplateInfoList = t.Elements("detail").Select(d => new TemplateInfo
+                {
+                    Service_type = (string)d.Attribute("service"), Destination = (string)d.Attribute("destination"), StartStandardString = (string)d.Attribute("start"),
+                    Staret_fee = (decimal)d.Attribute("startfee"), AddStandardString = (string)d.Attribute("add"), Add_fee = (decimal)d.Attribute("addfee")
+                }).ToList()
+            }));
+            return Set(r, TradeResponseStatusCode.REQUEST_SUCCESS);
         }
 
         private string Name(string userId)

@@ -30,6 +30,7 @@ namespace MireVoServer
         internal readonly List<NoticeSeed> Notices = new List<NoticeSeed>();
         internal readonly List<BrandSeed> Brands = new List<BrandSeed>();
         internal readonly List<Dist> Dists = new List<Dist>();
+        internal readonly List<XElement> Templates = new List<XElement>();
         /// <summary>The Taobao open platform's side (TopState.cs).</summary>
         public readonly TopState Top;
         internal readonly List<MessageEntry> Messages = new List<MessageEntry>();
@@ -49,6 +50,7 @@ namespace MireVoServer
                 {
                     Notices.Add(new NoticeSeed { Content = n.Value.Trim(), Url = (string)n.Attribute("url") ?? string.Empty, Highlight = (string)n.Attribute("hlight") == "1" });
                 }
+                Templates.AddRange(root.Elements("template"));
                 foreach (XElement b in root.Elements("brand"))
                 {
                     Brands.Add(new BrandSeed { Class = (int)b.Attribute("class"), Company = (string)b.Attribute("company"), Image = (string)b.Attribute("image") ?? string.Empty, UserName = (string)b.Attribute("username") });

@@ -3,6 +3,7 @@ using System.Linq;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.business.module.shop;
+using cn.fennonex.desktop.fenxiao.service.model.shop;
 using cn.fennonex.desktop.fenxiao.ui.control;
 using cn.fennonex.desktop.fenxiao.ui.control.common;
 using cn.fennonex.desktop.fenxiao.ui.control.module;
@@ -101,6 +102,11 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             };
             var updated = Jobs.Run(ShopItemEditWindow.MODULE_TYPE_SHOP, ShopItemEditWindow.MODULE_ACTION_SHOP_UPDATE, new Dictionary<string, object> { { ShopItemEditWindow.SHOP_REQ_PARAM_SHOPITEMEDITDIALOG_SHOP, update } });
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, updated.Result);
+
+            // The postage templates the add screen counts and TradeTemplateSelectorDialog lists
+            var templates = Jobs.Run("TRADE", "TRADETEMPLATEGET", new Dictionary<string, object> { { "REQUEST", "Query" } });
+            Assert.Equal(2, templates.Results["RESULT"]);
+            Assert.Contains((IEnumerable<TemplateItem>)templates.Results["CurrentUserTemplateList"], t => t.TempName == "全国统一运费" && t.TemplateInfoList.Count == 2);
 
             // ShopItemInfoWidgetControl's query by item id
             var widget = Jobs.Run(ModuleNames.SHOP, FunctionNames.ItemQueryFunctionName, new Dictionary<string, object> { { WaresParameterNames.ITEM_ID, wid }, { WaresParameterNames.QUERY_TYPE, 1 } });

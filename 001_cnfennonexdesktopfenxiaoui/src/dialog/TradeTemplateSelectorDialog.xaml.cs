@@ -12,7 +12,6 @@ using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using cn.fennonex.desktop.fenxiao.service.model.shop;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
-using cn.fennonex.desktop.fenxiao.service.model.filter;
 
 namespace cn.fennonex.desktop.fenxiao.ui.dialog
 {
@@ -194,7 +193,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 // grid never show raw codes.
                 CurrentUserTemplateList = ReplacedUserTemplateList(arg.Results["CurrentUserTemplateList"] as IEnumerable<TemplateItem>);
                 this.comboBoxTemplatelist.ItemsSource = CurrentUserTemplateList;
-                this.comboBoxTemplatelist.SelectedValuePath = "TempName";
+                this.comboBoxTemplatelist.SelectedValuePath = "TempId";
                 this.comboBoxTemplatelist.DisplayMemberPath = "TempName";
                 if (!String.IsNullOrEmpty(CurrentTempId))
                 {
@@ -255,8 +254,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             // Runs with no parameters. The template list arrives later through the
             // TRADETEMPLATEGET events, with this dialog as executor.
             BusinessEngine.Default.Execute(
+                "TRADE",
                 "TRADETEMPLATEGET",
-                "加载交易参数模板列表",
                 BusinessEngine.EmptyParameters,
                 this);
         }

@@ -45,6 +45,35 @@ namespace cn.fennonex.desktop.fenxiao.service.business
 
             this.Description = desc;
         }
+
+        /// <summary>
+        /// The form another version of the screens writes: the names as named arguments
+        /// (EventChannel, EventTopic, EventArgsType, EventDescription).
+        /// </summary>
+        public BusinessEventHandlerAttribute()
+        {
+        }
+
+        /// <summary>Block under its other name.</summary>
+        public string EventChannel
+        {
+            get { return Block; }
+            set { Block = value; }
+        }
+
+        /// <summary>Module under its other name.</summary>
+        public string EventTopic
+        {
+            get { return Module; }
+            set { Module = value; }
+        }
+
+        /// <summary>Description under its other name.</summary>
+        public string EventDescription
+        {
+            get { return Description; }
+            set { Description = value; }
+        }
         #endregion
 
     }

@@ -25,30 +25,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
     /// Screen for adding a product to a shop. It registers with BusinessEngine so that the SHOP ADD
     /// and TRADE TRADETEMPLATEGET handler methods receive engine events.
     /// </summary>
-    public class ShopItemAddManagementControl : UserControl, IBusinessEventHandler, IComponentConnector
+    public partial class ShopItemAddManagementControl : UserControl, IBusinessEventHandler
     {
         private GlobalHelper helper;
-        internal NumberPickerControl numberPicker;
-        internal PostfeeControl postfeeControl;
-        internal ProgressCycle progressCycle;
-        internal ShopItemSkuEditControl shopItemSkuEditControl;
-        internal TabControl tabControl1;
-        internal TabItem tabItem1;
-        internal TabItem tabItem2;
-        internal ShopItemAddManagementControl userControl;
-        internal VisualStateButton visualStateButtonCommit;
-        internal VisualStateButton visualStateButtonPreview;
-        internal VisualStateButton visualStateButtonReset;
-        internal VisualStateTextBox visualStateTextBoxDesc;
-        internal VisualStateTextBox visualStateTextBoxImageUrl;
-        internal VisualStateTextBox visualStateTextBoxInPrice;
-        internal VisualStateTextBox visualStateTextBoxOutPrice;
-        internal VisualStateTextBox visualStateTextBoxSContact_Wang;
-        internal VisualStateTextBox visualStateTextBoxSContactQQ;
-        internal VisualStateTextBox visualStateTextBoxTitle;
-        internal System.Windows.Controls.ComboBox province;
-        internal System.Windows.Controls.ComboBox city;
-        private bool _contentLoaded;
 
         public ShopItemAddManagementControl()
         {
@@ -59,122 +38,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             BusinessEngine.Default.AutoAttachHandler(this);
         }
 
-        [DebuggerNonUserCode, MethodImpl(MethodImplOptions.NoInlining), EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            // Connection ids follow the markup, so ids and casts must stay in step with the XAML.
-            // Only ids 1 and 0x13 wire events, and any id not listed marks content as loaded.
-            switch (connectionId)
-            {
-                case 1:
-                    this.userControl = (ShopItemAddManagementControl) target;
-                    this.userControl.Loaded += new RoutedEventHandler(this.userControl_Loaded);
-                    break;
-
-                case 2:
-                    this.progressCycle = (ProgressCycle) target;
-                    break;
-
-                case 3:
-                    this.visualStateButtonCommit = (VisualStateButton) target;
-                    break;
-
-                case 4:
-                    this.visualStateTextBoxInPrice = (VisualStateTextBox) target;
-                    break;
-
-                case 5:
-                    this.visualStateTextBoxOutPrice = (VisualStateTextBox) target;
-                    break;
-
-                case 6:
-                    this.visualStateTextBoxTitle = (VisualStateTextBox) target;
-                    break;
-
-                case 7:
-                    this.visualStateTextBoxImageUrl = (VisualStateTextBox) target;
-                    break;
-
-                case 8:
-                    this.visualStateButtonReset = (VisualStateButton) target;
-                    break;
-
-                case 9:
-                    this.visualStateTextBoxSContactQQ = (VisualStateTextBox) target;
-                    break;
-
-                case 10:
-                    this.visualStateButtonPreview = (VisualStateButton) target;
-                    break;
-
-                case 11:
-                    this.numberPicker = (NumberPickerControl) target;
-                    break;
-
-                case 12:
-                    this.visualStateTextBoxSContact_Wang = (VisualStateTextBox) target;
-                    break;
-
-                case 13:
-                    this.postfeeControl = (PostfeeControl) target;
-                    break;
-
-                case 14:
-                    this.tabControl1 = (TabControl) target;
-                    break;
-
-                case 15:
-                    this.tabItem1 = (TabItem) target;
-                    break;
-
-                case 0x10:
-                    this.shopItemSkuEditControl = (ShopItemSkuEditControl) target;
-                    break;
-
-                case 0x11:
-                    this.tabItem2 = (TabItem) target;
-                    break;
-
-                case 0x12:
-                    this.visualStateTextBoxDesc = (VisualStateTextBox) target;
-                    break;
-
-                case 0x13:
-                    this.province = (System.Windows.Controls.ComboBox) target;
-                    this.province.SelectionChanged += new SelectionChangedEventHandler(this.province_SelectionChanged);
-                    break;
-
-                case 20:
-                    this.city = (System.Windows.Controls.ComboBox) target;
-                    break;
-
-                default:
-                    this._contentLoaded = true;
-                    break;
-            }
-        }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeatchHandlers()
         {
             BusinessEngine.Default.AutoDetachHandler(this);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining), DebuggerNonUserCode]
-        internal Delegate _CreateDelegate(Type delegateType, string handler)
-        {
-            return Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (!this._contentLoaded)
-            {
-                this._contentLoaded = true;
-                Uri resourceLocator = new Uri("/RalsaDex;component/目录/树模块/树代理商/shopitemaddmanagementcontrol.xaml", UriKind.Relative);
-                Application.LoadComponent(this, resourceLocator);
-            }
         }
 
         [BusinessEventHandler("SHOP", "ADD", typeof(BusinessExceptionEventArgs), "业务模块执行错误")]
