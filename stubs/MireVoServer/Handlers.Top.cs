@@ -9,9 +9,11 @@
 //   POST /top/router/rest                   the API calls (Top.Api.DefaultTopClient), answered from
 //        the shop of the session with the Top.Api response classes, serialized with XmlSerializer
 //   GET  /top/picture/<id>                  an uploaded picture
-// and the platform service cn.fennonex.api.addtaobaoinfo, which keeps the seller information.
+// and the platform services cn.fennonex.api.addtaobaoinfo, which keeps the seller information, and
+// cn.fennonex.api.itemquerybytid, which finds the platform item and trade of Taobao trades.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
@@ -22,6 +24,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.user;
+using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
+using cn.fennonex.desktop.fenxiao.service.model.trade;
 using Top.Api;
 using Top.Api.Domain;
 using TopItem = Top.Api.Domain.Item;
@@ -70,6 +74,38 @@ namespace MireVoServer
             }
             S.Top.SellerDetails[user.Id] = f["detail"];
             return Set(r, UserResponseStatusCode.REQUEST_SUCCESS);
+        }
+
+        /// <summary>
+        /// For each Taobao trade (tid, outid and numiid lists, position by position): the platform
+        /// item its outer id names ("0" when it names none; empty without an outer id), the user's
+        /// platform trade for that tid, and that trade's state ("0" none, "20" paid or sent, "60"
+        /// finished, "-1" revoked).
+        /// </summary>
+        private ItemQueryByidResponse ItemQueryByTid(Form f)
+        {
+            var r = new ItemQueryByidResponse();
+            User user = Auth(f, r);
+            if (user == null)
+            {
+                return r;
+            }
+            string[] tids = (f["tid"] ?? string.Empty).Split(','), outids = (f["outid"] ?? string.Empty).Split(',');
+            r.List = new ObservableCollection<Tid_numidEntities>();
+            for (int i = 0; i < tids.Length; i++)
+            {
+                string outid = i < outids.Length ? outids[i] : string.Empty;
+                Trade trade = S.Trades.LastOrDefault(t => t.Buyer == user.Id && t.Tid == tids[i]);
+                Item item = S.Items.FirstOrDefault(x => x.Wid == outid);
+                r.List.Add(new Tid_numidEntities
+                {
+                    Tid = tids[i],
+                    WaresId = outid.Length < 17 ? null : item == null ? "0" : item.Wid,
+                    OrderId = trade == null ? null : trade.Id.ToString(),
+                    FennonexOrderStatus = trade == null ? "0" : trade.State == TradeState.Finished ? "60" : trade.State == TradeState.Revoked ? "-1" : "20"
+                });
+            }
+            return Set(r, TradeResponseStatusCode.REQUEST_SUCCESS);
         }
 
         internal TopAnswer Top(string[] segments, NameValueCollection query, Dictionary<string, string> form)

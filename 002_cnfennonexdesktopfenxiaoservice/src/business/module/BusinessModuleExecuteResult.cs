@@ -48,6 +48,21 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module
         /// <summary>
         /// 其它异常失败
         /// </summary>
-        EXCEPTION_FAIL
+        EXCEPTION_FAIL,
+
+        /// <summary>
+        /// 执行成功（淘宝相关界面的写法）
+        /// </summary>
+        Successed = SUCCESS,
+
+        /// <summary>
+        /// 执行成功（淘宝相关界面的写法）
+        /// </summary>
+        SUCCEED = SUCCESS,
+
+        /// <summary>
+        /// 执行失败（淘宝相关界面的写法）
+        /// </summary>
+        Error = EXCEPTION_FAIL
     }
 }

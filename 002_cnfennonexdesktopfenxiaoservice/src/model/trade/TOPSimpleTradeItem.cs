@@ -58,6 +58,10 @@ namespace cn.fennonex.desktop.fenxiao.service.model.trade
 
         public string BuyerMemo { get; set; }
 
+        public string BuyerTrueName { get; set; }
+
+        public string Seller { get; set; }
+
         public string SellerQQ { get; set; }
 
         public string SellerWangWang { get; set; }
@@ -73,11 +77,18 @@ namespace cn.fennonex.desktop.fenxiao.service.model.trade
 
         public string ShortAddress { get; set; }
 
+        public string Address { get; set; }
+
         public string Zip { get; set; }
 
         public string Telphone { get; set; }
 
         public string Remark { get; set; }
+
+        /// <summary>平台订单的物流公司代码与运单号</summary>
+        public string PostCompany { get; set; }
+
+        public string PostId { get; set; }
 
         /// <summary>列表中"下单"、"发货"按钮的 Visibility，及行背景色</summary>
         public string Visibilityorder { get; set; }

@@ -33,6 +33,11 @@ namespace cn.fennonex.desktop.fenxiao.service.utils.config
         string LOGONSTATUS { get; set; }
 
         /// <summary>
+        /// Interval of the automatic handling of Taobao orders (App.config "minutes,seconds").
+        /// </summary>
+        System.TimeSpan AUTOHANDLEORDERS { get; }
+
+        /// <summary>
         /// Looks up a service address by key.
         /// </summary>
         string SERVICEURL(string key);

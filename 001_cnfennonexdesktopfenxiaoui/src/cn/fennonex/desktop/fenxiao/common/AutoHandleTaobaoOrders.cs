@@ -15,7 +15,6 @@ using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using FennoNex.Common.SOA;
 using FennoNex.Material.ServiceDataContract.Order;
-using FennoNex.Common.SOA.Client;
 using FennoNex.Material.DomainModule.Order;
 using FennoNex.Common.Util;
 using System.IO;
@@ -437,14 +436,11 @@ namespace cn.fennonex.desktop.fenxiao.common
                     requestFennoNex.Token = BusinessEngine.Default.CurrentContext.Token;
                     requestFennoNex.UserName = BusinessEngine.Default.CurrentContext.UserName;
                       
-                    // If the result is null or not an AddOrderResponse, the OrderId read throws
-                    // inside the try and ends up in addFailedTrade. A response with an empty
-                    // OrderId is counted neither as done nor as failed.
-                    AddOrderResponse responseFennonex = WSAgent.Invoke(
-                                FennoNex.Material.ServiceDataContract.RequestType.AddOrder.Name,
-                                requestFennoNex) as AddOrderResponse;
+                    // A failed order throws inside the try and ends up in addFailedTrade. An
+                    // empty OrderId is counted neither as done nor as failed.
+                    string orderId = AddOrder(requestFennoNex);
                     // A non-empty OrderId is the only signal that the supply order was placed.
-                    if (!string.IsNullOrEmpty(responseFennonex.OrderId))
+                    if (!string.IsNullOrEmpty(orderId))
                     {
                         ModelContainer.haveHandledAddTids.Add(taobaotempItem.Tid);
                     }
@@ -454,6 +450,42 @@ namespace cn.fennonex.desktop.fenxiao.common
                     ModelContainer.addFailedTrade.Add(taobaotempItem.Tid + "提交代发失败; 失败原因 :" + ex.Message);
                 }
             }
+        }
+
+        /// <summary>
+        /// Runs TRADE/TRADEADD with the order and waits for it, as the synchronous call it
+        /// replaces did: the platform's order id, or an exception with the reason.
+        /// </summary>
+        private string AddOrder(AddOrderRequest order)
+        {
+            var parameters = new Dictionary<string, object> { { "Order", order } };
+            var done = new System.Threading.ManualResetEvent(false);
+            BusinessModuleExecutedEventArgs executed = null;
+            Exception failed = null;
+            BusinessModule module = BusinessEngine.Default.BlocksPool["TRADE"]["TRADEADD"];
+            EventHandler<BusinessModuleExecutedEventArgs> onExecuted = (s, a) => { if (a.Parameters == parameters) { executed = a; done.Set(); } };
+            EventHandler<BusinessExceptionEventArgs> onException = (s, a) => { if (a.CurrentExecutor == this) { failed = a.TraceException; done.Set(); } };
+            module.ExecutedEvent += onExecuted;
+            module.ExceptionEvent += onException;
+            try
+            {
+                BusinessEngine.Default.Execute("TRADE", "TRADEADD", parameters, this);
+                done.WaitOne();
+            }
+            finally
+            {
+                module.ExecutedEvent -= onExecuted;
+                module.ExceptionEvent -= onException;
+            }
+            if (failed != null)
+            {
+                throw failed;
+            }
+            if (executed.Result != BusinessModuleExecuteResult.SUCCESS)
+            {
+                throw new InvalidOperationException(executed.Results.GetValueOrDefault("statusinfo", executed.Result).ToString());
+            }
+            return executed.Results.GetValueOrDefault("OrderID", string.Empty) as string;
         }
 
         private void ExeTradeSend(TOPSimpleTradeItem taobaotempItem)
@@ -482,10 +514,10 @@ namespace cn.fennonex.desktop.fenxiao.common
                     // The tracking number is checked before anything is sent to Taobao. An invalid
                     // number, or an exception from the check, records a send failure and stops
                     // this trade.
-                    lavlid = LogisticsHelper.ValidateMailNo(response.Company_code, response.Out_sid);
+                    lavlid = LogisticsHelper.ValidateMailNo(response.CompanyCode, response.Outsid);
                     if (!lavlid)
                     {
-                        ModelContainer.sendFailedTrade.Add(response.Tid + "物流发货失败;物流单号" + response.Out_sid + "不正确");
+                        ModelContainer.sendFailedTrade.Add(response.Tid + "物流发货失败;物流单号" + response.Outsid + "不正确");
                         return;
                     }
                 }

@@ -18,6 +18,8 @@ namespace FennoNex.Material.ServiceDataContract.Order
         public string Remark { get; set; }
         /// <summary>支付密码（GlobalHelper.GetMd5Str 的结果）</summary>
         public string PayPwd { get; set; }
+        /// <summary>是否需要支付密码（1 需要）；平台下单总要支付密码</summary>
+        public int IsNeedPayPwd { get; set; }
         public Ord_LogisticsInfo LogisticsInfo { get; set; }
         public List<Ord_CouponInfo> Ord_CouponList { get; set; }
         public string Token { get; set; }
