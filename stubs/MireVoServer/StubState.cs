@@ -29,6 +29,7 @@ namespace MireVoServer
         internal readonly Dictionary<string, string> JytAccounts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         internal readonly List<NoticeSeed> Notices = new List<NoticeSeed>();
         internal readonly List<BrandSeed> Brands = new List<BrandSeed>();
+        internal readonly List<Dist> Dists = new List<Dist>();
         /// <summary>The Taobao open platform's side (TopState.cs).</summary>
         public readonly TopState Top;
         internal readonly List<MessageEntry> Messages = new List<MessageEntry>();
@@ -301,6 +302,14 @@ namespace MireVoServer
         public int Type;
         public decimal Amount, Balance;
         public DateTime Time;
+    }
+
+    /// <summary>A distributor's application to sell a supplier's item; Status WAITCHECK, APPROVED_OK or APPROVED_ERROR.</summary>
+    internal class Dist
+    {
+        public int Id;
+        public string Wid, Supplier, Distributor, Status = "WAITCHECK", Remark = string.Empty;
+        public DateTime ApplyTime, ApproveTime;
     }
 
     internal class NoticeSeed
