@@ -11,7 +11,6 @@ using FennoNex.Material.DomainModule.Order;
 using FennoNex.Material.ServiceDataContract.Order;
 using cn.fennonex.desktop.fenxiao.common;
 using FennoNex.Common.Util;
-using cn.fennonex.desktop.fenxiao.ui.common;
 using cn.fennonex.desktop.fenxiao.service.model;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 using System.IO;
@@ -664,7 +663,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                                 // The compared text is what GetTaoBaoOrderStatusValue gives for
                                 // WAIT_SELLER_SEND_GOODS. If that mapping changes, this check
                                 // changes with it.
-                                if (tids[i].FennonexOrderStatus.Equals("91"))
+                                if (tids[i].FennonexOrderStatus.Equals("20"))
                                 {
                                     (dataGridTrades.Items[i]as TOPSimpleTradeItem).Status = "2";
                                     if ((dataGridTrades.Items[i]as TOPSimpleTradeItem).OrderStatusName.Equals("卖家已经发货"))

@@ -59,5 +59,10 @@ namespace cn.fennonex.desktop.fenxiao.service.model.user
         /// The number of the bound JYT account; null while none is bound.
         /// </summary>
         int? Jytuserid { get; set; }
+
+        /// <summary>
+        /// "Y" for an advanced user; the platform reports no such flag, so it stays null.
+        /// </summary>
+        string IsAdvUser { get; set; }
     }
 }

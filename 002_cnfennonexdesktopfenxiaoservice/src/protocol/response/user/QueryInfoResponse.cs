@@ -102,6 +102,8 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.user
                 JytUserIdString = value.HasValue ? value.Value.ToString() : null;
             }
         }
+        [XmlIgnore]
+        public string IsAdvUser {set;get;}
         /// <summary>
         /// Casts the raw Status number onto the user status enum. Numbers with no named member pass
         /// through unchanged.

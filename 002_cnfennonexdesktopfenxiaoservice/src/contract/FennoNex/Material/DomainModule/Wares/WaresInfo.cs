@@ -21,6 +21,13 @@ namespace FennoNex.Material.DomainModule.Wares
         public int CategoryOne { get; set; }
         public string TaobaoCategory { get; set; }
         public string Description { get; set; }
+        /// <summary>淘宝属性：属性编号串、属性名值串、自定义属性编号、值与别名</summary>
+        public string PropIdStrs { get; set; }
+        public string PropNameValueStrs { get; set; }
+        public string InputPropIdStrs { get; set; }
+        public string InputPropStrs { get; set; }
+        public string InputPropAliasStrs { get; set; }
+        public List<WaresSkuInfo> WaresSkuList { get; set; } = new List<WaresSkuInfo>();
         public bool Back_IsSelected { get; set; }
         public string Back_Remark { get; set; }
     }

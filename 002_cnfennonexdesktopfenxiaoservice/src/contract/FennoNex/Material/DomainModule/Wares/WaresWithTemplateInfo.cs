@@ -7,6 +7,8 @@ namespace FennoNex.Material.DomainModule.Wares
     public class WaresWithTemplateInfo
     {
         public WaresInfo waresInfo { get; set; }
+        /// <summary>商品的运费模板（ShipType 2）</summary>
+        public FennoNex.Material.DomainModule.Template.TemplateWithDetailsInfo templateWithDetailsInfo { get; set; }
         public string Back_Remark { get; set; }
         public bool Back_IsSelected { get; set; }
         public int RecordCount { get; set; }

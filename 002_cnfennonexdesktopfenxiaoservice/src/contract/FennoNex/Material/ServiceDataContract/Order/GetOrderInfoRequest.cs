@@ -7,5 +7,7 @@ namespace FennoNex.Material.ServiceDataContract.Order
     {
         public string OrderId { get; set; }
         public string TaobaoOrderId { get; set; }
+        public string Token { get; set; }
+        public string UserName { get; set; }
     }
 }

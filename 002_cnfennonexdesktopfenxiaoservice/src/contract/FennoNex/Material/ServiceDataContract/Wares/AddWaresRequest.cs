@@ -29,6 +29,9 @@ namespace FennoNex.Material.ServiceDataContract.Wares
         public List<WaresSkuInfo> WaresSkuList { get; set; } = new List<WaresSkuInfo>();
         public string OuterId { get; set; }
         public string PropIdStrs { get; set; }
+        public string PropNameValueStrs { get; set; }
+        /// <summary>导入时从淘宝取得的运费模板（ShipType 2）</summary>
+        public FennoNex.Material.DomainModule.Template.TemplateWithDetailsInfo TemplateWithDetails { get; set; }
         public string InputPropIdStrs { get; set; }
         public string InputPropStrs { get; set; }
         public string InputPropAliasStrs { get; set; }

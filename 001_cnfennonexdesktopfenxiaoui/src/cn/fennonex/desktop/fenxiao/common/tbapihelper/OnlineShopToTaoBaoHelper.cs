@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using cn.fennonex.desktop.fenxiao.businesslogic;
 using FennoNex.Material.DomainModule.Wares;
 using Top.Api.Domain;
 using System.Windows;

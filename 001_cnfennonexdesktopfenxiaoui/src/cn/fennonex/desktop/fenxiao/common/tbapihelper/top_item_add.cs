@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Top.Api.Request;
 using Top.Api.Response;
 using Top.Api;
-using cn.fennonex.desktop.fenxiao.service.common.helper;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.model.stat;
 using cn.fennonex.desktop.fenxiao.service.model.stat.shop;
