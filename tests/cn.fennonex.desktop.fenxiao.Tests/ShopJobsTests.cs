@@ -176,7 +176,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal(new[] { ware.WaresId }, OneKeyUpModule.ApplyForDistribution(apply).waresIdList);
 
             // ApplyOnOfficialRecommandList
-            var mine = Jobs.Run(AppDefinition.MODULE_SHOP, BusinessDefines.ACTION_SEARCHONAPPLYOFFICIAL, new Dictionary<string, object> { { BusinessParameters.PARA_SHOP_CLASS, new GetDistributionDetailListRequest { PageIndex = 1, PageSize = 20 } } });
+            var mine = Jobs.Run(AppDefinition.MODULE_SHOP, BusinessDefines.ACTION_SEARCHONAPPLYOFFICIAL, new Dictionary<string, object> { { cn.fennonex.desktop.fenxiao.ui.control.module.BusinessParameters.PARA_SHOP_CLASS, new GetDistributionDetailListRequest { PageIndex = 1, PageSize = 20 } } });
             Assert.Equal(ApproveStatus.WAITCHECK, (mine.Results["Shop.SearchOnApplyOfficial.Response"] as GetDistributionDetailListResponse).DistributionDetailList.Single().DistributionStatus);
 
             // SupplierApplyRecommandList, ShowSupplierShopDetailList's approval, SupplierApplyResultList

@@ -126,7 +126,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
                 { "scontact", "旺旺sup" }, { "subclass", 1 }, { "posttype", 0 }, { "tempname", "" }, { "temptype", 0 }
             };
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("SHOP", "ADD", item).Result);
-            var search = new Dictionary<string, object> { { "owner", supplier }, { "cid", -1 }, { "page_no", -1 }, { "shelves", -1 }, { "examine", -1 }, { "reason", -1 } };
+            var search = new Dictionary<string, object> { { "owner", supplier }, { "cid", -1 }, { "page_no", -1 }, { "shelves", -1 }, { "examine", -1 }, { "reason", -1 }, { "page_size", -1 } };
             string wid = ((IEnumerable<ShopItem>)Jobs.Run("SHOP", "SEARCH", search).Results["shoplists"]).First().WId;
             StartJobsTests.RegisterAndLogon(distributor);
             string returl = (string)Jobs.Run("FUNDS", "ALIPAYIN", new Dictionary<string, object> { { "amount", 1000m } }).Results["returl"];
