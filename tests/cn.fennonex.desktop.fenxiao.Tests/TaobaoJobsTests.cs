@@ -5,17 +5,24 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using cn.fennonex.desktop.fenxiao.common;
+using cn.fennonex.desktop.fenxiao.common.tbapihelper;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.model.shop;
 using cn.fennonex.desktop.fenxiao.service.model.trade;
 using FennoNex.Material.DomainModule.Order;
+using FennoNex.Material.DomainModule.Template;
+using FennoNex.Material.DomainModule.Wares;
+using FennoNex.Material.ServiceDataContract.Wares;
 using FennoNex.Material.ServiceDataContract.Order;
 using cn.fennonex.desktop.fenxiao.service.utils;
 using FennoNex.Material.ServiceDataContract;
 using FennoNex.Material.ServiceDataContract.User;
 using Top.Api;
+using Top.Api.Domain;
 using Top.Api.Request;
+using Top.Api.Response;
+using Top.Api.Util;
 using Xunit;
 
 namespace cn.fennonex.desktop.fenxiao.Tests
@@ -57,7 +64,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
         /// <summary>An item put on sale in the seller's Taobao shop; returns its num_iid.</summary>
         public static long AddTopItem(string session, string title, string price, long num, string outerId = null)
         {
-            var request = new ItemAddRequest { Cid = 100101, Title = title, Desc = "<p>desc</p>", Price = price, Num = num, LocationState = "浙江", LocationCity = "杭州", Type = "fixed", StuffStatus = "new", OuterId = outerId };
+            var request = new ItemAddRequest { Cid = 50010002, Title = title, Desc = "<p>desc</p>", Price = price, Num = num, LocationState = "浙江", LocationCity = "杭州", Type = "fixed", StuffStatus = "new", OuterId = outerId, PicPath = "http://127.0.0.1/img/item01.jpg" };
             var response = new DefaultTopClient(GlobalParameters.TAOBAO_API_URL, "YOUR_APP_KEY", "YOUR_APP_SECRET").Execute(request, session);
             Assert.False(response.IsError, response.SubErrMsg);
             return response.Item.NumIid;
@@ -241,6 +248,139 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Contains("已发货 1 单 tid:" + shipped + "|", log);
             Assert.Contains("下单失败 1 单 tid:" + fresh + "提交代发失败", log);
             Assert.DoesNotContain(unknown.ToString(), log);
+        }
+    
+
+        private static ITopClient Client
+        {
+            get { return new DefaultTopClient(GlobalParameters.TAOBAO_API_URL, "YOUR_APP_KEY", "YOUR_APP_SECRET"); }
+        }
+
+        /// <summary>
+        /// The upload of ApplyOnOfficialRecommandList / OnekeyUpShop: the item built by
+        /// OnlineShopToTaoBaoHelper.setVal, published with its delivery template by
+        /// top_item_add.checkTemplate (the template is added to Taobao once, then found by name).
+        /// </summary>
+        [Fact]
+        public void UploadItem_AddsItsTemplateOnceAndPublishesTheItem()
+        {
+            Uri callback = SignIn("tb_shop4");
+            string session = Session(callback);
+            var wares = new WaresWithTemplateInfo
+            {
+                waresInfo = new WaresInfo
+                {
+                    WaresId = "20261213000000001", Title = "纯棉连衣裙", Description = "<p>纯棉</p>", OutPrice = 59.5m, Stock = 8, ImageUrl = "http://127.0.0.1/d.png",
+                    Province = "浙江", City = "杭州", ShipType = 2, ShipFee = "", TaobaoCategory = "50010002", PropIdStrs = "20509:28314"
+                },
+                templateWithDetailsInfo = new TemplateWithDetailsInfo
+                {
+                    Name = "江浙包邮", Valuation = 0,
+                    TemplateDetailList = new List<TemplateDetailsInfo> { new TemplateDetailsInfo { Service_type = "express", Destination = "310000", Start_standard = "1", Start_fee = 0m, Add_standard = "1", Add_fee = 2m } }
+                }
+            };
+            string message;
+            Item item = OnlineShopToTaoBaoHelper.setVal(wares, MireVoWebUtils.DecodeTopParameters(callback)["visitor_id"], session);
+            Assert.True(top_item_add.checkTemplate(wares.templateWithDetailsInfo, session, "杭州", item, 2, out message), message);
+            Item again = OnlineShopToTaoBaoHelper.setVal(wares, "", session);
+            Assert.True(top_item_add.checkTemplate(wares.templateWithDetailsInfo, session, "杭州", again, 2, out message), message);
+
+            Assert.Equal(item.PostageId, again.PostageId);
+            DeliveryTemplate template = Client.Execute(new DeliveryTemplatesGetRequest { Fields = "template_id,name" }, session).DeliveryTemplates.Single();
+            Assert.Equal(item.PostageId, template.TemplateId);
+            Assert.Equal("2.00", template.FeeList.Single().AddFee);
+            List<Item> stock = Client.Execute(new ItemsInventoryGetRequest { Fields = "num_iid,title", PageNo = 1, PageSize = 20 }, session).Items;
+            Assert.Equal(2, stock.Count);
+            Assert.All(stock, i => Assert.Equal("20261213000000001", i.OuterId));
+            Assert.Equal("59.50", stock[0].Price);
+        }
+
+        /// <summary>CheckForm.UploadImg, as GetImagePath uploads a description's picture: the path it gives serves the bytes.</summary>
+        [Fact]
+        public void UploadImg_GivesThePathOfTheUploadedPicture()
+        {
+            string session = Session(SignIn("tb_shop5"));
+            byte[] bytes = { 1, 2, 3, 4, 5 };
+            string path = CheckForm.UploadImg(1, new FileItem("a.jpg", bytes), "标题", "a.jpg", session);
+            Assert.StartsWith(DefaultConfigUtils.Default.BASEURL + "/top/picture/", path);
+            using (var web = new WebClient())
+            {
+                Assert.Equal(bytes, web.DownloadData(path));
+            }
+            Assert.Equal(string.Empty, CheckForm.UploadImg(1, new FileItem("a.jpg", bytes), "标题", "a.jpg", "no-session"));
+        }
+
+        /// <summary>
+        /// TOPItemsImportDialog's import: the selected items read with taobao.items.list.get, each
+        /// turned into an AddWaresRequest by top_item_add.downTbShop and added through SHOP/ADD
+        /// under "wname"; the handler reads the title back under "wname".
+        /// </summary>
+        [Fact]
+        public void ImportItems_AddsTheTaobaoItemsToTheUsersItems()
+        {
+            StartJobsTests.RegisterAndLogon("tb_imp1");
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters).Result);
+            string session = Session(SignIn("tb_shop6"));
+            long numIid = AddTopItem(session, "纯棉女式衬衫", "100.00", 6);
+
+            ItemsListGetResponse rsp = Client.Execute(new ItemsListGetRequest { Fields = "num_iid,title,price,desc,pic_url,location,props,props_name", NumIids = numIid + ";" }, session);
+            AddWaresRequest request = top_item_add.downTbShop(rsp.Items.Single(), 0, 30m);
+            Assert.Equal(2, request.CategoryOne);
+            var args = Jobs.Run("SHOP", "ADD", new Dictionary<string, object> { { "wname", request } });
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, args.Result);
+            Assert.Equal("纯棉女式衬衫", args.Results["wname"]);
+
+            var search = new Dictionary<string, object> { { "owner", "tb_imp1" }, { "cid", -1 }, { "page_no", -1 }, { "shelves", -1 }, { "examine", -1 }, { "reason", -1 }, { "page_size", -1 } };
+            ShopItem added = ((IEnumerable<ShopItem>)Jobs.Run("SHOP", "SEARCH", search).Results["shoplists"]).Single();
+            Assert.Equal(70m, added.InPrice);
+            Assert.Equal(6, added.Num);
+        }
+
+        /// <summary>
+        /// downTbShop's price and stock rules: sign 1 multiplies the price by the rate; otherwise the
+        /// amount is taken off while it stays within half the price, else a SKU keeps its price
+        /// and the item's in-price is left unset.
+        /// </summary>
+        [Fact]
+        public void DownTbShop_ConvertsPricesAndStock()
+        {
+            StartJobsTests.RegisterAndLogon("tb_rule1");
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters).Result);
+            Func<Item> item = () => new Item
+            {
+                NumIid = 7, Cid = "50010002", Title = "t", Desc = "d", Price = "100.00", Num = 9, PicUrl = "http://img/x/a.jpg", FreightPayer = "seller",
+                Location = new Location { State = "浙江", City = "杭州" },
+                Skus = new List<Sku> { new Sku { Properties = "1:2", Price = "100.00", Quantity = 4 }, new Sku { Properties = "1:3", Price = "50.00", Quantity = 5 } }
+            };
+
+            AddWaresRequest rate = top_item_add.downTbShop(item(), 1, 1.2m);
+            Assert.Equal(120m, rate.InPrice);
+            Assert.Equal(new[] { 120m, 60m }, rate.WaresSkuList.Select(s => s.SkuPrice));
+            Assert.Equal(new[] { 4, 5 }, rate.WaresSkuList.Select(s => s.SkuStock));
+            Assert.Equal(9, rate.Stock);
+            Assert.Equal("/a.jpg", rate.ImageUrl);
+            Assert.Equal(3, rate.ShipType);
+            Assert.Equal("7", rate.TaobaoWaresId);
+
+            AddWaresRequest less = top_item_add.downTbShop(item(), 0, 30m);
+            Assert.Equal(70m, less.InPrice);
+            Assert.Equal(new[] { 70m, 50m }, less.WaresSkuList.Select(s => s.SkuPrice));
+            Assert.Equal(0m, top_item_add.downTbShop(item(), 0, 60m).InPrice);
+        }
+
+        /// <summary>TopUtils' rule: the signature is Base64(MD5(parameters + secret)); the parameters decode escaped or not.</summary>
+        [Fact]
+        public void TopUtils_SignsAndDecodesTheCallbackParameters()
+        {
+            string parameters = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("visitor_id=5&visitor_nick=%E5%BC%A0%E4%B8%89"));
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            {
+                Assert.Equal(Convert.ToBase64String(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(parameters + "k"))), TopUtils.Sign(parameters, "k"));
+            }
+            Assert.Equal("张三", TopUtils.DecodeTopParams(Uri.EscapeDataString(parameters))["visitor_nick"]);
+            string url = "http://h/cb?top_parameters=" + Uri.EscapeDataString(parameters) + "&top_sign=" + Uri.EscapeDataString(TopUtils.Sign(parameters, "k"));
+            Assert.True(TopUtils.VerifyTopResponse(url, "k"));
+            Assert.False(TopUtils.VerifyTopResponse(url, "other"));
         }
     }
 }

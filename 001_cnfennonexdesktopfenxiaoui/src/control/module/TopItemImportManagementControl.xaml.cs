@@ -3,19 +3,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using cn.fennonex.desktop.fenxiao.service.client;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 using System.Windows.Threading;
 using cn.fennonex.desktop.fenxiao.service.business;
-using cn.fennonex.desktop.fenxiao.service.client.@interface;
-using cn.fennonex.common.util;
-using cn.fennonex.desktop.fenxiao.service.alias;
-using cn.fennonex.common;
-using cn.fennonex.desktop.fenxiao.ui.state;
-using FennoNex.Common.SOA;
-using FennoNex.Common.SOA.NextStudio.Exections;
 using System.Windows.Media.Effects;
-using TBConnector;
 
 namespace cn.fennonex.desktop.fenxiao.ui.control.module
 {

@@ -42,6 +42,9 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
                     } else {
                         output = response.Fields;
                     }
+                    // The Taobao import reads back the title of the item it put under "wname".
+                    var imported = bmContext.CurrentParameters.GetValueOrDefault("wname", null) as FennoNex.Material.ServiceDataContract.Wares.AddWaresRequest;
+                    if (imported != null) output["wname"] = imported.Title;
                     OnExecuted(bmContext, result, output);
                 } catch (Exception ex) { OnException(ex, string.Format("Block {0} Module {1} occurred exception {2}", ModuleInfo.BlockType, ModuleInfo.Name, ex.Message), bmContext); }
             } catch (Exception) { }

@@ -231,10 +231,10 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             return info;
         }
 
-        /// <summary>SHOP/ADD: the AddWaresRequest of the add screen ("ADD-REQUEST") or of the import ("waresInfo").</summary>
+        /// <summary>SHOP/ADD: the AddWaresRequest of the add screen ("ADD-REQUEST"), of the import ("waresInfo") or of the Taobao import ("wname").</summary>
         public static void ApplyAdd(IDictionary<string, object> p)
         {
-            var add = (p.GetValueOrDefault("ADD-REQUEST", null) ?? p.GetValueOrDefault("waresInfo", null)) as AddWaresRequest;
+            var add = (p.GetValueOrDefault("ADD-REQUEST", null) ?? p.GetValueOrDefault("waresInfo", null) ?? p.GetValueOrDefault("wname", null)) as AddWaresRequest;
             if (add == null)
             {
                 return;
