@@ -491,7 +491,7 @@ namespace MireVoServer
             }
             r.Templates = new ObservableCollection<TemplateItem>(S.Templates.Select(t => new TemplateItem
             {
-                TempId = (string)t.Attribute("id"), TempName = Enc((string)t.Attribute("name")), TempSource = 0, TempValuation = (int)t.Attribute("valuation"),
+                TempId = (string)t.Attribute("id"), TempName = Enc((string)t.Attribute("name")), TempSource = string.Empty, TempValuation = (int)t.Attribute("valuation"),
                 TemplateInfoList = t.Elements("detail").Select(d => new TemplateInfo
                 {
                     Service_type = (string)d.Attribute("service"), Destination = (string)d.Attribute("destination"), StartStandardString = (string)d.Attribute("start"),

@@ -18,14 +18,15 @@ namespace cn.fennonex.desktop.fenxiao.service.model.shop
         [MireVoResponseField("tempname", typeof(string), false, NeedUrlDecode = true)]
         public string TempName { get; set; }
 
-        [MireVoResponseField("tempsource", typeof(int), false)]
-        public int TempSource { get; set; }
+        /// <summary>来源："TOP" 为从淘宝取得</summary>
+        [MireVoResponseField("tempsource", typeof(string), false, AllowNull = true)]
+        public string TempSource { get; set; }
 
         [MireVoResponseField("tempvaluation", typeof(int), false)]
         public int TempValuation { get; set; }
 
         [XmlArrayItem("detail", typeof(TemplateInfo))]
         [MireVoResponseListField("details", true, false)]
-        public List<TemplateInfo> TemplateInfoList { get; set; }
+        public List<TemplateInfo> TemplateInfoList { get; set; } = new List<TemplateInfo>();
     }
 }
