@@ -10,6 +10,7 @@ using cn.fennonex.desktop.fenxiao.ui.control.module;
 using cn.fennonex.desktop.fenxiao.ui.dialog;
 using FennoNex.Common.FennoNexEnum;
 using FennoNex.Material.DomainModule.Wares;
+using FennoNex.Material.ServiceDataContract.Template;
 using FennoNex.Material.ServiceDataContract.User;
 using FennoNex.Material.ServiceDataContract.Wares;
 using Xunit;
@@ -107,6 +108,12 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             var templates = Jobs.Run("TRADE", "TRADETEMPLATEGET", new Dictionary<string, object> { { "REQUEST", "Query" } });
             Assert.Equal(2, templates.Results["RESULT"]);
             Assert.Contains((IEnumerable<TemplateItem>)templates.Results["CurrentUserTemplateList"], t => t.TempName == "全国统一运费" && t.TemplateInfoList.Count == 2);
+
+            // TemplateSelectedDialog (the details dialog's view of a template)
+            var byId = Jobs.Run("SHOP", "TEMP_GET_BYID", new Dictionary<string, object> { { "QueryTemplateByIdRequest", new QueryTemplateByIdRequest { Tid = "T0002" } } });
+            var template = (byId.Results["GetTemplateByIdResult"] as QueryTemplateByIdResponse).TemplateWithDetailsInfo;
+            Assert.Equal("江浙沪包邮", template.Name);
+            Assert.Equal("31,32,33", template.TemplateDetailList[1].Destination);
 
             // ShopItemInfoWidgetControl's query by item id
             var widget = Jobs.Run(ModuleNames.SHOP, FunctionNames.ItemQueryFunctionName, new Dictionary<string, object> { { WaresParameterNames.ITEM_ID, wid }, { WaresParameterNames.QUERY_TYPE, 1 } });

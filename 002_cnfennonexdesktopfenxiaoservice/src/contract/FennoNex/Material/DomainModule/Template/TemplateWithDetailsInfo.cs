@@ -21,5 +21,8 @@ namespace FennoNex.Material.DomainModule.Template
         public int Userid { get; set; }
 
         public List<TemplateDetailsInfo> TemplateDetailList { get; set; } = new List<TemplateDetailsInfo>();
+
+        /// <summary>可达的省份及其城市</summary>
+        public Dictionary<TemplateProvinceInfo, List<TemplateCityInfo>> ParsedTemplateDetail { get; set; } = new Dictionary<TemplateProvinceInfo, List<TemplateCityInfo>>();
     }
 }

@@ -36,6 +36,9 @@ namespace FennoNex.Material.DomainModule.Wares
         public int Volume { get; set; }
         public List<WaresSkuInfo> WaresSkuList { get; set; } = new List<WaresSkuInfo>();
         public ParsedWaresSkuInfo ParsedWaresSku { get; set; } = new ParsedWaresSkuInfo();
+        /// <summary>商品的运费模板（ShipType 2）</summary>
+        public FennoNex.Material.DomainModule.Template.TemplateWithDetailsInfo TemplateWithDetails { get; set; }
+
         public bool Back_IsSelected { get; set; }
     }
 }
