@@ -15,6 +15,9 @@ namespace MireVoServer
 {
     internal partial class Handlers
     {
+        /// <summary>A 1×1 transparent PNG, served at /images/blank.png for the brands whose seed has no image.</summary>
+        internal const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==";
+
         /// <summary>Items a hot-stuff list holds at most.</summary>
         private const int HotStuffSize = 20;
 
@@ -340,7 +343,7 @@ namespace MireVoServer
             }
             int mtype = f.Int("mtype", -1);
             r.ShopList = new ObservableCollection<BrandItem>(S.Brands.Where(b => b.Class == mtype)
-                .Select(b => new BrandItem { Company = Enc(b.Company), Image = Enc(b.Image), UserName = Enc(b.UserName) }));
+                .Select(b => new BrandItem { Company = Enc(b.Company), Image = Enc(b.Image.Length > 0 ? b.Image : S.BaseUrl + "/images/blank.png"), UserName = Enc(b.UserName) }));
             r.TotalResults = StubState.BrandLimit - S.Brands.Count(b => string.Equals(b.UserName, user.Name, StringComparison.OrdinalIgnoreCase));
             return Set(r, Code.REQUEST_SUCCESS);
         }

@@ -98,6 +98,12 @@ namespace MireVoServer
                     Write(context, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(State.DescribeOrder(name)));
                     return;
                 }
+                if (segments.Length == 2 && segments[0] == "images")
+                {
+                    // The blank placeholder that stands for images the seed data leaves out.
+                    Write(context, 200, "image/png", Convert.FromBase64String(Handlers.BlankPng));
+                    return;
+                }
                 if (segments[0] == "top")
                 {
                     // The Taobao open platform's side: Handlers.Top.cs.
