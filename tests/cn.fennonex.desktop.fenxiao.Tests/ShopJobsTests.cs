@@ -212,6 +212,23 @@ namespace cn.fennonex.desktop.fenxiao.Tests
         }
 
         [Fact]
+        public void ImportAddsTheRowsItems()
+        {
+            Logon("shop_imp1");
+            // InportData.InsertCsvData's request, sent under "waresInfo"
+            var ware = new AddWaresRequest
+            {
+                Title = "导入的商品标题", Description = "从数据包导入的商品描述", ImageUrl = "http://127.0.0.1/b.jpg", City = "杭州", Province = "浙江",
+                ShipType = 1, ShipFee = "10:1:5;1:8", InPrice = 30, OutPrice = 45, Stock = 7, Scontact = "客服QQ:12345", TaobaoCategory = "50010001",
+                Owner = "shop_imp1", UserName = "shop_imp1", Token = BusinessEngine.Default.CurrentContext.Token, Category = 1, CategoryOne = 1
+            };
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("SHOP", "ADD", new Dictionary<string, object> { { "waresInfo", ware } }).Result);
+            var item = OwnItems(1).Single();
+            Assert.Equal("导入的商品标题", item.Title);
+            Assert.Equal(7, item.Stock);
+        }
+
+        [Fact]
         public void AddWithEmptyTitleFails()
         {
             Logon("shop_err1");
