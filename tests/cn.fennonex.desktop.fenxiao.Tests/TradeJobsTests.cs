@@ -53,7 +53,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
                 { "scontact", "旺旺trd" }, { "subclass", 1 }, { "posttype", 0 }, { "tempname", "" }, { "temptype", 0 }
             };
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("SHOP", "ADD", item).Result);
-            var search = new Dictionary<string, object> { { "owner", seller }, { "cid", -1 }, { "page_no", -1 }, { "shelves", -1 }, { "examine", -1 }, { "reason", -1 } };
+            var search = new Dictionary<string, object> { { "owner", seller }, { "cid", -1 }, { "page_no", -1 }, { "shelves", -1 }, { "examine", -1 }, { "reason", -1 }, { "page_size", -1 } };
             string wid = ((IEnumerable<ShopItem>)Jobs.Run("SHOP", "SEARCH", search).Results["shoplists"]).First().WId;
 
             StartJobsTests.RegisterAndLogon(buyer);
