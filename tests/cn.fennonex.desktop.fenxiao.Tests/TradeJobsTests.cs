@@ -7,6 +7,7 @@ using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.model.shop;
 using FennoNex.Material.DomainModule.Order;
 using FennoNex.Material.ServiceDataContract.Order;
+using FennoNex.Material.ServiceDataContract.Wares;
 using Xunit;
 
 namespace cn.fennonex.desktop.fenxiao.Tests
@@ -144,6 +145,22 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             string wid = SellerItemAndBuyer("trdsel3", "trdbuy3");
             Assert.Throws<JobFailedException>(() => AddTrade(wid, ""));
             Assert.Equal(1000m, fixture.Server.State.Balance(BusinessEngine.Default.CurrentContext.UserId));
+        }
+
+        /// <summary>TradeAddManagementControl's item search: SHOP/QUERY with a QueryWaresByIdRequest under "Request".</summary>
+        [Fact]
+        public void AddScreenItemSearch_GivesTheItem_OrTheMessageOfNoItem()
+        {
+            string wid = SellerItemAndBuyer("trdsel7", "trdbuy7");
+            var query = new Dictionary<string, object> { { "Request", new QueryWaresByIdRequest { WaresId = wid, ShelvesStatus = 1 } } };
+            var item = ((QueryWaresByIdResponse)Jobs.Run("SHOP", "QUERY", query).Results["response"]).WaresInfo;
+            Assert.Equal("纯棉短袖T恤", item.Title);
+            Assert.Equal(20m, item.InPrice);
+
+            query["Request"] = new QueryWaresByIdRequest { WaresId = "20990101000000001", ShelvesStatus = 1 };
+            BusinessModuleExecutedEventArgs none = Jobs.Run("SHOP", "QUERY", query);
+            Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, none.Result);
+            Assert.Equal("无此商品编号", none.Results["errorMessage"]);
         }
 
         [Fact]

@@ -231,7 +231,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
                     Dictionary<string, object> args = new Dictionary<string, object>();
                     args.Add("Request", new QueryUserInfoRequest());
-                    BusinessEngine.Default.Execute("SPIDER", "QUERY_CURRENT_USER_INFO",args, this);
+                    BusinessEngine.Default.Execute("USER", "QUERYINFO",args, this);
 
                     ClearInput(); 
                 }
@@ -333,7 +333,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             }
             else
             {
-                if (waresResponse.WaresInfo.ParsedWaresSku.FirstSkuDetailList != null)
+                if (waresResponse.WaresInfo.ParsedWaresSku.FirstSkuDetailList != null && waresResponse.WaresInfo.ParsedWaresSku.FirstSkuDetailList.Count > 0)
                 {
                     this.visualStateLabelSalePropFirst.Visibility = Visibility.Visible;
                     this.comboBoxSalePropFirst.Visibility = Visibility.Visible;

@@ -56,6 +56,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
                         parameters.Add("statusinfo", response.StatusInformation.Description);
                         parameters.Add("status", response.StatusInformation.StatusCode);
+                        parameters.Add("errorMessage", response.StatusInformation.Description);
                     }
                     else
                     {

@@ -40,5 +40,6 @@ namespace FennoNex.Material.DomainModule.Wares
         public FennoNex.Material.DomainModule.Template.TemplateWithDetailsInfo TemplateWithDetails { get; set; }
 
         public bool Back_IsSelected { get; set; }
+        public string Back_Remark { get; set; }
     }
 }
