@@ -451,7 +451,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         private void InnerWebBrowser_Navigating(object sender, WebBrowserNavigatingEventArgs e)
         {
             _InnerWebBrowser.ScriptErrorsSuppressed = true;
-            if (_InnerWebBrowser.Url != null && _InnerWebBrowser.Url.AbsoluteUri.Contains(""))
+            // The marker strings (of the order page here, of the page to rewrite in
+            // DocumentCompleted) are absent, so empty: each branch runs only while its marker is
+            // not empty.
+            if ("".Length > 0 && _InnerWebBrowser.Url != null && _InnerWebBrowser.Url.AbsoluteUri.Contains(""))
             {
                 string currentUrl = _InnerWebBrowser.Url.AbsoluteUri;
                 orderid = currentUrl.Substring(currentUrl.IndexOf("") + 13, currentUrl.LastIndexOf("") - currentUrl.IndexOf("") - 13);
@@ -467,7 +470,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             }
             // sign is set before navigating and never reset, so this redirect happens at most once
             // per control instance.
-            if (!sign && _InnerWebBrowser.Url != null && _InnerWebBrowser.Url.AbsoluteUri.Contains(""))
+            if ("".Length > 0 && !sign && _InnerWebBrowser.Url != null && _InnerWebBrowser.Url.AbsoluteUri.Contains(""))
             {
                 string targetUrl = "" + orderid;
                 sign = true;
@@ -501,12 +504,12 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             {
                 BrowserDocumentCompleted(sender, e);
             }
-            if (_InnerWebBrowser.Url.AbsoluteUri.Contains(""))
+            if ("".Length > 0 && _InnerWebBrowser.Url.AbsoluteUri.Contains(""))
             {
                 Encoding encoding = Encoding.GetEncoding(_InnerWebBrowser.Document.Encoding);
                 System.IO.StreamReader reader = new System.IO.StreamReader(_InnerWebBrowser.DocumentStream, encoding);
                 string content = reader.ReadToEnd();
-                if (content.Contains(""))
+                if ("".Length > 0 && content.Contains(""))
                 {
                     byte[] buffer = encoding.GetBytes(content.Replace("", "").Replace("", "").Replace("", ""));
                     System.IO.Stream stream = new System.IO.MemoryStream(buffer);
