@@ -5,6 +5,7 @@ using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
 using cn.fennonex.desktop.fenxiao.service.model.shop;
+using cn.fennonex.desktop.fenxiao.service.model.stat;
 using FennoNex.Material.DomainModule.Order;
 using FennoNex.Material.ServiceDataContract.Order;
 using FennoNex.Material.ServiceDataContract.Wares;
@@ -188,6 +189,38 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             BusinessModuleExecutedEventArgs late = Refund(orderId);
             Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, late.Result);
             Assert.Equal("订单状态异常", late.Results["state"]);
+        }
+
+        /// <summary>
+        /// TradeSearchSellerManagementControl's platform search: the chosen status row's ID (the
+        /// combo's SelectedValue), a time range, the pager's page and size; none found is an error status.
+        /// </summary>
+        [Fact]
+        public void SellerSearch_ListsTheChosenStatusInTheRangeByPage()
+        {
+            string wid = SellerItemAndBuyer("trdsel8", "trdbuy8");
+            string[] ids = Enumerable.Range(0, 3).Select(i => (string)AddTrade(wid).Results["OrderID"]).ToArray();
+            As("trdsel8");
+            Send(ids[0], "123456789001");
+            Send(ids[1], "123456789002");
+            Func<string, DateTime, int, BusinessModuleExecutedEventArgs> search = (status, end, page) => Jobs.Run("TRADE", "TRADESEARCH", new Dictionary<string, object>
+            {
+                { "request", new GetOrderListRequest
+                    {
+                        Seller = "trdsel8", OrderStatus = (int)StaticFieldsFactory.TradeItemInfoInstance.TradeStatus.Select("Name = '" + status + "'")[0]["ID"],
+                        PageIndex = page, PageSize = 1, StartTime = DateTime.Now.AddMonths(-1), EndTime = end, mobile = "", orderid = "", waresid = "",
+                        Token = BusinessEngine.Default.CurrentContext.Token, UserName = BusinessEngine.Default.CurrentContext.UserName
+                    } }
+            });
+
+            List<OrderInfo> page2 = ((GetOrderListResponse)search("卖家已经发货", DateTime.Now.AddMinutes(1), 2).Results["response"]).OrderInfoList;
+            Assert.Equal(ids[0], page2.Single().OrderId);
+            Assert.Equal(2, page2.Single().RecordCount);
+            Assert.Equal(ids[2], ((GetOrderListResponse)search("买家已经付款", DateTime.Now.AddMinutes(1), 1).Results["response"]).OrderInfoList.Single().OrderId);
+
+            BusinessModuleExecutedEventArgs none = search("卖家已经发货", DateTime.Now.AddDays(-1), 1);
+            Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, none.Result);
+            Assert.Equal("查询无数据", none.Results["statusinfo"]);
         }
 
         [Fact]

@@ -136,11 +136,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 }
             }
             string status = "";
-            // Only combo text not listed in GetOrderStatusValue maps to "0" and is sent as an
-            // empty status. "全部" is sent as "-1".
-            if (!GetOrderStatusValue(this.comboBoxStatus.SelectedValue.ToString()).Equals("0"))
+            // The shown name is mapped: one not listed in GetOrderStatusValue maps to "0" and is
+            // sent as an empty status. "全部" is sent as "-1".
+            if (!GetOrderStatusValue(this.comboBoxStatus.Text).Equals("0"))
             {
-                status = GetOrderStatusValue(this.comboBoxStatus.SelectedValue.ToString());
+                status = GetOrderStatusValue(this.comboBoxStatus.Text);
             }
             int pageNo = pagerControl.CurrentPage;//当前页
             int pageSize = pagerControl.PageSize;
@@ -287,8 +287,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     request.Buyer = buyerOrSellerName;
                 }
                 orderstatusvalue.Visibility = System.Windows.Visibility.Collapsed;
-                // On this path the combo value itself must be an integer string, or int.Parse
-                // throws. The Taobao path maps the text through GetOrderStatusValue instead.
+                // On this path the combo value is the status row's ID (SelectedValuePath). The
+                // Taobao path maps the shown name through GetOrderStatusValue instead.
                 request.OrderStatus = int.Parse(comboBoxStatus.SelectedValue.ToString());
                 request.PageIndex = pagerControl.CurrentPage;
                 // The page size comes from the pager's setpagesize combo here. The Taobao path
@@ -381,6 +381,22 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
                             this.IsEnabled = true;
                             this.progressCycle.Close();
+                        }
+                    }),
+                    new object[] { sender, args });
+            }
+            else
+            {
+                // No trade of the chosen status comes as an error status (查询无数据).
+                this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(
+                    delegate(object obj, BusinessModuleExecutedEventArgs arg)
+                    {
+                        if (arg.CurrentExecutor == this)
+                        {
+                            this.pagerControl.TotalSize = 0;
+                            this.dataGridTrades.ItemsSource = null;
+                            helper.showMsg(BusinessStrings.TRADE_SEARCH_FAILED, string.Format(BusinessStrings.ERROR_DETAIL, arg.Results.GetValueOrDefault(BusinessParamKeys.BUSINESS_ERROR_MSG, "")), this.progressCycle);
+                            this.IsEnabled = true;
                         }
                     }),
                     new object[] { sender, args });
