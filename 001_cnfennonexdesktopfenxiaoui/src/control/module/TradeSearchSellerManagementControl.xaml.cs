@@ -623,12 +623,12 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                             string color = "White";
                             for (int i = 0; i < dataGridTrades.Items.Count; i++)
                             {
-                                // The 下单 button shows only for "交易成功" rows unless an OrderId is
+                                // The 下单 button shows only for paid rows unless an OrderId is
                                 // found below. That text is what GetTaoBaoOrderStatusValue gives
-                                // for TRADE_FINISHED.
+                                // for WAIT_SELLER_SEND_GOODS.
                                 string visibilityord = "Visible";
                                 (dataGridTrades.Items[i] as TOPSimpleTradeItem).Status = "0";
-                                if ((dataGridTrades.Items[i] as TOPSimpleTradeItem).OrderStatusName != "交易成功")
+                                if ((dataGridTrades.Items[i] as TOPSimpleTradeItem).OrderStatusName != "买家已付款，等待卖家发货")
                                 {
                                     visibilityord = "Hidden";
                                 }
@@ -677,8 +677,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                                 (dataGridTrades.Items[i] as TOPSimpleTradeItem).Visibilityorder = visibilityord;
                                 (dataGridTrades.Items[i] as TOPSimpleTradeItem).BackgroundColor = color;
                                 // The compared text is what GetTaoBaoOrderStatusValue gives for
-                                // WAIT_SELLER_SEND_GOODS. If that mapping changes, this check
-                                // changes with it.
+                                // WAIT_BUYER_CONFIRM_GOODS (sent on Taobao). If that mapping
+                                // changes, this check changes with it.
                                 if (tids[i].FennonexOrderStatus.Equals("20"))
                                 {
                                     (dataGridTrades.Items[i]as TOPSimpleTradeItem).Status = "2";
@@ -796,7 +796,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     //FX查看详情
                     TOPSimpleTradeItem taobaotempItem = (TOPSimpleTradeItem)this.dataGridTrades.SelectedItem;
                     // Visibilityorder is "Hidden" only for rows that ITEMQUERYBYTID marked as not
-                    // finished and without an OrderId.
+                    // paid and without an OrderId.
                     if (taobaotempItem.Visibilityorder == "Hidden")
                     {
                         helper.showMsg(BusinessStrings.ERROR_TITLE, "你已选择淘宝交易！");
@@ -1263,13 +1263,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     Order_status = "拍下未付款";
                     break;
                 case "WAIT_BUYER_PAY":
-                    Order_status = "买家已付款，等待卖家发货";
+                    Order_status = "等待买家付款";
                     break;
                 case "WAIT_SELLER_SEND_GOODS":
-                    Order_status = "卖家已经发货";
+                    Order_status = "买家已付款，等待卖家发货";
                     break;
                 case "WAIT_BUYER_CONFIRM_GOODS":
-                    Order_status = "等待卖家确认";
+                    Order_status = "卖家已经发货";
                     break;
                 case "TRADE_BUYER_SIGNED":
                     Order_status = "等待卖家确认,签收";
