@@ -267,11 +267,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             // and with inprice 60 gives 50.
                             if (this.sign == 1)
                             {
-                                ws.SkuPrice = valuesum.Split(';')[j] == "" ? 0 : decimal.Parse(valuesum.Split(';')[j]) * inprice;
+                                ws.SkuPrice = valuesum.Split(',')[j] == "" ? 0 : decimal.Parse(valuesum.Split(',')[j]) * inprice;
                             }
                             if (this.sign == 0)
                             {
-                                ws.SkuPrice = (this.inprice > decimal.Parse(valuesum.Split(';')[j]) / 2) ? (decimal.Parse(valuesum.Split(';')[j]) * (decimal)0.5) : (decimal.Parse(valuesum.Split(';')[j]) - this.inprice);
+                                ws.SkuPrice = (this.inprice > decimal.Parse(valuesum.Split(',')[j]) / 2) ? (decimal.Parse(valuesum.Split(',')[j]) * (decimal)0.5) : (decimal.Parse(valuesum.Split(',')[j]) - this.inprice);
 
                             }
                             ws.SkuPropNameValue = skuPropNameValue.Split(',')[j];

@@ -32,6 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             this.pagerControl.visualStateButtonNext.Click += visualStateButtonNext_Click;
             this.pagerControl.visualStateButtonPre.Click += visualStateButtonPre_Click;
             this.pagerControl.visualStateButtonLast.Click += visualStateButtonLast_Click;
+            this.pagerControl.visualStateButtonGoTo.Click += visualStateButtonGoTo_Click;
         }
         //去到指定页
         private void visualStateButtonGoTo_Click(object sender, RoutedEventArgs e)
