@@ -79,10 +79,14 @@ namespace cn.fennonex.desktop.fenxiao.Tests
         public void AutoLogon_WithTheSavedPassword()
         {
             BusinessModuleExecutedEventArgs first = RegisterAndLogon("auto01");
-            // The logon handler saves Results["PASSWORD"] when "save password" is on; auto logon sends it back as it is.
-            var login = new LoginRequest { UserName = "auto01", LoginPwd = first.Results["PASSWORD"] as string };
-            BusinessModuleExecutedEventArgs again = Jobs.Run("USER", "LOGON", new Dictionary<string, object> { { BusinessFieldName.USER_LOGON_REQUEST, login } });
-            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, again.Result);
+            // The logon handler saves Results["PASSWORD"] when "save password" is on, 系统设置 → 保存 saves
+            // Results["MD5PWD"]; auto logon sends the saved value back as it is.
+            foreach (string key in new[] { "PASSWORD", "MD5PWD" })
+            {
+                var login = new LoginRequest { UserName = "auto01", LoginPwd = first.Results[key] as string };
+                BusinessModuleExecutedEventArgs again = Jobs.Run("USER", "LOGON", new Dictionary<string, object> { { BusinessFieldName.USER_LOGON_REQUEST, login } });
+                Assert.Equal(BusinessModuleExecuteResult.SUCCESS, again.Result);
+            }
         }
 
         [Fact]
@@ -171,9 +175,11 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, sent.Result);
 
             var reset = new UpdatePwdByVcodeRequest { UserName = "reset01", Vcode = "000000", NewPwd = GlobalHelper.GetMd5Str("newpass1"), PwdType = 1 };
-            BusinessModuleExecutedEventArgs wrongCode = Jobs.Run("USER", "VERIFICATIONVCODE", new Dictionary<string, object> { { "request", reset } });
+            // The dialog passes itself, and its failure handler shows Results[BusinessFieldAlias.Message] for that executor only.
+            BusinessModuleExecutedEventArgs wrongCode = Jobs.Run("USER", "VERIFICATIONVCODE", new Dictionary<string, object> { { "request", reset } }, this);
             Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, wrongCode.Result);
-            Assert.True(wrongCode.Results.ContainsKey("statusinfo"));
+            Assert.Same(this, wrongCode.CurrentExecutor);
+            Assert.True(wrongCode.Results.ContainsKey(cn.fennonex.desktop.fenxiao.ui.task.BusinessFieldAlias.Message));
 
             reset.Vcode = fixture.Server.State.LastVcode("reset01");
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "VERIFICATIONVCODE", new Dictionary<string, object> { { "request", reset } }).Result);

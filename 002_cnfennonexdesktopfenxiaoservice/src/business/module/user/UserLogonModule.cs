@@ -70,7 +70,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.user
                         }
                         if (loginRequest != null)
                         {
-                            responseFields.Add("MD5PWD", responseFields["passwordmd5"]);
+                            responseFields.Add("MD5PWD", loginRequest.LoginPwd);
                             responseFields.Add("PASSWORD", loginRequest.LoginPwd);
                         }
                     }
