@@ -306,7 +306,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
 
 			Dictionary<string, object> parameters = new Dictionary<string, object>();
 			parameters.Add(BusinessFieldAlias.RequestVCode, request);
-			BusinessEngine.Default.Execute(UserModuleDictionary.UserModule, UserModuleDictionary.VerificationVCode, parameters, null);
+			BusinessEngine.Default.Execute(UserModuleDictionary.UserModule, UserModuleDictionary.VerificationVCode, parameters, this);
 
 			if (ResetPasswordType == 1)
 			{
