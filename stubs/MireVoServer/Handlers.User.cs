@@ -569,5 +569,16 @@ namespace MireVoServer
             r.QuestionList = new ObservableCollection<VersionSwitchQuestion>(S.QuestionAnswers.Select(a => new VersionSwitchQuestion { Answer = a }));
             return Set(r, Code.REQUEST_SUCCESS);
         }
+
+        /// <summary>
+        /// The agreement pages that the settings USERREGIST (/userregist, shown by the register
+        /// dialog) and USERSIGN (/usersign, shown by 协议签署) name: a plain page each; null for other paths.
+        /// </summary>
+        internal string AgreementPage(string path)
+        {
+            string title = path == "userregist" ? "用户注册协议" : path == "usersign" ? "分销协议" : null;
+            return title == null ? null : string.Format(
+                "<html><head><meta charset=\"utf-8\"><title>{0}</title></head><body><h3>{0}</h3><p>本机替代服务器的{0}页面。</p></body></html>", title);
+        }
     }
 }

@@ -104,6 +104,13 @@ namespace MireVoServer
                     Write(context, 200, "image/png", Convert.FromBase64String(Handlers.BlankPng));
                     return;
                 }
+                string page = segments.Length == 1 ? handlers.AgreementPage(name) : null;
+                if (page != null)
+                {
+                    // The agreement pages of the settings USERREGIST and USERSIGN (Handlers.User.cs).
+                    Write(context, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(page));
+                    return;
+                }
                 if (segments[0] == "top")
                 {
                     // The Taobao open platform's side: Handlers.Top.cs.

@@ -86,8 +86,24 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             BusinessModuleExecutedEventArgs changed = Jobs.Run("USER", "UPDATEPWD", With("RequestBody", change), this);
             Assert.Same(this, changed.CurrentExecutor);
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, changed.Result);
-            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "LOGOUT", BusinessEngine.EmptyParameters).Result);
+            // The screen raises LogOut (which the main window handles) only for its own log-out.
+            BusinessModuleExecutedEventArgs loggedOut = Jobs.Run("USER", "LOGOUT", BusinessEngine.EmptyParameters, this);
+            Assert.Equal(BusinessModuleExecuteResult.SUCCESS, loggedOut.Result);
+            Assert.Same(this, loggedOut.CurrentExecutor);
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, StartJobsTests.Logon("acc_pwd1", "secret2").Result);
+        }
+
+        [Fact]
+        public void AgreementPages_OfRegisterAndSignAreServed()
+        {
+            foreach (string url in new[] { Properties.Resources.USERREGIST, Properties.Resources.USERSIGN })
+            {
+                Assert.StartsWith(DefaultConfigUtils.Default.BASEURL + "/", url);
+                using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+                {
+                    Assert.Contains("协议", client.DownloadString(url));
+                }
+            }
         }
 
         [Fact]

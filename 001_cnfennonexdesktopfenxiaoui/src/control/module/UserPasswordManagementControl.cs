@@ -193,7 +193,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 if (MessageBox.Show("修改密码成功，是否要退出重新登录？", "询问你", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    BusinessEngine.Default.Execute("USER", "LOGOUT", BusinessEngine.EmptyParameters, null);
+                    BusinessEngine.Default.Execute("USER", "LOGOUT", BusinessEngine.EmptyParameters, this);
                 }
                 else
                 {
@@ -240,7 +240,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
         private void OnLogOutSuccessful(object obj, BusinessModuleExecutedEventArgs arg)
         {
-            this.OnLogOut();
+            if (arg.CurrentExecutor == this)
+            {
+                this.OnLogOut();
+            }
         }
 
         private void OnLogOutFailed(object obj, BusinessModuleExecutedEventArgs arg)

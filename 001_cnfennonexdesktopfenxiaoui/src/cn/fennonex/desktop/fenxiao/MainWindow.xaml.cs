@@ -69,6 +69,17 @@ namespace cn.fennonex.desktop.fenxiao
 
 			//订阅用户激活事件
 			this.userInformationWidget.setUserActive += new UserInformationWidget.SetUserActive(SetUserActived);
+			//修改密码后退出登录（用户管理 [1] 修改密码）
+			((cn.fennonex.desktop.fenxiao.ui.control.module.UserPasswordManagementControl)this.controlPanelWidget.businessBlockButtonUserInfo.ModuleButtons[1].ModuleControl).LogOut += new EventHandler<RoutedEventArgs>(UserPasswordManagementControl_LogOut);
+		}
+
+		/// <summary>
+		/// 修改密码的控件已退出登录：如同本窗口自己的退出
+		/// </summary>
+		private void UserPasswordManagementControl_LogOut(object sender, RoutedEventArgs e)
+		{
+			_InnerNotifyIcon.Visible = false;
+			OnLogOut();
 		}
 
 		/// <summary>
