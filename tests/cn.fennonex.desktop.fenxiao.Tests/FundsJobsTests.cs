@@ -65,11 +65,12 @@ namespace cn.fennonex.desktop.fenxiao.Tests
                 new Dictionary<string, object> { { FennonexKeywords.Parameters.FUNDS_ALIPAYOUT_PARAMETER, request } });
         }
 
-        private static BusinessModuleExecutedEventArgs FundList(DateTime start, DateTime end, int pageNo, int pageSize)
+        /// <summary>The statement as FundListManagementControl asks for it; fundType is the screen's code (28 全部).</summary>
+        private static BusinessModuleExecutedEventArgs FundList(DateTime start, DateTime end, int pageNo, int pageSize, int fundType = 28)
         {
             var request = new GetFundsListRequest
             {
-                StartDate = start, EndDate = end, FundType = 0, PageNo = pageNo, PageSize = pageSize, Token = Ctx.Token, UserName = Ctx.User.UserName
+                StartDate = start, EndDate = end, FundType = fundType, PageNo = pageNo, PageSize = pageSize, Token = Ctx.Token, UserName = Ctx.User.UserName
             };
             return Jobs.Run("FUNDS", "FUNDLIST", new Dictionary<string, object> { { "GetFundsListRequest", request } });
         }
@@ -145,6 +146,21 @@ namespace cn.fennonex.desktop.fenxiao.Tests
 
             row = Assert.Single(((GetFundsListResponse)FundList(DateTime.Now.AddMonths(-1), DateTime.Now, 2, 1).Results["GetFundsListResponse"]).FundsList);
             Assert.Equal(100m, row.Amount);
+        }
+
+        [Fact]
+        public void FundList_ScreenCodesOfPayInAndWithdrawListTheirType_OthersListNothing()
+        {
+            Start("fund_list3");
+            Fund(100m);
+            Withdraw(30m);
+            DateTime start = DateTime.Now.AddMonths(-1);
+            Assert.Equal(100m, Assert.Single(((GetFundsListResponse)FundList(start, DateTime.Now, 1, 20, 12).Results["GetFundsListResponse"]).FundsList).Amount);
+            Assert.Equal(-30m, Assert.Single(((GetFundsListResponse)FundList(start, DateTime.Now, 1, 20, 13).Results["GetFundsListResponse"]).FundsList).Amount);
+            foreach (int code in new[] { 0, 5, 27 })
+            {
+                Assert.Empty(((GetFundsListResponse)FundList(start, DateTime.Now, 1, 20, code).Results["GetFundsListResponse"]).FundsList);
+            }
         }
 
         [Fact]

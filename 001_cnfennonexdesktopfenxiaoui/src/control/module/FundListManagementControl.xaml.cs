@@ -169,8 +169,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
         #region 初始化下拉列表中的数据
         /// <summary>
-        /// Each fundtype code is sent as-is in the request; the default selection is code 0, not
-        /// the last entry, code 28, labelled as all types.
+        /// FUNDS/FUNDLIST maps the codes that name a service type (全部 28, 充值 12, 提款 13); the
+        /// others list nothing. The default selection is code 0, not the last entry, 全部.
         /// </summary>
         private void InitiFoundType()
         {

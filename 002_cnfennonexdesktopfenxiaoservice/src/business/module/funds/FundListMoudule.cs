@@ -19,6 +19,14 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
     public class FundListMoudule : BusinessModule {
 
         /// <summary>
+        /// The statement screen offers another version's codes: 全部 (28), 充值 (12) and 提款 (13) name
+        /// the service's types (0 lists every type); its other codes name none and list nothing.
+        /// </summary>
+        private static readonly Dictionary<int, int> ScreenFundTypes = new Dictionary<int, int> {
+            { 28, 0 }, { 12, (int)FundListType.DEPOSIT }, { 13, (int)FundListType.WITHDRAW }
+        };
+
+        /// <summary>
         /// Queries fund details and reports either the reply fields or the status code and
         /// description.
         /// </summary>
@@ -34,7 +42,13 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.funds {
                     FundListRequest request = new FundListRequest();
                     GetFundsListRequest fundsListRequest = bmContext.CurrentParameters.GetValueOrDefault("GetFundsListRequest", null) as GetFundsListRequest;
                     if (fundsListRequest != null) {
-                        bmContext.CurrentParameters["fundtype"] = fundsListRequest.FundType;
+                        int fundType;
+                        if (!ScreenFundTypes.TryGetValue(fundsListRequest.FundType, out fundType)) {
+                            output.Add("GetFundsListResponse", new GetFundsListResponse { FundsList = new List<FundInfo>() });
+                            OnExecuted(bmContext, result, output);
+                            return;
+                        }
+                        bmContext.CurrentParameters["fundtype"] = fundType;
                         bmContext.CurrentParameters["startdate"] = fundsListRequest.StartDate;
                         bmContext.CurrentParameters["enddate"] = fundsListRequest.EndDate;
                     }
