@@ -25,21 +25,21 @@ namespace cn.fennonex.desktop.fenxiao.Tests
     public class ShopJobsTests
     {
         /// <summary>Registers and logs on, then reads the user panel (USER/QUERYINFO) as the main window does.</summary>
-        private static void Logon(string userName)
+        internal static void Logon(string userName)
         {
             StartJobsTests.RegisterAndLogon(userName);
             Jobs.Run("USER", "QUERYINFO", new Dictionary<string, object> { { "queryUserInfoRequest", new QueryUserInfoRequest() } });
         }
 
         /// <summary>SHOP/ADD as ShopItemAddManagementControl sends it.</summary>
-        private static BusinessModuleExecutedEventArgs Add(string title, decimal outPrice, int category = 1)
+        internal static BusinessModuleExecutedEventArgs Add(string title, decimal outPrice, int category = 1, int categoryOne = 1, int shipType = 3, string shipFee = "", int stock = 5)
         {
             var request = new AddWaresRequest
             {
                 UserName = BusinessEngine.Default.CurrentContext.UserName, Token = BusinessEngine.Default.CurrentContext.Token,
-                Owner = BusinessEngine.Default.CurrentContext.UserName, Title = title, InPrice = outPrice - 10, OutPrice = outPrice, Stock = 5,
+                Owner = BusinessEngine.Default.CurrentContext.UserName, Title = title, InPrice = outPrice - 10, OutPrice = outPrice, Stock = stock,
                 Description = "一件用于测试的商品描述", ImageUrl = "http://127.0.0.1/a.jpg", Province = "浙江", City = "杭州",
-                TaobaoCategory = "50010001", Scontact = "wang:12345", ShipType = 3, ShipFee = "", Category = category, CategoryOne = 1
+                TaobaoCategory = "50010001", Scontact = "wang:12345", ShipType = shipType, ShipFee = shipFee, Category = category, CategoryOne = categoryOne
             };
             return Jobs.Run("SHOP", "ADD", new Dictionary<string, object> { { "ADD-REQUEST", request } });
         }
@@ -113,7 +113,8 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             var byId = Jobs.Run("SHOP", "TEMP_GET_BYID", new Dictionary<string, object> { { "QueryTemplateByIdRequest", new QueryTemplateByIdRequest { Tid = "T0002" } } });
             var template = (byId.Results["GetTemplateByIdResult"] as QueryTemplateByIdResponse).TemplateWithDetailsInfo;
             Assert.Equal("江浙沪包邮", template.Name);
-            Assert.Equal("31,32,33", template.TemplateDetailList[1].Destination);
+            // CalcAndShowPostFee looks for ",%code%," in ",%" + Destination + "%,"
+            Assert.Contains(",%32%,", ",%" + template.TemplateDetailList[1].Destination + "%,");
 
             // ShopItemInfoWidgetControl's query by item id
             var widget = Jobs.Run(ModuleNames.SHOP, FunctionNames.ItemQueryFunctionName, new Dictionary<string, object> { { WaresParameterNames.ITEM_ID, wid }, { WaresParameterNames.QUERY_TYPE, 1 } });
@@ -194,6 +195,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
 
             // SupplierApplyRecommandList, ShowSupplierShopDetailList's approval, SupplierApplyResultList
             StartJobsTests.Logon("shop_sup1", "secret1");
+            Assert.Empty(OneKeyUpModule.GetOfficialRecommendedWaresList(new GetOfficialRecommendedWaresListRequest { SupplierName = "shop_sup1", PageIndex = 1, PageSize = 20 }).WaresInfoListPage);
             var applied = Jobs.Run("SHOP", "SEARCHSUPPLIERSHOP", new Dictionary<string, object> { { "QueryCondition", new GetDistributionListRequest { Status = ApproveStatus.WAITCHECK, PageIndex = 1, PageSize = 20 } } });
             var byDistributor = (applied.Results["GetDistributionListResponse"] as GetDistributionListResponse).DistributionList.Single();
             Assert.Equal("shop_dis1", byDistributor.DistributorName);
@@ -226,6 +228,29 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             var item = OwnItems(1).Single();
             Assert.Equal("导入的商品标题", item.Title);
             Assert.Equal(7, item.Stock);
+        }
+
+        /// <summary>
+        /// A refused add as the add screen reads it, and items sent with a template (ShipType 2) or fixed fees (1)
+        /// as the trade add screen (SHOP/QUERY, its ShipFee opening TemplateSelectedDialog) and the export read them.
+        /// </summary>
+        [Fact]
+        public void RefusedAddAndShipFeesAsTheScreensReadThem()
+        {
+            Logon("shop_fee1");
+            var refused = Add("库存为零的商品", 50, stock: 0);
+            Assert.Equal(BusinessModuleExecuteResult.ERROR_STATUS, refused.Result);
+            Assert.Equal(refused.Results["statusinfo"], refused.Results["Description"]);
+
+            Add("按模板计运费的商品", 50, shipType: 2, shipFee: "T0002");
+            Add("按固定运费的商品", 60, shipType: 1, shipFee: "funcOrder('5', '20', '10', function(ems, express, post)");
+            string wid = OwnItems(1).Single(w => w.Title == "按模板计运费的商品").WaresId;
+            var query = Jobs.Run("SHOP", "QUERY", new Dictionary<string, object> { { "Request", new QueryWaresByIdRequest { WaresId = wid, ShelvesStatus = 1 } } });
+            Assert.Equal("T0002", (query.Results["response"] as QueryWaresByIdResponse).WaresInfo.ShipFee);
+            var all = Jobs.Run(Constants.Businesses.SHOP_MANAGEMENT, "SEARCHALLITEM", new Dictionary<string, object> { { UIModelUtil.REQUEST_ID, new QueryWaresFullInfoListRequest { ShelvesStatus = 2 } } });
+            var items = (all.Results[UIModelUtil.RESULT_ID] as QueryWaresFullInfoListResponse).WaresFullInfoList;
+            Assert.Equal("T0002", items.Single(w => w.ShipType == 2).ShipFee);
+            Assert.Equal(3, items.Single(w => w.ShipType == 1).ShipFee.Split('|').Length);
         }
 
         [Fact]

@@ -39,6 +39,8 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
                         result = BusinessModuleExecuteResult.ERROR_STATUS;
                         output.Add("statusinfo", response.StatusInformation.Description);
                         output.Add("status", response.StatusInformation.StatusCode);
+                        // The add screen shows the refusal under "Description".
+                        output.Add("Description", response.StatusInformation.Description);
                     } else {
                         output = response.Fields;
                     }

@@ -40,7 +40,8 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
         {
             var response = GetOfficialRecommendedWaresList(new GetOfficialRecommendedWaresListRequest
             {
-                Category = parameter.Category, CategoryII = parameter.CategoryII, PageIndex = parameter.PageIndex, PageSize = parameter.PageSize,
+                // parameter.Category is the screen's search type (在售宝贝), not a class: every class is listed.
+                CategoryII = parameter.CategoryII, PageIndex = parameter.PageIndex, PageSize = parameter.PageSize,
                 WaresIdStr = parameter.WaresIdStr, WaresName = parameter.WaresName, Username = parameter.Username
             });
             total = response.WaresInfoListPage.Count == 0 ? 0 : response.WaresInfoListPage[0].RecordCount;

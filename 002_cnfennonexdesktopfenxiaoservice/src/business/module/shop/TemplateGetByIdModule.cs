@@ -15,7 +15,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
     /// <summary>
     /// 按编号查看一个运费模板（在 cn.fennonex.api.tradetemplateget 的模板中找）：读参数 "QueryTemplateByIdRequest"，
     /// 结果 "GetTemplateByIdResult"（没有该模板时其 TemplateWithDetailsInfo 为空）。明细的运送方式为 PostTypeEnum 的编号，
-    /// 目的地为省份编号的前两位（全国默认即所有省份），可达地区为全部省份及其城市
+    /// 目的地为省份编号的前两位，以 "%,%" 相连（TemplateSelectedDialog 在 ",%"+目的地+"%," 中找 ",%编号%,"；全国默认即所有省份），可达地区为全部省份及其城市
     /// </summary>
     [BusinessModule(Name = "TEMP_GET_BYID", UserLevel = UserLevel.LOGON, Description = "查看运费模板", BlockType = typeof(ShopBlock), AllowMultipleInstance = true)]
     public class TemplateGetByIdModule : BusinessModule
@@ -54,7 +54,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             catch (Exception) { }
         }
 
-        private static TemplateWithDetailsInfo ToDetails(TemplateItem template)
+        internal static TemplateWithDetailsInfo ToDetails(TemplateItem template)
         {
             var area = StaticFieldsFactory.TemplateAreaSelectedInstance;
             var details = new TemplateWithDetailsInfo { Tid = template.TempId, Name = template.TempName, Source = template.TempSource, Valuation = template.TempValuation };
@@ -65,7 +65,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                 {
                     Tid = template.TempId,
                     Service_type = ((int)(info.Service_type == "pst" ? PostTypeEnum.Post : info.Service_type == "ems" ? PostTypeEnum.Ems : PostTypeEnum.Express)).ToString(),
-                    Destination = string.Join(",", codes.Select(c => c.Length > 2 ? c.Substring(0, 2) : c)),
+                    Destination = string.Join("%,%", codes.Select(c => c.Length > 2 ? c.Substring(0, 2) : c)),
                     Start_standard = info.StartStandardString,
                     Start_fee = info.Staret_fee,
                     Add_standard = info.AddStandardString,

@@ -7,6 +7,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
     using System.Text.RegularExpressions;
     using cn.fennonex.desktop.fenxiao.service.model;
     using cn.fennonex.desktop.fenxiao.service.model.shop;
+    using cn.fennonex.desktop.fenxiao.service.model.stat;
     using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
     using FennoNex.Material.DomainModule.Wares;
     using FennoNex.Material.ServiceDataContract.Wares;
@@ -111,7 +112,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             {
                 string[] wids = (official.WaresIdStr ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 List<WaresWithTemplateInfo> found = (items ?? Enumerable.Empty<ShopItem>())
-                    .Where(i => i.Owner != context.UserId && (wids.Length == 0 || wids.Contains(i.WId)) && (official.CategoryII <= 0 || i.SubClass == official.CategoryII))
+                    .Where(i => OwnerName(i.Owner, context) != context.UserName && (wids.Length == 0 || wids.Contains(i.WId)) && (official.CategoryII <= 0 || i.SubClass == official.CategoryII))
                     .Select(i => new WaresWithTemplateInfo { waresInfo = ToWaresInfo(i, context) }).ToList();
                 found.ForEach(w => { w.RecordCount = found.Count; w.PageCount = (found.Count + official.PageSize - 1) / Math.Max(official.PageSize, 1); });
                 results["SEARCHAPPLYOFFICIAL"] = new GetOfficialRecommendedWaresListResponse
@@ -157,7 +158,9 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             return new WaresInfo
             {
                 WaresId = i.WId, Title = i.Title, Owner = OwnerName(i.Owner, context), InPrice = i.InPrice, OutPrice = i.OutPrice, Stock = i.Num, ImageUrl = i.Image,
-                Province = i.Province, City = i.City, ShipType = i.PostType, ShipFee = i.PostFee, Category = i.Cid, CategoryOne = i.SubClass, Description = i.Desc
+                Province = i.Province, City = i.City, ShipType = i.PostType, ShipFee = ShipFee(i.PostType, i.PostFee, i.TempName), Category = i.Cid, CategoryOne = i.SubClass, Description = i.Desc,
+                // The Taobao category of the item's class, as the Taobao import maps it back.
+                TaobaoCategory = StaticFieldsFactory.ShopItemInfoInstance.ShopItemLevelOne.Where(r => r.ID == i.SubClass).Select(r => r.TOPID).FirstOrDefault()
             };
         }
 
@@ -195,7 +198,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                 City = i.City,
                 Scontact = i.SContact ?? string.Empty,
                 ShipType = i.PostType,
-                ShipFee = i.PostFee,
+                ShipFee = ShipFee(i.PostType, i.PostFee, i.TempName),
                 Category = i.Cid,
                 CategoryOne = i.SubClass,
                 Owner = OwnerName(i.Owner, context),
@@ -221,7 +224,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
                 City = r.City,
                 Scontact = r.SContact ?? string.Empty,
                 ShipType = r.PostType,
-                ShipFee = r.PostFee,
+                ShipFee = ShipFee(r.PostType, r.PostFee, r.TempName),
                 Category = r.Cid,
                 CategoryOne = r.SubClass,
                 Owner = OwnerName(r.Owner, context),
@@ -302,6 +305,15 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
             info.ExpressFee = Number(fees, 0);
             info.EmsFee = Number(fees, 1);
             info.PostFee = Number(fees, 2);
+        }
+
+        /// <summary>
+        /// ShipFee as the screens split it: ShipType 2 gives the template id (tempname), ShipType 1 the fees
+        /// "express|ems|post" (an add sends one fee, which then stands for all three).
+        /// </summary>
+        private static string ShipFee(int postType, string postFee, string tempName)
+        {
+            return postType == 2 ? tempName : postType == 1 && postFee != null && !postFee.Contains("|") ? string.Join("|", postFee, postFee, postFee) : postFee;
         }
 
         private static decimal Number(string[] values, int index)
