@@ -457,7 +457,10 @@ namespace MireVoServer
             return Set(r, Code.REQUEST_SUCCESS);
         }
 
-        /// <summary>The distributor reports how putting its approved items up to its shop went (states success or failure).</summary>
+        /// <summary>
+        /// The distributor reports how putting the items it applied for up to its shop went (states success or failure);
+        /// the program reports right after applying, so the application need not be approved yet.
+        /// </summary>
         private DistCallbackResponse DistCallback(Form f)
         {
             var r = new DistCallbackResponse();
@@ -471,7 +474,7 @@ namespace MireVoServer
             {
                 return Set(r, Code.DATA_EXCEPTION);
             }
-            List<Dist> dists = wids.Select(w => S.Dists.FirstOrDefault(x => x.Wid == w && x.Distributor == user.Id && x.Status == "APPROVED_OK")).ToList();
+            List<Dist> dists = wids.Select(w => S.Dists.LastOrDefault(x => x.Wid == w && x.Distributor == user.Id)).ToList();
             if (dists.Contains(null))
             {
                 return Set(r, Code.SHOP_KEY_ERROR);

@@ -307,7 +307,7 @@ namespace MireVoServer
             return new TopItem { NumIid = item.NumIid, Modified = item.Modified };
         }
 
-        /// <summary>Adds a delivery template: template_* are parallel comma-separated lists, one fee line each.</summary>
+        /// <summary>Adds a delivery template: template_* are parallel lists, one fee line each, parted by "," (template_dests by "|", a line's areas by ",").</summary>
         private DeliveryTemplate TemplateAdd(TopShop shop, Dictionary<string, string> f)
         {
             string name = Required(f, "name");
@@ -315,7 +315,7 @@ namespace MireVoServer
             {
                 throw new TopError("41", "Invalid arguments", "a template named " + name + " exists");
             }
-            string[] types = Required(f, "template_types").Split(','), dests = (Value(f, "template_dests") ?? string.Empty).Split(','),
+            string[] types = Required(f, "template_types").Split(','), dests = (Value(f, "template_dests") ?? string.Empty).Split('|'),
                 startStandards = Required(f, "template_start_standards").Split(','), startFees = Required(f, "template_start_fees").Split(','),
                 addStandards = Required(f, "template_add_standards").Split(','), addFees = Required(f, "template_add_fees").Split(',');
             if (new[] { dests, startStandards, startFees, addStandards, addFees }.Any(a => a.Length != types.Length))

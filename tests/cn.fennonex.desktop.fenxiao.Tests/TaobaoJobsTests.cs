@@ -8,6 +8,7 @@ using cn.fennonex.desktop.fenxiao.common;
 using cn.fennonex.desktop.fenxiao.common.tbapihelper;
 using cn.fennonex.desktop.fenxiao.service.business;
 using cn.fennonex.desktop.fenxiao.service.business.module;
+using cn.fennonex.desktop.fenxiao.service.business.module.shop;
 using cn.fennonex.desktop.fenxiao.service.model.shop;
 using cn.fennonex.desktop.fenxiao.service.model.trade;
 using FennoNex.Material.DomainModule.Order;
@@ -293,6 +294,45 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal(2, stock.Count);
             Assert.All(stock, i => Assert.Equal("20261213000000001", i.OuterId));
             Assert.Equal("59.50", stock[0].Price);
+        }
+
+        /// <summary>
+        /// OnekeyUpShop's 一键上架 as its ProcessUpload runs (the item built by OnlineShopToTaoBaoHelper.setVal, as
+        /// 申请分销 builds it): the supplier's items of every class, applied for, each put up under the Taobao
+        /// category of its class, the one sent with T0002 (two lines, one of three areas) with that template;
+        /// then the put-up report, sent before the supplier approves.
+        /// </summary>
+        [Fact]
+        public void OneKeyUp_PutsUpEveryClassWithItsTemplateAndReports()
+        {
+            ShopJobsTests.Logon("tb_one_sup");
+            ShopJobsTests.Add("一键上架的女装", 80, 1, categoryOne: 2, shipType: 2, shipFee: "T0002");
+            ShopJobsTests.Add("一键上架的女鞋", 90, 2, categoryOne: 6);
+            ShopJobsTests.Logon("tb_one_dis");
+            Uri callback = SignIn("tb_shop7");
+            string session = Session(callback);
+
+            int total = 0, size = 0;
+            var request = new getShopParmeter { Category = 1, CategoryII = 0, IsNeedWaresDetail = "1", PageIndex = 1, PageSize = 300, Username = "tb_one_dis", WaresIdStr = "", WaresName = "一键上架" };
+            List<WaresWithTemplateInfo> wares = OneKeyUpModule.getAllShop(ref total, ref size, request);
+            Assert.Equal(2, wares.Count);
+            OneKeyUpModule.SendAplayWares(wares.Select(w => new ApplyForDistributionInfo { SupplierName = w.waresInfo.Owner, WaresId = w.waresInfo.WaresId, WaresName = w.waresInfo.Title, PurchasePrice = w.waresInfo.InPrice, SalePrice = w.waresInfo.OutPrice }).ToList());
+            var reports = new List<DistributionWaresCallBackInfo>();
+            foreach (WaresWithTemplateInfo w in wares)
+            {
+                string message;
+                Item item = OnlineShopToTaoBaoHelper.setVal(w, MireVoWebUtils.DecodeTopParameters(callback)["visitor_id"], session);
+                Assert.True(w.waresInfo.ShipType == 2 ? top_item_add.checkTemplate(w.templateWithDetailsInfo, session, w.waresInfo.City, item, 2, out message)
+                    : top_item_add.Item_Add(item, w.waresInfo.ShipType, session, out message), message);
+                reports.Add(new DistributionWaresCallBackInfo { WaresId = w.waresInfo.WaresId, DistributionStatus = "成功" });
+            }
+            OneKeyUpModule.CallBackInfo(reports); // throws when the report is refused
+
+            List<Item> stock = Client.Execute(new ItemsInventoryGetRequest { Fields = "num_iid,cid", PageNo = 1, PageSize = 20 }, session).Items;
+            Assert.Equal(new[] { "50010002", "50010006" }, stock.Select(i => i.Cid).OrderBy(c => c));
+            DeliveryTemplate template = Client.Execute(new DeliveryTemplatesGetRequest { Fields = "template_id,name" }, session).DeliveryTemplates.Single();
+            Assert.Equal(template.TemplateId, stock.Single(i => i.Cid == "50010002").PostageId);
+            Assert.Equal("31,32,33", template.FeeList[1].Destination);
         }
 
         /// <summary>CheckForm.UploadImg, as GetImagePath uploads a description's picture: the path it gives serves the bytes.</summary>

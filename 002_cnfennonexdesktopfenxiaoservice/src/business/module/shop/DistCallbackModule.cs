@@ -10,7 +10,7 @@ using FennoNex.Material.DomainModule.Wares;
 namespace cn.fennonex.desktop.fenxiao.service.business.module.shop
 {
     /// <summary>
-    /// 分销商报告获准分销的商品上传到网店的结果（cn.fennonex.api.distcallback）：读参数 "request" 中的
+    /// 分销商报告所申请分销的商品上传到网店的结果（cn.fennonex.api.distcallback）：读参数 "request" 中的
     /// DistributionWaresCallBackInfo 列表；状态“成功”与“失败”即 success 与 failure
     /// </summary>
     [BusinessModule(Name = "DISTRIBUTIONCALLBACK", UserLevel = UserLevel.LOGON, Description = "报告分销商品的上传结果", BlockType = typeof(ShopBlock))]

@@ -27,7 +27,8 @@ namespace cn.fennonex.desktop.fenxiao.common.tbapihelper
             req.AssumerType = 0;
             req.Valuation = template.Valuation;
             req.TemplateTypes = string.Join(",", template.TemplateDetailList.Select(d => d.Service_type));
-            req.TemplateDests = string.Join(",", template.TemplateDetailList.Select(d => d.Destination));
+            // Lines are parted by "|", a line's areas by "," (TEMP_GET_BYID parts them by "%,%").
+            req.TemplateDests = string.Join("|", template.TemplateDetailList.Select(d => d.Destination.Replace("%", "")));
             req.TemplateStartStandards = string.Join(",", template.TemplateDetailList.Select(d => d.Start_standard));
             req.TemplateStartFees = string.Join(",", template.TemplateDetailList.Select(d => d.Start_fee.ToString("0.00", CultureInfo.InvariantCulture)));
             req.TemplateAddStandards = string.Join(",", template.TemplateDetailList.Select(d => d.Add_standard));
