@@ -79,8 +79,8 @@ namespace MireVoServer
         /// <summary>
         /// For each Taobao trade (tid, outid and numiid lists, position by position): the platform
         /// item its outer id names ("0" when it names none; empty without an outer id), the user's
-        /// platform trade for that tid, and that trade's state ("0" none, "20" paid or sent, "60"
-        /// finished, "-1" revoked).
+        /// platform trade for that tid, and that trade's state ("0" none, "10" paid, "20" sent by the
+        /// supplier, "60" finished, "-1" revoked).
         /// </summary>
         private ItemQueryByidResponse ItemQueryByTid(Form f)
         {
@@ -102,7 +102,7 @@ namespace MireVoServer
                     Tid = tids[i],
                     WaresId = outid.Length < 17 ? null : item == null ? "0" : item.Wid,
                     OrderId = trade == null ? null : trade.Id.ToString(),
-                    FennonexOrderStatus = trade == null ? "0" : trade.State == TradeState.Finished ? "60" : trade.State == TradeState.Revoked ? "-1" : "20"
+                    FennonexOrderStatus = trade == null ? "0" : trade.State == TradeState.Finished ? "60" : trade.State == TradeState.Revoked ? "-1" : trade.State == TradeState.Paid ? "10" : "20"
                 });
             }
             return Set(r, TradeResponseStatusCode.REQUEST_SUCCESS);

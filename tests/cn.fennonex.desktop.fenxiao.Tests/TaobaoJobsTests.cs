@@ -173,14 +173,20 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             long fresh = fixture.Server.State.Top.Buy("tb_shop1", numIid, 1, "buyer_c", "王五", "浙江", "杭州", "文三路2号", "13900000002");
             string orderId = OrderFor(wid, ordered);
 
-            var args = Jobs.Run("TRADE", "ITEMQUERYBYTID", new Dictionary<string, object>
+            var query = new Dictionary<string, object>
             {
                 { "tid", ordered + "," + fresh + ",1" }, { "outid", wid + "," + wid + ",111111111111" }, { "numiid", numIid + "," + numIid + ",1" }
-            });
+            };
+            var args = Jobs.Run("TRADE", "ITEMQUERYBYTID", query);
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, args.Result);
             var list = (ObservableCollection<Tid_numidEntities>)args.Results["List"];
             Assert.Equal(new[] { orderId, null, null }, list.Select(e => e.OrderId));
             Assert.Equal(new[] { wid, wid, null }, list.Select(e => e.WaresId));
+            Assert.Equal(new[] { "10", "0", "0" }, list.Select(e => e.FennonexOrderStatus));
+
+            // Once the supplier sends the order, the seller screen shows 发货 for it ("20").
+            SendAsSupplier("tb_sup1", orderId, "tb_dist1");
+            list = (ObservableCollection<Tid_numidEntities>)Jobs.Run("TRADE", "ITEMQUERYBYTID", query).Results["List"];
             Assert.Equal(new[] { "20", "0", "0" }, list.Select(e => e.FennonexOrderStatus));
         }
 
@@ -331,6 +337,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             List<Item> stock = Client.Execute(new ItemsInventoryGetRequest { Fields = "num_iid,cid", PageNo = 1, PageSize = 20 }, session).Items;
             Assert.Equal(new[] { "50010002", "50010006" }, stock.Select(i => i.Cid).OrderBy(c => c));
             DeliveryTemplate template = Client.Execute(new DeliveryTemplatesGetRequest { Fields = "template_id,name" }, session).DeliveryTemplates.Single();
+            Assert.Equal("江浙沪包邮", template.Name);
             Assert.Equal(template.TemplateId, stock.Single(i => i.Cid == "50010002").PostageId);
             Assert.Equal("31,32,33", template.FeeList[1].Destination);
         }

@@ -28,7 +28,7 @@ namespace cn.fennonex.desktop.fenxiao.service.model.trade
         [XmlElement("orderid")]
         public string OrderId { get; set; }
 
-        /// <summary>平台订单状态："0" 未下单，"20" 处理中（已付款或已发货），"60" 完成，"-1" 撤销</summary>
+        /// <summary>平台订单状态："0" 未下单，"10" 已付款（未发货），"20" 已发货，"60" 完成，"-1" 撤销</summary>
         [XmlElement("status")]
         public string FennonexOrderStatus { get; set; }
     }

@@ -3,6 +3,7 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
     using System.Collections.Generic;
     using System.Linq;
     using cn.fennonex.desktop.fenxiao.service.business.block;
+    using cn.fennonex.desktop.fenxiao.service.model.shop;
     using cn.fennonex.desktop.fenxiao.service.model.user;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.shop;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
@@ -39,8 +40,9 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
                         WaresJoin.AddSearchResults(bmContext.CurrentParameters, bmContext.CurrentContext, output, response.ShopList, response.TotalResults);
                         // Items sent with a postage template (ShipType 2; ShipFee is its id) carry it, as the upload puts it on Taobao with them.
                         List<WaresWithTemplateInfo> withTemplate = (output["SEARCHAPPLYOFFICIAL"] as FennoNex.Material.ServiceDataContract.Wares.GetOfficialRecommendedWaresListResponse).WaresInfoListPage.Where(w => w.waresInfo.ShipType == 2).ToList();
-                        TradeTemplateGetResponse templates = withTemplate.Count == 0 ? null : new TradeTemplateGetRequest { UserId = bmContext.CurrentContext.UserId, Token = bmContext.CurrentContext.Token }.Execute(bmContext.CurrentConfig);
-                        withTemplate.ForEach(w => w.templateWithDetailsInfo = templates.Templates.Where(t => t.TempId == w.waresInfo.ShipFee).Select(TemplateGetByIdModule.ToDetails).FirstOrDefault());
+                        // Fields decodes the templates' names (TempName is URL-encoded), as TEMP_GET_BYID reads them.
+                        var templates = withTemplate.Count == 0 ? null : (IEnumerable<TemplateItem>)new TradeTemplateGetRequest { UserId = bmContext.CurrentContext.UserId, Token = bmContext.CurrentContext.Token }.Execute(bmContext.CurrentConfig).Fields["templates"];
+                        withTemplate.ForEach(w => w.templateWithDetailsInfo = templates.Where(t => t.TempId == w.waresInfo.ShipFee).Select(TemplateGetByIdModule.ToDetails).FirstOrDefault());
                     }
                     OnExecuted(bmContext, result, output);
                 } catch (Exception ex) { OnException(ex, string.Format("Block {0} Module {1} occurred exception {2}", ModuleInfo.BlockType, ModuleInfo.Name, ex.Message), bmContext); }
