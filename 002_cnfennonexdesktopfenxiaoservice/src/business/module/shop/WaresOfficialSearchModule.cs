@@ -8,7 +8,6 @@ namespace cn.fennonex.desktop.fenxiao.service.business.module.shop {
     using cn.fennonex.desktop.fenxiao.service.protocol.request.shop;
     using cn.fennonex.desktop.fenxiao.service.protocol.request.trade;
     using cn.fennonex.desktop.fenxiao.service.protocol.response.shop;
-    using cn.fennonex.desktop.fenxiao.service.protocol.response.trade;
     using FennoNex.Material.DomainModule.Wares;
 
     /// <summary>
