@@ -329,14 +329,16 @@ namespace cn.fennonex.desktop.fenxiao
 				(UserModuleButtonSix != null && userLevel == 2))
 			{
 				UserModuleButtonSix.Visibility = Visibility.Collapsed;
-				UserModuleButtonNine.Visibility = Visibility.Collapsed;
+				if (UserModuleButtonNine != null)
+					UserModuleButtonNine.Visibility = Visibility.Collapsed;
 			}
 			// Under GH, level 3 loses product management, order settings and both funds-warning
 			// modules.
 			if (UserModuleButtonSeven != null && userLevel == 3 && DefaultConfigUtils.CurrentVersionTag == VersionTag.GH)
 			{
 				UserModuleButtonSeven.Visibility = Visibility.Collapsed;
-				UserModuleButtonEight.Visibility = Visibility.Collapsed;
+				if (UserModuleButtonEight != null)
+					UserModuleButtonEight.Visibility = Visibility.Collapsed;
 			}
 			if (ProductModuleButtonOne != null && userLevel == 3 && DefaultConfigUtils.CurrentVersionTag == VersionTag.GH)
 			{
