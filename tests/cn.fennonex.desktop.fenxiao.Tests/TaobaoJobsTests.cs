@@ -223,7 +223,8 @@ namespace cn.fennonex.desktop.fenxiao.Tests
         /// AutoHandleTaobaoOrders, run as the seller screen's timer runs it: of the shop's trades
         /// waiting to be sent, the one whose platform order is sent goes out on Taobao; the one with
         /// a platform item and no order gets an order, which the platform refuses without the pay
-        /// password; the one whose item names no platform item is left alone.
+        /// password; the one already ordered but not yet sent and the one whose item names no
+        /// platform item are left alone.
         /// </summary>
         [Fact]
         public void AutoHandleTaobaoOrders_SendsShippedTradesAndOrdersNewOnes()
@@ -235,6 +236,8 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             long shipped = fixture.Server.State.Top.Buy("tb_shop3", numIid, 1, "buyer_e", "李四", "浙江", "杭州", "文三路1号", "13900000001");
             long fresh = fixture.Server.State.Top.Buy("tb_shop3", numIid, 1, "buyer_f", "王五", "浙江", "杭州", "文三路2号", "13900000002");
             long unknown = fixture.Server.State.Top.Buy("tb_shop3", other, 1, "buyer_g", "赵六", "浙江", "杭州", "文三路3号", "13900000003");
+            long ordered = fixture.Server.State.Top.Buy("tb_shop3", numIid, 1, "buyer_h", "钱七", "浙江", "杭州", "文三路4号", "13900000004");
+            OrderFor(wid, ordered);
             SendAsSupplier("tb_sup2", OrderFor(wid, shipped), "tb_dist2");
             // The main window reads the user's information after the logon.
             Assert.Equal(BusinessModuleExecuteResult.SUCCESS, Jobs.Run("USER", "QUERYINFO", BusinessEngine.EmptyParameters).Result);
@@ -255,6 +258,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Contains("已发货 1 单 tid:" + shipped + "|", log);
             Assert.Contains("下单失败 1 单 tid:" + fresh + "提交代发失败", log);
             Assert.DoesNotContain(unknown.ToString(), log);
+            Assert.DoesNotContain(ordered.ToString(), log);
         }
     
 

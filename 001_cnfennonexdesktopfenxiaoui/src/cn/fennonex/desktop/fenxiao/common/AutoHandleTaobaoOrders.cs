@@ -212,7 +212,7 @@ namespace cn.fennonex.desktop.fenxiao.common
             // Only paid, unshipped trades are fetched. Every later status check relies on this
             // filter.
             req.Status = "WAIT_SELLER_SEND_GOODS";
-            req.Fields = "tid,consign_time,seller_nick,buyer_nick,title,type,created,sid,seller_rate,buyer_rate,status,payment,num,price,trade_memo,orders,num_iid,outer_id,outer_iid,adjust_fee,post_fee,midplace_status,midplace_status_text,tms_label_status,tb_trade_id,tb_trade_status,tb_trade_status_text,create_type,delivery_type,invoice_name,post_num,is_trigger_exchange,sales_manager_type,trade_refund_status,refund_id,refund_status,jd_trade_id,jd_batch_id,jd_service_order,receiver_address,jd_oid,ufid,receiver_ufid,cs_remark,cs_remark_tag,cs_remark_tag_color,cs_remark_updated_datetime,cs_remark_time";
+            req.Fields = "tid,consign_time,seller_nick,buyer_nick,title,type,created,sid,seller_rate,buyer_rate,status,payment,num,price,trade_memo,orders,num_iid,outer_id,outer_iid,adjust_fee,post_fee,midplace_status,midplace_status_text,tms_label_status,tb_trade_id,tb_trade_status,tb_trade_status_text,create_type,delivery_type,invoice_name,post_num,is_trigger_exchange,sales_manager_type,trade_refund_status,refund_id,refund_status,jd_trade_id,jd_batch_id,jd_service_order,receiver_address,jd_oid,ufid,receiver_ufid,cs_remark,cs_remark_tag,cs_remark_tag_color,cs_remark_updated_datetime,cs_remark_time,receiver_name,receiver_state,receiver_city,receiver_district,receiver_mobile,total_fee,shipping_type,pic_path";
             TradesSoldGetResponse response = client.Execute(req, Top_Session);
             if (response != null)
             {
@@ -319,8 +319,9 @@ namespace cn.fennonex.desktop.fenxiao.common
                 for (int i = 0; i < simpleTradeItems.Count; i++)
                 {
                     // Status moves through fixed steps. It starts as "缺Waresid", becomes
-                    // "缺OrderId" once a matching Tid is found, and the 20/60 checks below can
-                    // override both. GetNeedHandleOrders and ExeTradeSend compare against these
+                    // "缺OrderId" once a matching Tid is found, or "已下单" if that Tid already
+                    // has an OrderId, and the 20/60 checks below can override these.
+                    // GetNeedHandleOrders and ExeTradeSend compare against these
                     // exact strings.
                     simpleTradeItems[i].Status = "缺Waresid";
                     // A WaresId of "0" is treated the same as missing, so Waresid stays unset.
@@ -344,6 +345,7 @@ namespace cn.fennonex.desktop.fenxiao.common
                                 if (!entities[j].OrderId.Equals("0"))
                                 {
                                     simpleTradeItems[i].OrderId = entities[j].OrderId;
+                                    simpleTradeItems[i].Status = "已下单";
                                     break;
                                 }
                             }
