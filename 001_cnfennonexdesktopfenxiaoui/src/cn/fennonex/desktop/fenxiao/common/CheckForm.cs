@@ -94,7 +94,7 @@ namespace cn.fennonex.desktop.fenxiao.common
                 {
                     Boolean isnumeric = GlobalHelper.IsNumeric(url.Split('/')[url.Split('/').Length - 2]);
                     String userid1 = "";
-                    if (url.IndexOf('_') != -1 && url.IndexOf(".jpg") != -1)
+                    if (url.IndexOf('_') != -1 && url.IndexOf(".jpg") > url.IndexOf('_'))
                     {
                         // The text between the first '_' in the URL and ".jpg".
                         userid1 = url.Substring(url.IndexOf('_') + 1, url.IndexOf(".jpg") - url.IndexOf('_') - 1);
@@ -222,7 +222,7 @@ namespace cn.fennonex.desktop.fenxiao.common
         /// </summary>
         public static bool checkDecimal(string inputtext)
         {
-            Regex reg = new Regex(@"^[0-9]+(.[0-9]{1,2})?$");
+            Regex reg = new Regex(@"^[0-9]+(\.[0-9]{1,2})?$");
             if (reg.IsMatch(inputtext))
             {
                 return true;
