@@ -223,7 +223,7 @@ namespace cn.fennonex.desktop.fenxiao.common.tbapihelper
                 {
                     string mes = "";
                     message = mes;
-                    return top_template_add(twd, tbsession, city, item, posttype, out mes);
+                    return top_template_add(twd, tbsession, city, item, posttype, out message);
                 }
                 else
                 {
@@ -323,7 +323,7 @@ namespace cn.fennonex.desktop.fenxiao.common.tbapihelper
                     if (twoSum != null)
                     {
                         wares.CategoryOne = test.LevelOneID;
-                        var twoClassRow = StaticFieldsFactory.ShopItemInfoInstance.ShopItemLevelOne.ToList().Find(item => item.ID == twoSum.LevelID);
+                        var twoClassRow = StaticFieldsFactory.ShopItemInfoInstance.ShopItemLevel.ToList().Find(item => item.ID == twoSum.LevelID);
                         if (twoClassRow != null)
                         {
                             wares.Category = twoSum.LevelID;
@@ -587,7 +587,7 @@ namespace cn.fennonex.desktop.fenxiao.common.tbapihelper
                     if (twoSum != null)
                     {
                         wares.CategoryOne = test.LevelOneID;
-                        var twoClassRow = StaticFieldsFactory.ShopItemInfoInstance.ShopItemLevelOne.ToList().Find(item => item.ID == twoSum.LevelID);
+                        var twoClassRow = StaticFieldsFactory.ShopItemInfoInstance.ShopItemLevel.ToList().Find(item => item.ID == twoSum.LevelID);
                         if (twoClassRow != null)
                         {
                             wares.Category = twoSum.LevelID;
