@@ -133,14 +133,23 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
 
         void bindIndexData(int shopItemClass, QueryRecommandInfoListResponse response)
         {
+            stackPanelShopItems.Children.Clear();
+            wrapPanelShops.Children.Clear();
 
             // Only wares whose Mtype equals the class are added. Brands below use the same filter.
             foreach (WaresRecommandInfo item in response.WaresRecommandInfoList.FindAll(item => item.Mtype == shopItemClass))
             {
                 var shopItem = new ShopItemInfoWidgetSimpleControl();
                 shopItem.waresid = item.WaresId;
-                shopItem.imageShopItem.Source = shopItem._InnerImageSourceConverter.ConvertFromString(item.ImageUrl) as ImageSource;
-                shopItem.imageToolTip.Source = shopItem._InnerImageSourceConverter.ConvertFromString(item.ImageUrl) as ImageSource;
+                try
+                {
+                    shopItem.imageShopItem.Source = shopItem._InnerImageSourceConverter.ConvertFromString(item.ImageUrl) as ImageSource;
+                    shopItem.imageToolTip.Source = shopItem._InnerImageSourceConverter.ConvertFromString(item.ImageUrl) as ImageSource;
+                }
+                catch (Exception)
+                {
+                    // An image address that cannot be read leaves the image empty.
+                }
                 shopItem.textBlockShopItemInfo.Text = item.Title;
                 stackPanelShopItems.Children.Add(shopItem);
             }
@@ -150,7 +159,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 var shopBrand = new HotStuffShopBrandControl();
                 shopBrand.BrandOwner = item2.UserName;
                 shopBrand.imageBrand.ToolTip = item2.UserName;
-                shopBrand.imageBrand.Source = shopBrand._InnerImageSourceConverter.ConvertFromString(item2.ImageUrl) as ImageSource;
+                try
+                {
+                    shopBrand.imageBrand.Source = shopBrand._InnerImageSourceConverter.ConvertFromString(item2.ImageUrl) as ImageSource;
+                }
+                catch (Exception)
+                {
+                    // An image address that cannot be read leaves the image empty.
+                }
                 // The brand's click is raised again from this control, with the same event args
                 // and this control as sender.
                 shopBrand.BrandItemNavigated += new EventHandler<BrandItemNavigateEventArgs>(delegate (object tar, BrandItemNavigateEventArgs tarArg)
