@@ -92,7 +92,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         #region 线程
         private Thread _InnerThread = null;
 
-        private bool _Running;
+        private volatile bool _Running;
         private DateTime _LastSwitch;
         private int _Interval;
         #endregion
@@ -186,6 +186,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
 
             //初始化线程
             _InnerThread = new Thread(new ThreadStart(PlayImage));
+            _InnerThread.IsBackground = true;
+            this.Unloaded += (s, e) => { _Running = false; };
             // _LastSwitch starts at DateTime.MinValue, so the first switch happens on the first
             // pass of the loop. After that, _Interval adds 3000 ms between switches.
             _Running = true;
@@ -259,6 +261,16 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (!_Running)
+            {
+                _Running = true;
+                if (!_InnerThread.IsAlive)
+                {
+                    _InnerThread = new Thread(new ThreadStart(PlayImage));
+                    _InnerThread.IsBackground = true;
+                    _InnerThread.Start();
+                }
+            }
             // Reads ShopItemClass only when the control loads, so later changes do not fetch
             // again. MType is ShopItemClass + 12, so 0 gives 12. Only the first page of up to 100
             // brands is requested.
@@ -307,7 +319,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                     ImageSource image;
                     foreach (BrandRecommandInfo item in brands)
                     {
-                        image = new ImageSourceConverter().ConvertFromString(item.ImageUrl) as ImageSource;
+                        try
+                        {
+                            image = new ImageSourceConverter().ConvertFromString(item.ImageUrl) as ImageSource;
+                        }
+                        catch (Exception)
+                        {
+                            image = null;
+                        }
                         BrandItems.Add(new KeyValuePair<BrandRecommandInfo, ImageSource>(item, image));
                     }
                     //控制UI控件状态
