@@ -176,6 +176,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                     {
                         double? v = (double?)args.NewValue;
                         thisComponent.Value = v.Value;
+                        thisComponent.ReadyToUpdate = false;
                         thisComponent.visualStateTextBoxValue.OrigialText = v.GetValueOrDefault().ToString(thisComponent.Format);
                     }
                 }
@@ -243,6 +244,18 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             return this.Value.ToString(this.Format);
         }
 
+        private static double StepRemainder(double v, double step)
+        {
+            try
+            {
+                return (double)((decimal)v % (decimal)step);
+            }
+            catch (System.ArithmeticException)
+            {
+                return v % step;
+            }
+        }
+
         private void visualStateButtonPre_Click(object sender, RoutedEventArgs e)
         {
             // The step is taken only if the result stays within Min; it is not clamped. For
@@ -275,7 +288,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 if (v >= this.Min && v <= this.Max)
                 {
                     //validate
-                    v -= v % this.Step;
+                    v -= StepRemainder(v, this.Step);
                     this.Value = v;
                 }
                 else
