@@ -17,7 +17,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         public NumberPickerForSkuControl()
         {
             this.InitializeComponent();
-            this.visualStateTextBoxValue.TextChanged += NumberPickerTextChanged;
+            this.visualStateTextBoxValue.TextChanged += (s, e) => { if (NumberPickerTextChanged != null) NumberPickerTextChanged(s, e); };
         }
 
         #endregion
@@ -239,10 +239,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 if (args.NewValue != null && args.NewValue is Nullable<double>)
                 {
                     var newValue = (Nullable<double>)args.NewValue;
-                    // Setting Value first runs OnValueChanged, which finds Value equal to the new
-                    // OriginalValue and clears ReadyToUpdate. A null OriginalValue skips this
+                    // Setting Value makes it equal to the new OriginalValue, so ReadyToUpdate is
+                    // cleared. A null OriginalValue skips this
                     // block, so Value and the text stay as they were.
                     instance.Value = newValue.Value;
+                    instance.ReadyToUpdate = false;
                     instance.visualStateTextBoxValue.OrigialText = newValue.GetValueOrDefault(0).ToString(instance.Format);
                 }
             }
