@@ -393,6 +393,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         /// a second subscription.
         /// </summary>
         private static RoutedEventHandler ConfirmTarget_PasswordChangedEventHandler = new RoutedEventHandler(ConfirmTarget_PasswordChanged);
+        private static RoutedEventHandler ConfirmSource_PasswordChangedEventHandler = new RoutedEventHandler(ConfirmSource_PasswordChanged);
+        private static System.Runtime.CompilerServices.ConditionalWeakTable<PasswordBox, PasswordBox> ConfirmSources = new System.Runtime.CompilerServices.ConditionalWeakTable<PasswordBox, PasswordBox>();
         public static readonly DependencyProperty ConfirmTargetProperty = DependencyProperty.RegisterAttached(
             "ConfirmTarget",
             typeof(string),
@@ -451,10 +453,18 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             parent.SetValue(ConfirmTargetProperty, value);
         }
 
+        private static void ConfirmSource_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            PasswordBox confirmBox;
+            if (sender is PasswordBox && ConfirmSources.TryGetValue(sender as PasswordBox, out confirmBox))
+            {
+                ConfirmTarget_PasswordChanged(confirmBox, e);
+            }
+        }
+
         /// <summary>
-        /// This handler is attached only to the box that has ConfirmTarget, so the pair is
-        /// re-checked only when the confirmation box changes. Editing the first box afterwards
-        /// leaves IsConfirmed and ReadyToUpdate on the confirmation box as they were.
+        /// This handler is attached to the box that has ConfirmTarget. Once the named box has been
+        /// resolved, edits to it re-check the pair on the confirmation box as well.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ConfirmTarget_PasswordChanged(object sender, RoutedEventArgs e)
@@ -473,6 +483,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                     if (obj != null && obj is PasswordBox)
                     {
                         PasswordBox confirmTarget = obj as PasswordBox;
+                        confirmTarget.PasswordChanged -= ConfirmSource_PasswordChangedEventHandler;
+                        confirmTarget.PasswordChanged += ConfirmSource_PasswordChangedEventHandler;
+                        ConfirmSources.Remove(confirmTarget);
+                        ConfirmSources.Add(confirmTarget, currTarget);
                         // An empty confirmation closes the mismatch tooltip but leaves
                         // ReadyToUpdate false. A cleared field therefore shows no error and is
                         // still not marked ready.
