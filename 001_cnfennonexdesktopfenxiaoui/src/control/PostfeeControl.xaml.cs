@@ -91,8 +91,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         }
 
         /// <summary>
-        /// This yields text only for type 1, and the fees go in the order Post, Ems, Express. For
-        /// example, Post 5, Ems 20, Express 10 gives "funcOrder('5', '20', '10', function(ems,
+        /// This yields text only for type 1, and the fees go in the order Express, Ems, Post. For
+        /// example, Express 5, Ems 20, Post 10 gives "funcOrder('5', '20', '10', function(ems,
         /// express, post)". The numbers are formatted with the current culture.
         /// </summary>
         public string PostfeeString
@@ -101,7 +101,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 if (this.PostfeeType == 1)
                 {
                     return string.Format("funcOrder('{0}', '{1}', '{2}', function(ems, express, post)",
-                        "" + this.Post, "" + this.Ems, "" + this.Express);
+                        "" + this.Express, "" + this.Ems, "" + this.Post);
                 }
                 else
                     return string.Empty;
@@ -231,7 +231,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             // text.
             if (visualStateTextBoxKD.ReadyToUpdate)
             {
-                this.Post = double.Parse(visualStateTextBoxKD.Text);
+                this.Express = double.Parse(visualStateTextBoxKD.Text);
             }
         }
 
@@ -247,7 +247,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         {
             if (visualStateTextBoxPY.ReadyToUpdate)
             {
-                this.Express = double.Parse(visualStateTextBoxPY.Text);
+                this.Post = double.Parse(visualStateTextBoxPY.Text);
             }
         }
 
@@ -341,12 +341,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
 
         public void Rollback()
         {
-            // Only type 1 restores its radio. Types 0, 2 and 3 all fall back to the none radio,
+            // Types 1 and 2 restore their radios. Types 0 and 3 fall back to the none radio,
             // which sets the type to 3 through its Checked handler.
             switch (this.OriginalPostfeeType)
             {
                 case 1:
                     this.radioButtonPostTypeNormal.IsChecked = true;
+                    break;
+                case 2:
+                    this.radioButtonUseTradeTemplate.IsChecked = true;
                     break;
                 default:
                     this.radioButtonNone.IsChecked = true;
