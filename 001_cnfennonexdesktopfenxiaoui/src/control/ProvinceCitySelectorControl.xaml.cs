@@ -85,6 +85,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
 
                     comboBoxDistrict.ItemsSource = new ObservableCollection<DistrictInfo>(response.DistrictList);
                 }
+                else
+                {
+                    comboBoxDistrict.ItemsSource = null;
+                }
                 comboBoxDistrict.SelectedIndex = 0;
 
                 if (comboBoxDistrict.SelectedItem != null)
