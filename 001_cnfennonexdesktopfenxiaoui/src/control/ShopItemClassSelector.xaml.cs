@@ -308,8 +308,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         }
 
         /// <summary>
-        /// ReadyToUpdate is true when any of the first three current levels differs from its saved
-        /// value. Level three is not compared. Nullable == treats null == null as equal, and null
+        /// ReadyToUpdate is true when any of the four current levels differs from its saved
+        /// value. Level three is compared as well. Nullable == treats null == null as equal, and null
         /// against a value as different. Example: saved (3, 7, 12), current (3, 8, 12) gives true.
         /// </summary>
         private void CheckReadyToUpdate()
@@ -317,6 +317,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             if (ShopItemLevel == OriginalShopItemLevel
                 && ShopItemLevelOne == OriginalShopItemLevelOne
                 && ShopItemLevelTwo == OriginalShopItemLevelTwo
+                && ShopItemLevelThree == OriginalShopItemLevelThree
                 )
             {
                 ReadyToUpdate = false;
