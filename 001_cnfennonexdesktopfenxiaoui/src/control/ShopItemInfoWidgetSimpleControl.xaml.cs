@@ -68,13 +68,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             }
         }
         /// <summary>
-        /// The getter returns null when the stored value is not a WaresRecommandInfo.
+        /// The getter returns null when the stored value is not a ShopItem.
         /// </summary>
-        public WaresRecommandInfo ShopItem
+        public ShopItem ShopItem
         {
             get
             {
-                return GetValue(ShopItemProperty) as WaresRecommandInfo;
+                return GetValue(ShopItemProperty) as ShopItem;
             }
             set
             {
