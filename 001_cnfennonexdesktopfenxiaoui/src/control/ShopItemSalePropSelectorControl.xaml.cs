@@ -95,9 +95,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 this.SelectedSaleProps = temp;
             }
 
-            // This looks up every value by name across all items, not just the current one. With
-            // duplicate names, the first match's VID is used.
-            ShopItemSalePropValueModel model = StaticFieldsFactory.ShopItemSalePropValueInstance.Find(s => s.Name == chk.Content.ToString());
+            // This looks up the value by name among the values of the current item only.
+            ShopItemSalePropValueModel model = StaticFieldsFactory.ShopItemSalePropValueInstance.Find(s => s.Name == chk.Content.ToString() && int.Parse(s.PID) == this.CurrentShopTOPItemID);
 
             if (model != null)
             {
@@ -123,7 +122,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 this.SelectedSaleProps = temp;
             }
 
-            ShopItemSalePropValueModel model = StaticFieldsFactory.ShopItemSalePropValueInstance.Find(s => s.Name == chk.Content.ToString());
+            ShopItemSalePropValueModel model = StaticFieldsFactory.ShopItemSalePropValueInstance.Find(s => s.Name == chk.Content.ToString() && int.Parse(s.PID) == this.CurrentShopTOPItemID);
 
             if (model != null)
             {
