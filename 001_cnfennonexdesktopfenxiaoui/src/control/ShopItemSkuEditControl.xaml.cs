@@ -677,10 +677,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 {
                     for (int i = 0; i < NewSkuDataList.Count; i++)
                     {
-                        NewSkuDataList[i].SkuStock = skuNums[i];
-                        // Prices are overwritten only when the grid produced any. Otherwise
-                        // SkuPrice keeps its loaded value.
-                        if (skuPrices.Length > 0)
+                        if (i < skuNums.Length)
+                        {
+                            NewSkuDataList[i].SkuStock = skuNums[i];
+                        }
+                        // Prices are overwritten only when the grid produced one for the row.
+                        // Otherwise SkuPrice keeps its loaded value.
+                        if (i < skuPrices.Length)
                         {
                             NewSkuDataList[i].SkuPrice = decimal.Parse(skuPrices[i].ToString());
                         }
@@ -1319,7 +1322,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
         /// <summary>
         /// Drops every ticked value and unticks the combo items. A property's ticks survive when
         /// its column header still equals the name recorded as original for that position, i.e. the
-        /// item's own property. The grid is then rebound to SelectedSaleProps as it stands.
+        /// item's own property. The grid is then rebound to the emptied SelectedSaleProps.
         /// </summary>
         private void UnCheckSalePropComboBox()
         {
@@ -1328,6 +1331,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             SelectedSalePropOnes = null;
             SelectedSalePropTwos = null;
             SelectedSalePropThrees = null;
+            SelectedSaleProps = new List<ShopItemSelectedSalePropValueModel>();
             
             object itemIsSelected;
 
