@@ -156,7 +156,21 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
 
         private void provinceCitySelectorControl_Loaded(object sender, RoutedEventArgs e)
         {
+            string province = CurrentProvince;
+            string city = CurrentCity;
             RefreshProvinceItems();
+            if (!String.IsNullOrEmpty(province))
+            {
+                comboBoxTemplateProvince.SelectedValue = province;
+                CurrentProvince = province;
+                RefreshCityItems();
+            }
+            if (!String.IsNullOrEmpty(city))
+            {
+                comboBoxTemplateCity.SelectedValue = city;
+                CurrentCity = city;
+            }
+            CheckReadyToUpdate();
         }
 
 
