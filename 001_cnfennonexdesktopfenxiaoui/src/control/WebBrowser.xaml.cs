@@ -474,8 +474,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             {
                 string targetUrl = "" + orderid;
                 sign = true;
-                Thread.Sleep(10000);
-                _InnerWebBrowser.Navigate(targetUrl, (string)null);
+                System.Windows.Forms.Timer delayTimer = new System.Windows.Forms.Timer();
+                delayTimer.Interval = 10000;
+                delayTimer.Tick += (s, a) =>
+                {
+                    delayTimer.Stop();
+                    delayTimer.Dispose();
+                    _InnerWebBrowser.Navigate(targetUrl, (string)null);
+                };
+                delayTimer.Start();
             }
         }
 
@@ -641,9 +648,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 // translated into owner window coordinates.
                 Point offset = this.TranslatePoint(new Point(this.BorderThickness.Left + 1, this.BorderThickness.Top + 1), _OwnerWindow);
                 // Width is ActualWidth minus both side borders minus 2. For 300 wide with borders
-                // of 1, that gives 300 - (1 + 1 + 2) = 296 before the screen mapping. The size is
-                // the difference of two screen points.
-                Vector sizeVector = this.PointToScreen(new Point(this.ActualWidth - (this.BorderThickness.Left + this.BorderThickness.Right + 2), this.ActualHeight - (this.BorderThickness.Top + this.BorderThickness.Bottom + 2))) - this.PointToScreen(new Point(0, 0));
+                // of 1, that gives 300 - (1 + 1 + 2) = 296 before the screen mapping. The size stays
+                // in element units and is scaled to device pixels in ResetLocation.
+                Vector sizeVector = new Point(this.ActualWidth - (this.BorderThickness.Left + this.BorderThickness.Right + 2), this.ActualHeight - (this.BorderThickness.Top + this.BorderThickness.Bottom + 2)) - new Point(0, 0);
                 Point size = new Point(sizeVector.X, sizeVector.Y);
                 ResetLocation(offset, size);
             }
