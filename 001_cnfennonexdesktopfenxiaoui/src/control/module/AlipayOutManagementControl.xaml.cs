@@ -71,7 +71,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 RequestPayPWDDialog dialog = new RequestPayPWDDialog();
                 dialog.Title = "输入密码";
                 dialog.Message = string.Format("转账总额:{0}，服务费:{1} 实际转出：{2} 元您即将转出的金额超过1000元，为了您的资金安全和交接放心,建议您致电支付宝客服进行确认。",
-                    totalAmount, service, totalAmount);
+                    totalAmount, service, GetRound(totalAmount - service, 2));
                 if (dialog.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
                 {
 
