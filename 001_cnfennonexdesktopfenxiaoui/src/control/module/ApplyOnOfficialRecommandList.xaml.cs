@@ -431,6 +431,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     else
                     {
                         this.helper.showMsg("提示", "选中的商品与语音云的官方推荐商品不匹配，无法进行上架");
+                        this.IsEnabled = true;
                     }
                 }
             }
@@ -600,13 +601,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             item.OuterId = shopitem.waresInfo.WaresId;
 
             // ShipFee holds express, EMS and post fees separated by "|", in that order, e.g.
-            // "10|20|5". The fees are set only when the split gives more than one part.
+            // "10|20|5". The fees are set only when the split gives more than one part, and the
+            // post fee only when there is a third part.
             string[] feeArr = shopitem.waresInfo.ShipFee.Split('|');
             if (feeArr.Length > 1)
             {
                 item.ExpressFee = feeArr[0];
                 item.EmsFee = feeArr[1];
-                item.PostFee = feeArr[2];
+                if (feeArr.Length > 2)
+                    item.PostFee = feeArr[2];
             }
 
             // SKUs are set only when the ware has any. Each SKU's OuterId is left empty.
