@@ -169,11 +169,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 FennonexMessageBoxBig win = new FennonexMessageBoxBig();
                 win.Title = "优惠券";
                 win.Message = string.Format("优惠券记录读取错误： {0}", arg.TraceException.Message);
-                if (win.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                {
-                    this.IsEnabled = true;
-                    this.progressCycle.Close();
-                }
+                win.ShowDialog(Window.GetWindow(this), false, false);
+                this.IsEnabled = true;
+                this.progressCycle.Close();
             }
         }
 
