@@ -117,6 +117,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		private void bindData(int currenpage)
 		{
 			
+			pagerControl.CurrentPage = currenpage;
 			var type = Convert.ToInt32((comboBoxSearchType.SelectedItem as ComboBoxItem).Tag);
 			string state = (fxstatus.SelectedItem as ComboBoxItem).Tag.ToString();
 			
