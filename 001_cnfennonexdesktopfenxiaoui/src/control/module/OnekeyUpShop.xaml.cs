@@ -207,6 +207,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 request.Category = Convert.ToInt32(   ((ComboBoxItem)comboBoxSearchType.SelectedItem).Tag);
                 request.CategoryII = Convert.ToInt32(((ComboBoxItem)categoryII.SelectedItem).Tag);
                 request.IsNeedWaresDetail = "1";
+                request.IsOfficialRecommended = "1";
               
                 request.PageIndex = 1;
                 // Publishes up to 300 wares from page 1 of the current name and category filters,
@@ -322,7 +323,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 item.ExpressFee = fee[0];
                 item.EmsFee = fee[1];
-                item.PostFee = fee[2];
+                if (fee.Length > 2)
+                    item.PostFee = fee[2];
             }
 
             //多规格处理
