@@ -60,13 +60,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                         Title = "温馨提示",
                         Message = string.Format("添加商品信息失败！{0}", arg.TraceException.Message)
                     };
-                    // Only a true dialog result re-enables the screen and closes the progress
-                    // cycle.
-                    if (big.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        this.progressCycle.Close();
-                    }
+                    // The screen is re-enabled and the progress cycle closed once the message box
+                    // returns, whatever its result.
+                    big.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    this.progressCycle.Close();
                 }
             }), new object[] { sender, args });
         }
@@ -85,13 +83,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                         box = new FennonexMessageBox {
                             Title = "商品添加成功",
                             ImgAddr = "../../img/common/tips-success.png",
-                            Message = string.Format("恭喜您：商品添加成功！ ●\nSKUID列表： ●\n{0}●\n\n●\n请点击右下角按钮进入管理列表查看商品！● ", new object[0])
+                            Message = string.Format("恭喜您：商品添加成功！ ●\nSKUID列表： ●\n{0}●\n\n●\n请点击右下角按钮进入管理列表查看商品！● ", new object[] { string.Empty })
                         };
-                        if (box.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            this.progressCycle.Close();
-                        }
+                        box.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        this.progressCycle.Close();
                     }
                 }), new object[] { sender, args });
             }
@@ -106,11 +102,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                             Title = "添加商品信息失败",
                             Message = string.Format("错误信息：添加商品信息失败！{0}", arg.Results["Description"])
                         };
-                        if (box.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            this.progressCycle.Close();
-                        }
+                        box.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        this.progressCycle.Close();
                     }
                 }), new object[] { sender, args });
             }
