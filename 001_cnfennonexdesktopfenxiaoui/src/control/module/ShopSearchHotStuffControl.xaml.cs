@@ -131,7 +131,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         }
 
         /// <summary>
-        /// Index 0 clears the city filter. Indices 1 to 31 are taken as city names and 32 upward as
+        /// Index 0 clears the city and province filters. Indices 1 to 31 are taken as city names and 32 upward as
         /// province names. For example, index 31 sets city and index 32 sets province.
         /// </summary>
         void cmboxArea_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -139,11 +139,17 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             int index = shopOrderByControl1.cmboxArea.SelectedIndex;
             string areaString = (shopOrderByControl1.cmboxArea.SelectedItem as ComboBoxItem).Content.ToString();
             if (0 == index)
-                this.city = string.Empty;
+                this.city = this.province = string.Empty;
             else if (32 > index)
+            {
                 this.city = areaString;
+                this.province = string.Empty;
+            }
             else if (32 <= index)
+            {
                 this.province = areaString;
+                this.city = string.Empty;
+            }
             Search();
         }
 
@@ -253,6 +259,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 if (arg.CurrentExecutor == this)
                 {
                     this.helper.showMsg("库存列表服务器繁忙，请重新尝试",  "错误：" + arg.TraceException.Message,this.progressCycle);
+                    this.IsEnabled = true;
                 }
             }), sender, args);
         }
@@ -285,8 +292,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     {
                         ShopItemInfoWidgetControl item = new ShopItemInfoWidgetControl();
                         item.waresid = waresInfo.WaresId;
-                        item.imageShopItem.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
-                        item.imageToolTip.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
+                        try
+                        {
+                            item.imageShopItem.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
+                            item.imageToolTip.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
+                        }
+                        catch (Exception)
+                        {
+                            // An image address that cannot be read leaves the image empty.
+                        }
                         item.textBlockShopItemInfo.Text = waresInfo.Title;
                         item.textBlockShopItemInPrice.Text = string.Format("批发价：{0}元", waresInfo.InPrice);
                         item.textBlockShopItemOutPrice.Text = string.Format("零售价：{0}元", waresInfo.OutPrice);
@@ -384,8 +398,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 {
                     ShopItemInfoWidgetControl item = new ShopItemInfoWidgetControl();
                     item.waresid = response.WaresInfoList[i].WaresId;
-                    item.imageShopItem.Source = item._InnerImageSourceConverter.ConvertFromString(response.WaresInfoList[i].ImageUrl) as ImageSource;
-                    item.imageToolTip.Source = item._InnerImageSourceConverter.ConvertFromString(response.WaresInfoList[i].ImageUrl) as ImageSource;
+                    try
+                    {
+                        item.imageShopItem.Source = item._InnerImageSourceConverter.ConvertFromString(response.WaresInfoList[i].ImageUrl) as ImageSource;
+                        item.imageToolTip.Source = item._InnerImageSourceConverter.ConvertFromString(response.WaresInfoList[i].ImageUrl) as ImageSource;
+                    }
+                    catch (Exception)
+                    {
+                        // An image address that cannot be read leaves the image empty.
+                    }
                     item.textBlockShopItemInfo.Text = response.WaresInfoList[i].Title;
                     item.textBlockShopItemInPrice.Text = string.Format("批发价：{0}元", response.WaresInfoList[i].InPrice);
                     item.textBlockShopItemOutPrice.Text = string.Format("零售价：{0}元", response.WaresInfoList[i].OutPrice);
@@ -466,7 +487,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     this.helper.showMsg("价格筛选输入不正确", "错误",this.progressCycle);
                     return;
                 }
-                if (shopOrderByControl1.txtMaxPrice.Text.Trim().Equals("0"))
+                if (maxvalue != 0)
                 {
                     if (maxvalue < minvalue)
                     {
@@ -537,7 +558,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             else
             {
                 shopOrderByControl1.Visibility = Visibility.Collapsed; 
-                this.wrapPanelItems.Children.Clear();
                 foreach (var element in this.wrapPanelItems.Children)
                 { 
                     if (element is IBusinessEventHandler)
@@ -545,6 +565,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                         (element as IBusinessEventHandler).DeatchHandlers();
                     }
                 }
+                this.wrapPanelItems.Children.Clear();
                 GC.Collect();
 
                 // Adds five brand bars for classes 1 to 5. A click on any of them goes to
@@ -634,8 +655,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     {
                         ShopItemInfoWidgetControl item = new ShopItemInfoWidgetControl();
                         item.waresid = waresInfo.WaresId;
-                        item.imageShopItem.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
-                        item.imageToolTip.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
+                        try
+                        {
+                            item.imageShopItem.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
+                            item.imageToolTip.Source = item._InnerImageSourceConverter.ConvertFromString(waresInfo.ImageUrl) as ImageSource;
+                        }
+                        catch (Exception)
+                        {
+                            // An image address that cannot be read leaves the image empty.
+                        }
                         item.textBlockShopItemInfo.Text = waresInfo.Title;
                         item.textBlockShopItemInPrice.Text = string.Format("批发价：{0}元", waresInfo.InPrice);
                         item.textBlockShopItemOutPrice.Text = string.Format("零售价：{0}元", waresInfo.OutPrice);
