@@ -61,12 +61,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
         [cn.fennonex.desktop.fenxiao.service.business.BusinessEventHandler("SHOP", "SEARCHALLITEM", typeof(cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs), "业务模块开始执行")]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SHOP_SEARCHALLITEM_ExecuteHandler(object sender, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs args) {
-            // There is no executor check here, so any SEARCHALLITEM start disables this control
-            // and shows the busy cycle.
+            // Only this control's own SEARCHALLITEM requests disable it and show the busy cycle.
             this.Dispatcher.BeginInvoke(new cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteDelegate(delegate(object obj, cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteEventArgs arg)
             {
-                this.IsEnabled = false;
-                progressCycle.Show();
+                if (arg.CurrentExecutor == this)
+                {
+                    this.IsEnabled = false;
+                    progressCycle.Show();
+                }
             }), sender, args);
         }
         
@@ -303,6 +305,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
                     }
                     helper.showMsg("导出CSV", "成功导出" + checkNum.ToString() + "件商品.", progressCycle, true);
                     checkNum = 0;
+                }
+                else {
+                    progressCycle.Close();
                 }
             }
             else {
