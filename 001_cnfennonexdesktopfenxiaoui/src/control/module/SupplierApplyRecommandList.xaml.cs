@@ -195,6 +195,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             if (sender != null && sender is Button)
             {
                 DistributionWithDetailsInfo selectinfo = dataGridOnOfferShopItemList.SelectedItem as DistributionWithDetailsInfo;
+                if (selectinfo == null)
+                    return;
 
                 ShowSupplierShopDetailList showSupplierDetailList = new ShowSupplierShopDetailList();
 
