@@ -226,6 +226,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                         {
                             this.pagerControl.visualStateButtonPre.IsEnabled = true;
                         }
+                        else
+                        {
+                            this.pagerControl.visualStateButtonPre.IsEnabled = false;
+                        }
 
 
                         this.pagerControl.lblinfo.Content = string.Format("共{0}条记录，当前页{1}页，共{2}页",
