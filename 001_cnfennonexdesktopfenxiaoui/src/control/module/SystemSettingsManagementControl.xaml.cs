@@ -115,10 +115,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 BusinessEngine.Default.CurrentConfig.LOGONSTATUS = "";
             }
-            // The current user's name and ModelContainer.md5pwd are stored together with the
-            // settings on every save.
+            // The current user's name is stored with the settings on every save;
+            // ModelContainer.md5pwd is stored only when saving the password is chosen.
             BusinessEngine.Default.CurrentConfig.ACCOUNT = BusinessEngine.Default.CurrentContext.User.UserName;
-            BusinessEngine.Default.CurrentConfig.PASSWORD = ModelContainer.md5pwd;
+            BusinessEngine.Default.CurrentConfig.PASSWORD = (bool)checkBoxSavePassword.IsChecked ? ModelContainer.md5pwd : "";
             FennonexMessageBox box = new FennonexMessageBox
             {
                 Title = "系统设置",
