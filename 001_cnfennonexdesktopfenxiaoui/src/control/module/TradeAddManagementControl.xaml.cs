@@ -285,6 +285,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                                         : waresResponse.WaresInfo.InPrice;
                         BindWaresDetail();
                         BindPostType();
+                        currentWaresSku = new WaresSkuInfo();
                         BindWaresSku();
                     }
                     IsEnabled = true;
@@ -663,12 +664,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                             if (thirdPid != string.Empty)
                                 conditionSatisfacation &= (skuInfo.SkuPropDetail[thirdPid].Vid == thirdVid);
                             return conditionSatisfacation;
-                        });
+                        }) ?? new WaresSkuInfo();
                 if (currentWaresSku.SkuId != 0)
                 {
                     waresResponse.WaresInfo.InPrice = currentWaresSku.SkuPrice;
                     waresResponse.WaresInfo.OutPrice = currentWaresSku.SalePrice;
                     waresResponse.WaresInfo.Stock = currentWaresSku.SkuStock;
+                    sellPrice = BusinessEngine.Default.CurrentContext.User.UserLevel.Equals(1)
+                                    ? waresResponse.WaresInfo.OutPrice
+                                    : waresResponse.WaresInfo.InPrice;
                     BindWaresDetail();
                 }
             }
