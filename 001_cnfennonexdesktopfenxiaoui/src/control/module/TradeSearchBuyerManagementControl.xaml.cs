@@ -19,6 +19,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
     /// </summary>
     public partial class TradeSearchBuyerManagementControl : UserControl, IBusinessEventHandler {
         private string _buyerOrSellerName=string.Empty;
+        private readonly Dictionary<Button , RoutedEventHandler> _detailClickHandlers = new Dictionary<Button , RoutedEventHandler> ();
         public TradeSearchBuyerManagementControl () {
             this.InitializeComponent ();
             // Handlers are attached here and stay attached until DeatchHandlers is called.
@@ -117,10 +118,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
                     FennonexMessageBoxBig tempMsg = new FennonexMessageBoxBig ();
                     tempMsg.Title = "异常提示";
                     tempMsg.Message = string.Format ("查询御蜂币的返利失败\r\n\r\n请稍候重试\r\n\r\n{0}" , arg.TraceException.Message);
-                    if (tempMsg.ShowDialog (Window.GetWindow (this)).GetValueOrDefault (false)) {		
-                        this.IsEnabled = true;
-                        progressCycle.Close ();
-                    }
+                    tempMsg.ShowDialog (Window.GetWindow (this));
+                    this.IsEnabled = true;
+                    progressCycle.Close ();
                 }
             }) , sender , args);
         }
@@ -159,10 +159,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
                         // When the result has no "message" entry, the fallback text is shown after
                         // the heading.
                         tempMsg.Message = string.Format ("获取返利记录失败\r\n{0}" , arg.Results.GetValueOrDefault ("message" , "请稍候重试"));
-                        if (tempMsg.ShowDialog (Window.GetWindow (this)).GetValueOrDefault (false)) {
-                            this.IsEnabled = true;
-                            progressCycle.Close ();
-                        }
+                        tempMsg.ShowDialog (Window.GetWindow (this));
+                        this.IsEnabled = true;
+                        progressCycle.Close ();
                     }
                 }) , sender , args);
             }
@@ -215,7 +214,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
             if (sender != null && sender is Button && e.NewValue != null && e.NewValue is OrderInfo) {
                 Button tempButton = sender as Button;
                 OrderInfo tempItem = e.NewValue as OrderInfo;
-                tempButton.Click += (obj , arg) => {   
+                RoutedEventHandler tempOldHandler;
+                if (_detailClickHandlers.TryGetValue (tempButton , out tempOldHandler)) {
+                    tempButton.Click -= tempOldHandler;
+                }
+                RoutedEventHandler tempHandler = (obj , arg) => {   
                     TradeManagementDialog tempSetCommisionDialog = new TradeManagementDialog ();
                     tempSetCommisionDialog.TradeId = tempItem.OrderId;
                     // The label text chooses the dialog's TradeItemClass: 2 for "卖家", 1 for "买家".
@@ -235,6 +238,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
                     }
                     arg.Handled = true;
                 };
+                _detailClickHandlers[tempButton] = tempHandler;
+                tempButton.Click += tempHandler;
             }
         }
     }
