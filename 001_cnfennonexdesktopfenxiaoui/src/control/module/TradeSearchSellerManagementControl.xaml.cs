@@ -720,15 +720,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     {
                         if (arg.CurrentExecutor == this)
                         {
-                            // The control is re-enabled only when the box returns true.
+                            // The control is re-enabled once the box returns, whatever its result.
                             FennonexMessageBox temp = new FennonexMessageBox();
                             temp.Title = BusinessStrings.TRADE_SEARCH_FAILED;
                             temp.Message = string.Format(BusinessStrings.ERROR_DETAIL, arg.Results.GetValueOrDefault(BusinessParamKeys.BUSINESS_ERROR_MSG, null));
-                            if (temp.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                            {
-                                this.IsEnabled = true;
-                                this.progressCycle.Close();
-                            }
+                            temp.ShowDialog(Window.GetWindow(this));
+                            this.IsEnabled = true;
+                            this.progressCycle.Close();
                         }
                     }),
                     new object[] { sender, args });
@@ -757,26 +755,33 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 if (e.NewValue != null && e.NewValue is OrderInfo)
                 {
-                    OrderInfo tempItem = e.NewValue as OrderInfo;
                     Button tempButton = sender as Button;
-                    tempButton.Click += (obj, arg) =>
-                    {
-                        TradeManagementDialog tradeManagementDialog = new TradeManagementDialog();
-                       tradeManagementDialog.TradeId = tempItem.OrderId;
-                       if (BusinessEngine.Default.CurrentContext.User.UserLevel.Equals(3) && DefaultConfigUtils.CurrentVersionTag == VersionTag.GH)
-                        {
-                            tradeManagementDialog.TradeItemClass = 2;
-                        }
-                        bool? result = tradeManagementDialog.ShowDialog(Window.GetWindow(tempButton));
-                        if (result.GetValueOrDefault(false))
-                        {
-                            this.RefreshItems();
-                        }
-                        arg.Handled = true;
-                    };
-
+                    tempButton.Click -= new RoutedEventHandler(visualStateButtonDetail_ItemClick);
+                    tempButton.Click += new RoutedEventHandler(visualStateButtonDetail_ItemClick);
                 }
             }
+        }
+
+        private void visualStateButtonDetail_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            Button tempButton = obj as Button;
+            OrderInfo tempItem = tempButton == null ? null : tempButton.DataContext as OrderInfo;
+            if (tempItem == null)
+            {
+                return;
+            }
+            TradeManagementDialog tradeManagementDialog = new TradeManagementDialog();
+            tradeManagementDialog.TradeId = tempItem.OrderId;
+            if (BusinessEngine.Default.CurrentContext.User.UserLevel.Equals(3) && DefaultConfigUtils.CurrentVersionTag == VersionTag.GH)
+            {
+                tradeManagementDialog.TradeItemClass = 2;
+            }
+            bool? result = tradeManagementDialog.ShowDialog(Window.GetWindow(tempButton));
+            if (result.GetValueOrDefault(false))
+            {
+                this.RefreshItems();
+            }
+            arg.Handled = true;
         }
 
 
@@ -1013,8 +1018,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         /// <summary>
         /// Wired in XAML on the 下单 button. For a row without Waresid the added handler opens
         /// ConfirmTidSend with the Tid, and visualStateButtonOrder_Click skips such rows. Each
-        /// DataContext change attaches one more handler for that row's item, and earlier ones stay
-        /// attached.
+        /// DataContext change keeps a single handler attached, which reads the row's current item.
         /// </summary>
         private void visualStateButtonOrder_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -1022,21 +1026,27 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 if (e.NewValue != null && e.NewValue is TOPSimpleTradeItem)
                 {
-                    TOPSimpleTradeItem tempTOPSimpleTradeItem = e.NewValue as TOPSimpleTradeItem;
                     Button tempButton = sender as Button;
-                    tempButton.Click += (obj, arg) =>
-                    {
-                        if (string.IsNullOrEmpty(tempTOPSimpleTradeItem.Waresid))
-                        {
-                            ConfirmTidSend dialog = new ConfirmTidSend();
-                            dialog.textBlock1.Text = tempTOPSimpleTradeItem.Tid;
-                            dialog.ShowDialog(Window.GetWindow(tempButton));
-                            arg.Handled = true;
-                        }
-
-                    };
-
+                    tempButton.Click -= new RoutedEventHandler(visualStateButtonOrder_ItemClick);
+                    tempButton.Click += new RoutedEventHandler(visualStateButtonOrder_ItemClick);
                 }
+            }
+        }
+
+        private void visualStateButtonOrder_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            Button tempButton = obj as Button;
+            TOPSimpleTradeItem tempTOPSimpleTradeItem = tempButton == null ? null : tempButton.DataContext as TOPSimpleTradeItem;
+            if (tempTOPSimpleTradeItem == null)
+            {
+                return;
+            }
+            if (string.IsNullOrEmpty(tempTOPSimpleTradeItem.Waresid))
+            {
+                ConfirmTidSend dialog = new ConfirmTidSend();
+                dialog.textBlock1.Text = tempTOPSimpleTradeItem.Tid;
+                dialog.ShowDialog(Window.GetWindow(tempButton));
+                arg.Handled = true;
             }
         }
 
@@ -1358,11 +1368,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             FennonexMessageBox showResultBox = new FennonexMessageBox();
             showResultBox.Title = title;
             showResultBox.Message = message;
-            if (showResultBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-            {
-                this.IsEnabled = sign;
-                this.progressCycle.Close();
-            }
+            showResultBox.ShowDialog(Window.GetWindow(this));
+            this.IsEnabled = sign;
+            this.progressCycle.Close();
         }
 
 
@@ -1381,12 +1389,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                         FennonexMessageBoxBig  temp =   new FennonexMessageBoxBig();
                         temp.Title = BusinessStrings.TRADE_ADD_FAILED;
 
-                        temp.Message = string.Format(BusinessStrings.TRADEADDERRORMSG_ERROR + arg.TraceException.Message);
-                        if (temp.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            this.progressCycle.Close();
-                        }
+                        temp.Message = string.Format(BusinessStrings.TRADEADDERRORMSG_ERROR + "{0}", arg.TraceException.Message);
+                        temp.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        this.progressCycle.Close();
                     }
                 }),
                 new object[] { sender, args });
@@ -1425,11 +1431,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                             FennonexMessageBox temp = new FennonexMessageBox();
                             temp.Title = BusinessStrings.TRADE_ADD_FAILED;
                             temp.Message = string.Format(BusinessStrings.TRADEADDERRORMSG, arg.Results[BusinessParamKeys.BUSINESS_ERROR_MSG]);
-                            if (temp.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                            {
-                                this.IsEnabled = true;
-                                this.progressCycle.Close();
-                            }
+                            temp.ShowDialog(Window.GetWindow(this));
+                            this.IsEnabled = true;
+                            this.progressCycle.Close();
                         }
                     }),
                     new object[] { sender, args });
@@ -1633,10 +1637,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
 
             }
-            // Loaded fires again whenever the control is re-added to the visual tree, and each
-            // time a new timer replaces dTimer.
-            dTimer = new DispatcherTimer();
-            dTimer.Tick += new EventHandler(dTimer_Tick);
+            // Loaded fires again whenever the control is re-added to the visual tree, so the
+            // timer is created only on the first load and kept after that.
+            if (dTimer == null)
+            {
+                dTimer = new DispatcherTimer();
+                dTimer.Tick += new EventHandler(dTimer_Tick);
+            }
             dTimer.Interval = cn.fennonex.desktop.fenxiao.service.business.BusinessEngine.Default.CurrentConfig.AUTOHANDLEORDERS;
         }
 
