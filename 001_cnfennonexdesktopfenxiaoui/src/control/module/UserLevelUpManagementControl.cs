@@ -115,11 +115,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 					FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
 					messageBox.Title = "提示";
 					messageBox.Message = string.Format("忙碌中出现异常:\r\n\r\n{0}", arg.TraceException.Message);
-					if (StudioExtension.ShowDialog(messageBox, Window.GetWindow(this), false, false).GetValueOrDefault(false))
-					{
-						this.IsEnabled = true;
-						progressCycle.Close();
-					}
+					StudioExtension.ShowDialog(messageBox, Window.GetWindow(this), false, false).GetValueOrDefault(false);
+					this.IsEnabled = true;
+					progressCycle.Close();
 				}
 			}), new object[] { sender, args });
 		}
@@ -144,7 +142,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 					FennonexMessageBox messageBox = new FennonexMessageBox();
 					messageBox.Title = "提示";
 					messageBox.ImgAddr = "../../Resources/Images/Desktop/icon_failure.png";
-					messageBox.Message = string.Format("升级操作已完成。", new object[0]);
+					messageBox.Message = arg.Result.Equals(BusinessModuleExecuteResult.Success) ? string.Format("升级操作已完成。", new object[0]) : "升级操作未成功。";
 					StudioExtension.ShowDialog(messageBox, Window.GetWindow(this), false, false).GetValueOrDefault(false);
 					this.IsEnabled = true;
 					progressCycle.Close();
