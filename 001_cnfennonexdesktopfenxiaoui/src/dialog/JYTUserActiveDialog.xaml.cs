@@ -99,15 +99,26 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     if (arg.CurrentExecutor == this)
                     {
 
+                        if (args.Result == BusinessModuleExecuteResult.Success)
+                        {
+                            FennonexMessageBox okbox = new FennonexMessageBox();
+                            okbox.Title = "提示";
+                            okbox.ImgAddr = "\\Images\\login\\dui.jpg";
+                            okbox.Message = string.Format("激活用户成功");
+                            okbox.ShowDialog(Window.GetWindow(this));
+                            this.IsEnabled = true;
+                            this.progressCycle.Close();
+                            this.DialogResult = true;
+                            this.Close();
+                            return;
+                        }
                         FennonexMessageBox msgbox = new FennonexMessageBox();
                         msgbox.Title = "提示";
                         msgbox.ImgAddr = "\\Images\\login\\tishi.jpg";
                         msgbox.Message = string.Format("激活用户失败，请确认异业通用户名和密码是否正确");
-                        if (msgbox.ShowDialog(Window.GetWindow(this)) == true)
-                        {
-                            this.IsEnabled = true;
-                            this.progressCycle.Close();
-                        }
+                        msgbox.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        this.progressCycle.Close();
                     }
                 })
                 , sender, args);
