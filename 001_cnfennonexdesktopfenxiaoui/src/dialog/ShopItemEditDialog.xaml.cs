@@ -212,13 +212,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig messgbox = new FennonexMessageBoxBig();
                     messgbox.Title = ShopItemEditWindow.Error;
                     messgbox.Message = string.Format(ShopItemEditWindow.SHOP_QUERY_EXCEPTION_TEMPLATE, arg.TraceException.Message);
-                    // The window is re-enabled and the spinner closed only when the message box
-                    // returns true.
-                    if (messgbox.ShowDialog(Window.GetWindow(this), false, false) == true)
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    // The window is re-enabled and the spinner closed once the message box
+                    // returns, whatever its result.
+                    messgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -266,11 +264,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig messgbox = new FennonexMessageBoxBig();
                     messgbox.Title = ShopItemEditWindow.Error;
                     messgbox.Message = string.Format(ShopItemEditWindow.SHOP_UPDATE_EXCEPTION_TEMPLATE, arg.TraceException.Message);
-                    if (messgbox.ShowDialog(Window.GetWindow(this), false, false) == true)
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -304,11 +300,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         // The failure cause is taken from the results, with a generic text used
                         // when none is supplied.
                         messgbox.Message = string.Format(ShopItemEditWindow.SHOP_UPDATE_ERROR_TEMPLATE, GlobalExtension.GetValueOrDefault(arg.Results, ParamConstants.CLIENT_FAIL_RETURN_CAUSE, ShopItemEditWindow.SHOP_UPDATE_UNDEFINED_ERROR));
-                        if (messgbox.ShowDialog(Window.GetWindow(this), false, false) == true)
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messgbox.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -456,6 +450,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         /// </summary>
         private void visualStateButtonCommit_Click(object sender, RoutedEventArgs e)
         {
+            if (ShopItem == null)
+            {
+                return;
+            }
             decimal num = 0;//临时参数，用以判断是否时长商品价格
             decimal dec = 0;//临时参数，用以判断是否时长商品价格
             Dictionary<string, Object> request = new Dictionary<string, object>();
