@@ -119,6 +119,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     else
                     {
                         helper.showMsg("该商品已被删除", "该商品已被删除");
+                        progressCycle.Close();
+                        this.Close();
+                        return;
                     }
                     this.IsEnabled = true;
                     progressCycle.Close();
@@ -241,7 +244,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         double dou2 = sign == 1 ? double.Parse(item130.Price) + double.Parse(item130.Price) * inprice : double.Parse(item130.Price) + inprice;
                         Item130.Price = dou2.ToString();
                         //大于最大值，小于最小值。
-                        if (double.Parse(item130.Price) < double.Parse(item130.Skus[0].Price) || double.Parse(item130.Price) > double.Parse(item130.Skus[item130.Skus.Count - 1].Price))
+                        if (double.Parse(item130.Price) < item130.Skus.Min(q => double.Parse(q.Price)) || double.Parse(item130.Price) > item130.Skus.Max(q => double.Parse(q.Price)))
                         {
                              item130.Price = item130.Skus.OrderBy(q => double.Parse(q.Price)).ToList()[0].Price;
                         }
@@ -541,7 +544,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             //标题
             this.visualStateTextBoxId.Text = response.WaresInfo.WaresId;
             this.visualStateTextBoxTitle.Text = response.WaresInfo.Title;
-            this.imageShopItemImage.Source = _InnerImageSourceConverter.ConvertFromString(response.WaresInfo.ImageUrl) as System.Windows.Media.ImageSource;
+            try
+            {
+                this.imageShopItemImage.Source = _InnerImageSourceConverter.ConvertFromString(response.WaresInfo.ImageUrl) as System.Windows.Media.ImageSource;
+            }
+            catch (Exception)
+            {
+                // An image address that cannot be read leaves the image empty.
+            }
             this.visualStateTextBoxInPrice.Text = response.WaresInfo.InPrice.ToString();
             this.visualStateTextBoxOutPrice.Text = response.WaresInfo.OutPrice.ToString();
             this.visualStateTextBoxVolume.Text = response.WaresInfo.Volume.ToString();
@@ -628,6 +638,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         {
             // Any exception here, including no matching SKU (Find returns null), is swallowed and
             // the displayed stock and prices stay unchanged.
+            skuId = null;
             try
             {
                 string firstPid = string.Empty;
