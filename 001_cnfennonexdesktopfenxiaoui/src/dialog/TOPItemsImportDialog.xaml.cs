@@ -478,6 +478,15 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 if (requestData.CategoryOne == 0)
                 {
                     _failedImportedItemsCount++;
+                    if (this._hasImportedItemsCount + _failedImportedItemsCount == all)
+                    {
+                        HighLightFailedRow(_failedImportItems);
+                        showMsg("导入提示", "导入" + all + "个,其中" + _failedImportedItemsCount + "个导入失败！");
+                        all = 0;
+                        _hasImportedItemsCount = 0;
+                        _failedImportedItemsCount = 0;
+                        _failedImportItems.Clear();
+                    }
                 }
                 else
                 {
