@@ -107,9 +107,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 logistics.Zip = this.provinceCitySelectorProvinceCity.zip.Text;
                 var request = new AddOrderRequest();
                 request.LogisticsInfo = logistics;
-                // The quantity box must hold an integer here, since int.Parse throws on empty or
-                // non-numeric text.
-                request.Num = int.Parse(this.orderNum.Text);
+                // Empty or non-numeric quantity text is rejected with a message and nothing is sent.
+                int num;
+                if (!int.TryParse(this.orderNum.Text, out num))
+                {
+                    helper.showMsg("购买数量有误", "请输入正确的购买数量", progressCycle);
+                    return;
+                }
+                request.Num = num;
                 // Only the MD5 string of the payment password goes into the request.
                 request.PayPwd = GlobalHelper.GetMd5Str(requestPayPWDDialog.PayPassword);
                 request.Remark = this.visualStateTextBoxRemark.Text;
