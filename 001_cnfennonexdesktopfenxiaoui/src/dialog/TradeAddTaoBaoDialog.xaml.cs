@@ -188,6 +188,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 helper.showMsg("友情提示", "WW(阿里旺旺)、QQ至少要填一个！", this.progressCycle);
                 return;
             }
+            if (null == _ShopItem)
+            {
+                helper.showMsg("友情提示", "请先搜索商品！", this.progressCycle);
+                return;
+            }
             if (_ShopItem.PostType == 1)
             {
                 if (null == this.comboBoxPostWay.SelectedValue)
@@ -276,7 +281,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 {
                     SkuIDValue = string.Empty;
                 }
-                dic.Add("skuid", this.SkuID);
+                dic.Add("skuid", SkuIDValue);
                 if (null != this.visualStateTextBoxTBId)
                 {
                     dic.Add("tid", this.visualStateTextBoxTBId.Text);
@@ -356,7 +361,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             {
                 // Indexes 0, 1 and 2 map to Express_Fee, Ems_Fee and Post_Fee, so the mapping
                 // depends on the order of the filtered PostWay list. In the fallback list that
-                // holds only ID 4, index 0 also takes the Express_Fee branch. An empty Express_Fee
+                // holds only ID 4, index 0 also takes the Express_Fee branch. An empty fee
                 // leaves post_fee unchanged, and a non-numeric fee makes decimal.Parse throw.
                 if (0 == this.comboBoxPostWay.SelectedIndex)
                 {
@@ -368,13 +373,19 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 }
                 else if (1 == this.comboBoxPostWay.SelectedIndex)
                 {
-                    this.textBlockPostInfo.Text = "EMS邮费:" + _ShopItem.Ems_Fee + "(请颖子自己确认邮费账户余额)";
-                    post_fee = decimal.Parse(_ShopItem.Ems_Fee);
+                    if (_ShopItem.Ems_Fee != "")
+                    {
+                        this.textBlockPostInfo.Text = "EMS邮费:" + _ShopItem.Ems_Fee + "(请颖子自己确认邮费账户余额)";
+                        post_fee = decimal.Parse(_ShopItem.Ems_Fee);
+                    }
                 }
                 else if (2 == this.comboBoxPostWay.SelectedIndex)
                 {
-                    this.textBlockPostInfo.Text = "平邮邮费:" + _ShopItem.Post_Fee + "(请颖子自己确认邮费账户余额)";
-                    post_fee = decimal.Parse(_ShopItem.Post_Fee);
+                    if (_ShopItem.Post_Fee != "")
+                    {
+                        this.textBlockPostInfo.Text = "平邮邮费:" + _ShopItem.Post_Fee + "(请颖子自己确认邮费账户余额)";
+                        post_fee = decimal.Parse(_ShopItem.Post_Fee);
+                    }
                 }
                 else if (-1 == this.comboBoxPostWay.SelectedIndex)
                     this.textBlockPostInfo.Text = "";
@@ -506,13 +517,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig msgBox = new FennonexMessageBoxBig();
                     msgBox.Title = "错误提示信息";
                     msgBox.Message = string.Format("商品手工搜索订单时发生错误，如果确定订单存在，请再进行商品搜索{0}", arg.TraceException.Message);
-                    // The dialog is re-enabled and the spinner closed only when the message box
-                    // returns true.
-                    if (msgBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        this.progressCycle.Close();
-                    }
+                    // The dialog is re-enabled and the spinner closed once the message box
+                    // returns.
+                    msgBox.ShowDialog(Window.GetWindow(this));
+                    this.IsEnabled = true;
+                    this.progressCycle.Close();
 
                 }
 
@@ -529,6 +538,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     if (arg.CurrentExecutor == this)
                     {
                         _ShopItem = ShopItem.ConvertQueryResponse(arg.Results);
+                        SkuIDValue = string.Empty;
                         this.dataGridShopItemList.ItemsSource = new ObservableCollection<ShopItem> { _ShopItem };
                         this.textBlockPostInfo.Text = "";
                         this.comboBoxPostWay.Visibility = System.Windows.Visibility.Visible;
@@ -547,8 +557,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         {
                             //独立邮费
                             this.comboBoxPostWay.Visibility = System.Windows.Visibility.Collapsed;
-                            // post_fee is not reset on this path. It keeps the value it last held
-                            // until a template is chosen.
+                            // post_fee is reset on this path. It stays 0 until a template is
+                            // chosen.
+                            post_fee = 0;
                             this.visualStateButtonViewTemplate.Visibility = System.Windows.Visibility.Visible;
                         }
                         else
@@ -582,6 +593,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             var orderItes = from ste in tempSkuItem orderby ste.SkuInprice ascending select ste;
 
                             var enumOrderItes = orderItes.Select(a=>a).AsEnumerable();
+                            SkuInfoMes = new List<SkuListInfoMessage>();
                             //遍历商品，获取每个商品唯一销售属性列表
                             foreach (var skuItem in enumOrderItes)
                             {
@@ -640,9 +652,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                                     }
                                 }
                                 var skuInfoMes = new SkuListInfoMessage(skuItem.Sku_id, propOnes, propTwos, propThrees);
-                                // The list is created once and only ever appended to, so entries
-                                // from earlier searches stay in it. RefreshItem stops at the first
-                                // entry that matches.
+                                // The list is rebuilt for every search. RefreshItem stops at the
+                                // first entry that matches.
                                 if (SkuInfoMes == null)
                                 {
                                     SkuInfoMes = new List<SkuListInfoMessage>();
@@ -654,6 +665,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             if (string.Empty != shopItemSalePropInstance.PropOneID)
                             {
                                 this.visualStateLabelSalePropOne.Content = shopItemSalePropInstance.PropOneName + "：";
+                                this.visualStateLabelSalePropOne.Visibility = System.Windows.Visibility.Visible;
+                                this.comboBoxSalePropOne.Visibility = System.Windows.Visibility.Visible;
 
                                 // Filling and preselecting the combo raises SelectionChanged,
                                 // which runs RefreshItem. SkuInfoMes is already built above, so
@@ -670,6 +683,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             if (string.Empty != shopItemSalePropInstance.PropTwoID)
                             {
                                 this.visualStateLabelSalePropTwo.Content = shopItemSalePropInstance.PropTwoName + "：";
+                                this.visualStateLabelSalePropTwo.Visibility = System.Windows.Visibility.Visible;
+                                this.comboBoxSalePropTwo.Visibility = System.Windows.Visibility.Visible;
 
                                 this.comboBoxSalePropTwo.ItemsSource = listSkuPropTwo;
                                 this.comboBoxSalePropTwo.SelectedIndex = 0;
@@ -682,6 +697,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             if (string.Empty != shopItemSalePropInstance.PropThreeID)
                             {
                                 this.visualStateLabelSalePropThree.Content = shopItemSalePropInstance.PropThreeName + "：";
+                                this.visualStateLabelSalePropThree.Visibility = System.Windows.Visibility.Visible;
+                                this.comboBoxSalePropThree.Visibility = System.Windows.Visibility.Visible;
 
                                 this.comboBoxSalePropThree.ItemsSource = listSkuPropThree;
                                 this.comboBoxSalePropThree.SelectedIndex = 0;
@@ -846,7 +863,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             skupropTwo = str;
             str = skupropThree;
             SelectedSaleProp = str;
-            if (this.comboBoxSalePropOne.Visibility != System.Windows.Visibility.Hidden)
+            if (this.comboBoxSalePropOne.Visibility == System.Windows.Visibility.Visible)
             {
                 if (null != this.comboBoxSalePropOne.SelectedValue)
                 {
@@ -858,7 +875,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 }
             }
 
-            if (this.comboBoxSalePropTwo.Visibility != System.Windows.Visibility.Hidden)
+            if (this.comboBoxSalePropTwo.Visibility == System.Windows.Visibility.Visible)
             {
                 if (null != this.comboBoxSalePropTwo.SelectedValue)
                 {
@@ -867,7 +884,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 }
             }
 
-            if (this.comboBoxSalePropThree.Visibility != System.Windows.Visibility.Hidden)
+            if (this.comboBoxSalePropThree.Visibility == System.Windows.Visibility.Visible)
             {
                 if (null != this.comboBoxSalePropThree.SelectedValue)
                 {
