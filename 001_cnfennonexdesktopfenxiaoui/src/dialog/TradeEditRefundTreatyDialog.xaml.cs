@@ -102,7 +102,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
         private void visualStateButtonConfirm_Click(object sender, RoutedEventArgs e) {
             if (_IsUpdate)
                 _HasUpdated = true;
-            decimal bigValue = Convert.ToDecimal(double.Parse(visualStateTextBoxAmount.Text.Trim()));
+            decimal bigValue;
+            if (!decimal.TryParse(visualStateTextBoxAmount.Text.Trim(), out bigValue)) {
+                FennonexMessageBox formatMsg = new FennonexMessageBox();
+                formatMsg.Title = "警告";
+                formatMsg.Message = "请输入正确的金额";
+                StudioExtension.ShowDialog(formatMsg, Window.GetWindow(this), false, false);
+                return;
+            }
             decimal smallValue = (Convert.ToDecimal(EditRefundTreatyTradeItem.Inprice * EditRefundTreatyTradeItem.Num) + Convert.ToDecimal(EditRefundTreatyTradeItem.PostFee));
             if (bigValue > smallValue) {
                 FennonexMessageBox msg = new FennonexMessageBox();
@@ -169,10 +176,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
                                                   FennonexMessageBoxBig msg = new FennonexMessageBoxBig();
                                                   msg.Title = "警告";
                                                   msg.Message = string.Format("业务模块执行错误：\r\n{0}", arg.TraceException.Message);
-                                                  if (StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false).GetValueOrDefault()) {
-                                                      this.IsEnabled = true;
-                                                      progressCycle.Close();
-                                                  }
+                                                  StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false);
+                                                  this.IsEnabled = true;
+                                                  progressCycle.Close();
                                               }
                                           }), sender, args); }
         /// <summary>
@@ -204,10 +210,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
                                                   FennonexMessageBox msg = new FennonexMessageBox();
                                                   msg.Title = "业务处达到中断状态";
                                                   msg.Message = string.Format("业务处达到中断状态：{0}", GlobalExtension.GetValueOrDefault(arg.Results,"state", "未知"));
-                                                  if (StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false).GetValueOrDefault()) {
-                                                      this.IsEnabled = true;
-                                                      progressCycle.Close();
-                                                  }
+                                                  StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false);
+                                                  this.IsEnabled = true;
+                                                  progressCycle.Close();
                                               }
                                           }), sender, args);
             }
