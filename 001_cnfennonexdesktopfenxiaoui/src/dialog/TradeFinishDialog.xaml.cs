@@ -101,12 +101,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     {
                         FennonexMessageBoxBig _FennonexMessageBox = new FennonexMessageBoxBig();
                         _FennonexMessageBox.Title = "错误";
-                        _FennonexMessageBox.Message = string.Format("处理失败：" + arg.TraceException.Message);
-                        if (_FennonexMessageBox.ShowDialog(Window.GetWindow(this), false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        _FennonexMessageBox.Message = string.Format("处理失败：{0}", arg.TraceException.Message);
+                        _FennonexMessageBox.ShowDialog(Window.GetWindow(this), false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                         visualStateButtonConfirm.IsEnabled = true;
                     }
                 }), new object[] { sender, args });
@@ -162,11 +160,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox _FennonexMessageBox = new FennonexMessageBox();
                         _FennonexMessageBox.Title = "提示";
                         _FennonexMessageBox.Message = string.Format("处理失败：{0}", arg.Results["ResultMessage"]);
-                        if (_FennonexMessageBox.ShowDialog(Window.GetWindow(this), false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        _FennonexMessageBox.ShowDialog(Window.GetWindow(this), false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), new object[] { sender, args });
             }
