@@ -103,13 +103,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         // The exception text is placed between line breaks in the larger message
                         // box.
                         messageWindow.Message = string.Format("拒绝发布操作执行失败:\r{0}\r请稍候再试。", arg.TraceException.Message);
-                        // The dialog is re-enabled and the progress ring closed only when the
-                        // message box returns true. Any other result leaves the window disabled.
-                        if (StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            IsEnabled = true;
-                            this.progressCycle.Close();
-                        }
+                        // The dialog is re-enabled and the progress ring closed once the
+                        // message box returns, whatever its result.
+                        StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false);
+                        IsEnabled = true;
+                        this.progressCycle.Close();
                     }
                 }), sender, args);
         }
@@ -143,11 +141,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                                 MessageBoxButton.OK,
                                 MessageBoxImage.Information
                                 );
-                            if (StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false).GetValueOrDefault())
-                            {
-                                IsEnabled = true;
-                                this.progressCycle.Close();
-                            }
+                            StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false);
+                            IsEnabled = true;
+                            this.progressCycle.Close();
                         }
                     }), sender, args);
 
@@ -165,11 +161,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                              "拒绝发布失败:{0}",
                              arg.Results.GetValueOrDefault(BusinessExecuteResultKeys.BusinessExecuteFailMsgKey, "未知错误")
                              );
-                         if (StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false).GetValueOrDefault())
-                         {
-                             IsEnabled = true;
-                             this.progressCycle.Close();
-                         }
+                         StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false);
+                         IsEnabled = true;
+                         this.progressCycle.Close();
                      }
                  }), sender, args);
             }
@@ -214,11 +208,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         // The same error handling as for refuse-publish, with the refuse-treaty
                         // wording.
                         messageWindow.Message = string.Format("拒绝接受操作执行失败:\r{0}\r请稍候再试。", arg.TraceException.Message);
-                        if (StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            IsEnabled = true;
-                            this.progressCycle.Close();
-                        }
+                        StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false);
+                        IsEnabled = true;
+                        this.progressCycle.Close();
                     }
                 }), sender, args);
         }
@@ -240,8 +232,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     new BusinessModuleExecutedDelegate(delegate(object obj, BusinessModuleExecutedEventArgs arg)
                     {
                         // On success the Agree button is disabled, so the same refund cannot be
-                        // approved twice from this dialog. The window and progress reset still
-                        // wait on the message box below.
+                        // approved twice from this dialog. The window and progress reset follow
+                        // once the message box below returns, whatever its result.
                         if (arg.CurrentExecutor == this)
                         {
                             ///按钮设置为不可用 
@@ -256,11 +248,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                                 MessageBoxButton.OK,
                                 MessageBoxImage.Information
                                 );
-                            if (StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false).GetValueOrDefault())
-                            {
-                                IsEnabled = true;
-                                this.progressCycle.Close();
-                            }
+                            StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false);
+                            IsEnabled = true;
+                            this.progressCycle.Close();
                         }
                     }), sender, args);
 
@@ -278,12 +268,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                              "同意拒绝失败:{0}",
                              arg.Results.GetValueOrDefault(BusinessExecuteResultKeys.BusinessExecuteFailMsgKey, "未知错误")
                              );
-                         // The window stays disabled unless this message box returns true.
-                         if (StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false).GetValueOrDefault())
-                         {
-                             IsEnabled = true;
-                             this.progressCycle.Close();
-                         }
+                         // The window is re-enabled once this message box returns, whatever its result.
+                         StudioExtension.ShowDialog(messageWindow, Window.GetWindow(this), false, false);
+                         IsEnabled = true;
+                         this.progressCycle.Close();
                      }
                  }), sender, args);
             }
