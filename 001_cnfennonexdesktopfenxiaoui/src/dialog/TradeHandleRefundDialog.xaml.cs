@@ -77,11 +77,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig msgbox = new FennonexMessageBoxBig();
                     msgbox.Title = "交易拒绝(不同意申请退款)异常";
                     msgbox.Message = string.Format("交易拒绝(不同意申请退款)执行过程中出现异常,异常信息:\n{0}", arg.TraceException.Message);
-                    if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -113,11 +111,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox msgbox = new FennonexMessageBox();
                         msgbox.Title = "交易拒绝(不同意申请退款)时交易系统返回的错误信息";
                         msgbox.Message = string.Format("交易平台返回以下错误信息: {0}", arg.Results.GetValueOrDefault("Message", "unknown"));
-                        if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -154,11 +150,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig msgbox = new FennonexMessageBoxBig();
                     msgbox.Title = "交易拒绝(不同意申请退款)异常";
                     msgbox.Message = string.Format("交易拒绝(不同意申请退款)执行过程中出现异常,异常信息:\n{0}", arg.TraceException.Message);
-                    if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -190,11 +184,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox msgbox = new FennonexMessageBox();
                         msgbox.Title = "交易拒绝(不同意系统发起的退款申请)时交易系统返回的错误信息";
                         msgbox.Message = string.Format("交易平台返回以下错误信息: {0}", arg.Results.GetValueOrDefault("Message", "unknown"));
-                        if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -230,11 +222,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig msgbox = new FennonexMessageBoxBig();
                     msgbox.Title = "交易拒绝(不同意同类型时发布留言)异常";
                     msgbox.Message = string.Format("交易拒绝(不同意同类型时发布留言)执行过程中出现异常,异常信息:\n{0}", arg.TraceException.Message);
-                    if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -268,11 +258,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox msgbox = new FennonexMessageBox();
                         msgbox.Title = "交易拒绝(不同意同类型时发布留言)时交易系统返回的错误信息";
                         msgbox.Message = string.Format("交易平台返回以下错误信息: {0}", arg.Results.GetValueOrDefault("Message", "unknown"));
-                        if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -308,11 +296,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig msgbox = new FennonexMessageBoxBig();
                     msgbox.Title = "交易批准(同意申请退款)异常";
                     msgbox.Message = string.Format("交易批准(同意申请退款)执行过程中出现异常,异常信息:\n{0}", arg.TraceException.Message);
-                    if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -353,11 +339,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox msgbox = new FennonexMessageBox();
                         msgbox.Title = "交易批准(同意申请退款)时交易系统返回的错误信息";
                         msgbox.Message = string.Format("交易平台返回以下错误信息: {0}", arg.Results.GetValueOrDefault("Message", "unknown"));
-                        if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -393,11 +377,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig msgbox = new FennonexMessageBoxBig();
                     msgbox.Title = "交易同意(同意系统发起的申请退款)异常";
                     msgbox.Message = string.Format("交易同意(同意系统发起的申请退款)执行过程中出现异常,异常信息:\n{0}", arg.TraceException.Message);
-                    if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -438,11 +420,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox msgbox = new FennonexMessageBox();
                         msgbox.Title = "交易同意(同意系统发起的申请退款)时交易系统返回的错误信息";
                         msgbox.Message = string.Format("交易平台返回以下错误信息: {0}", arg.Results.GetValueOrDefault("Message", "unknown"));
-                        if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -478,11 +458,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig msgbox = new FennonexMessageBoxBig();
                     msgbox.Title = "交易退款查询异常";
                     msgbox.Message = string.Format("交易退款查询执行过程中出现异常,异常信息:\n{0}", arg.TraceException.Message);
-                    if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -522,11 +500,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox msgbox = new FennonexMessageBox();
                         msgbox.Title = "交易退款查询时交易系统返回的错误信息";
                         msgbox.Message = string.Format("交易平台返回以下错误信息: {0}", arg.Results.GetValueOrDefault("Message", "unknown"));
-                        if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault())
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -705,7 +681,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             GroupBoxName.Header = "批准原因";
             if (_Received.GetValueOrDefault()&& _Received != null) 
             {
-                if (visualStateButtonAgree.Content.ToString() == "直接退款")
+                if (visualStateButtonAgree.Content.ToString() == "立即退款")
                 {
                     this.AgreeRefundTreaty();
                 }
