@@ -242,29 +242,29 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 #region 卖家
                 control.visualStateTextBoxUserName.Text = tradeInfo.Seller;
                 control.visualStateTextTruename.Text = tradeInfo.Seller;
-                control.visualStateTextPhoneNum.Text = tradeInfo.SellerInfo.Mobile;
+                control.visualStateTextPhoneNum.Text = tradeInfo.SellerInfo != null ? tradeInfo.SellerInfo.Mobile : "";
                 control.userMessage.Header = "卖家信息";
                 control.visualStateLabelUsername.Content = "卖家昵称";
                 #region 卖家旺旺状态判断
-                if (string.IsNullOrEmpty(tradeInfo.SellerInfo.Wangwang))
+                if (string.IsNullOrEmpty(Wangwang))
                 {
                     control.wangWangButtonUser.Visibility = Visibility.Collapsed;
                     control.visualStateLabelWangWang.Visibility = Visibility.Collapsed;
                 }
                 else
                 {
-                    control.wangWangButtonUser.WangWang = tradeInfo.SellerInfo.Wangwang;
+                    control.wangWangButtonUser.WangWang = Wangwang;
                 }
                 #endregion
                 #region 卖家QQ状态判断
-                if (string.IsNullOrEmpty(tradeInfo.SellerInfo.QQ))
+                if (string.IsNullOrEmpty(QQ))
                 {
                     control.qQButtonUser.Visibility = Visibility.Collapsed;
                     control.visualStateLabelQQ.Visibility = Visibility.Collapsed;
                 }
                 else
                 {
-                    control.qQButtonUser.QQ = tradeInfo.SellerInfo.QQ;
+                    control.qQButtonUser.QQ = QQ;
                 }
                 #endregion
 
@@ -417,8 +417,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             //发货操作
             var data = new Dictionary<string, object>();
             SendGoodsRequest requestItem = new SendGoodsRequest();
-            // TradeId is sent unchanged as the order id.
-            requestItem.OrderId = TradeId;
+            // The loaded order's id is sent as the order id; TradeId is used when no order is loaded.
+            requestItem.OrderId = TradeItem != null ? TradeItem.OrderId : TradeId;
             requestItem.PostId = visualStateTextBoxTransferId.Text.Trim();
 
             //物流公司字母转换
@@ -452,7 +452,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         private void visualStateButtonFinish_Click(object sender, RoutedEventArgs e)
         {
             //已完成页面跳转
-            TradeFinishDialog tradeFinishDialog = new TradeFinishDialog(TradeId);
+            TradeFinishDialog tradeFinishDialog = new TradeFinishDialog(TradeItem != null ? TradeItem.OrderId : TradeId);
             // The child dialog's result is kept in _IsNeedRefresh and becomes this window's
             // DialogResult on close. On true the finish and refund buttons are hidden and
             // disabled.
@@ -643,14 +643,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     if (arg.CurrentExecutor == this)
                     {
                         var message = new FennonexMessageBoxBig() { Title = "交易加载出错", Message = string.Format("处理过程中出现错误，可能是网络通信过程出现故障{0}", arg.TraceException.Message) };
-                        bool? dialogResult = message.ShowDialog(Window.GetWindow(this), false, false);
-                        // The form is re-enabled and the spinner closed only when the message box
-                        // returns true.
-                        if (dialogResult == true)
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        message.ShowDialog(Window.GetWindow(this), false, false);
+                        // The form is re-enabled and the spinner closed once the message box
+                        // returns, whatever its result.
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }
             ), new object[] { sender, args });
@@ -720,12 +717,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                                     // Shows the service's "message" result, or "请重试！" when there
                                     // is none.
                                     var result = new FennonexMessageBox() { Title = "程序错误", Message = string.Format("处理失败，{0}", arg.Results.GetValueOrDefault("message", "请重试！")) };
-                                    bool? dialogResult = result.ShowDialog(Window.GetWindow(this), false, false);
-                                    if (dialogResult == true)
-                                    {
-                                        this.IsEnabled = true;
-                                        progressCycle.Close();
-                                    }
+                                    result.ShowDialog(Window.GetWindow(this), false, false);
+                                    this.IsEnabled = true;
+                                    progressCycle.Close();
                                 }
                             }
                         }
@@ -775,12 +769,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                       if (arg.CurrentExecutor == this)
                       {
                           var message = new FennonexMessageBoxBig() { Title = "订单发货出错", Message = string.Format("处理过程中出现错误，可能是网络通信过程出现故障{0}", arg.TraceException.Message) };
-                          bool? dialogResult = message.ShowDialog(Window.GetWindow(this), false, false);
-                          if (dialogResult == true)
-                          {
-                              this.IsEnabled = true;
-                              progressCycle.Close();
-                          }
+                          message.ShowDialog(Window.GetWindow(this), false, false);
+                          this.IsEnabled = true;
+                          progressCycle.Close();
                       }
                   }
             ), new object[] { sender, args });
@@ -847,12 +838,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             if (arg.CurrentExecutor == this)
                             {
                                 var result = new FennonexMessageBox() { Title = "订单发货失败", Message = string.Format("发货失败，{0}", arg.Results.GetValueOrDefault("message", "请重新发货！")) };
-                                bool? dialogResult = result.ShowDialog(Window.GetWindow(this), false, false);
-                                if (dialogResult == true)
-                                {
-                                    this.IsEnabled = true;
-                                    progressCycle.Close();
-                                }
+                                result.ShowDialog(Window.GetWindow(this), false, false);
+                                this.IsEnabled = true;
+                                progressCycle.Close();
                             }
                         }
                 ), new object[] { sender, args });
@@ -875,7 +863,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 {
                     if (arg.CurrentExecutor == this)
                     {
-                        this.IsEnabled = true;
+                        this.IsEnabled = false;
                         progressCycle.Show();
                     }
                 }
@@ -899,12 +887,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                      if (arg.CurrentExecutor == this)
                      {
                          var message = new FennonexMessageBoxBig() { Title = "获取退款单出错", Message = string.Format("处理过程中出现错误，可能是网络通信过程出现故障{0}", arg.TraceException.Message) };
-                         bool? dialogResult = message.ShowDialog(Window.GetWindow(this), false, false);
-                         if (dialogResult == true)
-                         {
-                             this.IsEnabled = true;
-                             progressCycle.Close();
-                         }
+                         message.ShowDialog(Window.GetWindow(this), false, false);
+                         this.IsEnabled = true;
+                         progressCycle.Close();
                      }
                  }
             ), new object[] { sender, args });
@@ -963,12 +948,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                             if (arg.CurrentExecutor == this)
                             {
                                 var result = new FennonexMessageBox() { Title = "获取退款单失败", Message = string.Format("退货失败，{0}", arg.Results.GetValueOrDefault("message", "请重新进入！")) };
-                                bool? dialogResult = result.ShowDialog(Window.GetWindow(this), false, false);
-                                if (dialogResult == true)
-                                {
-                                    this.IsEnabled = true;
-                                    progressCycle.Close();
-                                }
+                                result.ShowDialog(Window.GetWindow(this), false, false);
+                                this.IsEnabled = true;
+                                progressCycle.Close();
                             }
                         }
                 ), new object[] { sender, args });
