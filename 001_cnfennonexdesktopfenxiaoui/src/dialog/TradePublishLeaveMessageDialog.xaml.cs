@@ -120,13 +120,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
                     messageBox.Title = UIConsts.LeaveMessage_Title_Publish;
                     messageBox.Message = string.Format(UIConsts.TradeMessage_Body_Error, arg.TraceException.Message);
-                    // The window is re-enabled and the spinner closed only when the box returns
-                    // true. Any other result leaves the dialog disabled with the spinner shown.
-                    if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    // The window is re-enabled and the spinner closed once the box returns,
+                    // whatever its result.
+                    messageBox.ShowDialog(Window.GetWindow(this));
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -171,11 +169,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         // The message uses the server text under BUSINESS_RESULT_OBJECT_PARAM, or
                         // the fallback text given here.
                         messageBox.Message = string.Format(UIConsts.LeaveMessage_Body_Error, arg.Results.GetValueOrDefault(BusinessConsts.BUSINESS_RESULT_OBJECT_PARAM, UIConsts.LeaveMessage_Txt_GetMsgError));
-                        if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messageBox.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -212,11 +208,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
                     messageBox.Title = UIConsts.LeaveMessage_Title_Publish;
                     messageBox.Message = string.Format(UIConsts.TradeMessage_Body_Error, arg.TraceException.Message);
-                    if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messageBox.ShowDialog(Window.GetWindow(this));
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -253,11 +247,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox messageBox = new FennonexMessageBox();
                         messageBox.Title = UIConsts.InputPayPassword_Title_Prompt;
                         messageBox.Message = string.Format(UIConsts.LeaveMessage_Body_Error, arg.Results.GetValueOrDefault(BusinessConsts.BUSINESS_RESULT_OBJECT_PARAM, UIConsts.LeaveMessage_Txt_PublishLmError));
-                        if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messageBox.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -292,11 +284,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
                     messageBox.Title = UIConsts.LeaveMessage_Title_Publish;
                     messageBox.Message = string.Format(UIConsts.TradeMessage_Body_Error, arg.TraceException.Message);
-                    if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messageBox.ShowDialog(Window.GetWindow(this));
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -329,11 +319,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox messageBox = new FennonexMessageBox();
                         messageBox.Title = UIConsts.InputPayPassword_Title_Prompt;
                         messageBox.Message = string.Format(UIConsts.LeaveMessage_Body_Error, arg.Results.GetValueOrDefault(BusinessConsts.BUSINESS_RESULT_OBJECT_PARAM, UIConsts.LeaveMessage_Txt_PublishLmError));
-                        if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messageBox.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -368,11 +356,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
                     messageBox.Title = UIConsts.LeaveMessage_Title_Publish;
                     messageBox.Message = string.Format(UIConsts.TradeMessage_Body_Error, arg.TraceException.Message);
-                    if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messageBox.ShowDialog(Window.GetWindow(this));
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -396,11 +382,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         messageBox.Title = UIConsts.ReturnGoodsPublish_Title_Prompt;
                         messageBox.ImgAddr = ImageConst.MSGBOX_IMAGE;
                         messageBox.Message = string.Format(UIConsts.ReturnGoodsPublish_Body_Success, ((Button)visualStateButtonLeaveMessage).Content, MessageBoxButton.OK, MessageBoxImage.Information);
-                        if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messageBox.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -413,11 +397,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox messageBox = new FennonexMessageBox();
                         messageBox.Title = UIConsts.InputPayPassword_Title_Prompt;
                         messageBox.Message = string.Format(UIConsts.LeaveMessage_Body_Error, arg.Results.GetValueOrDefault(BusinessConsts.BUSINESS_RESULT_OBJECT_PARAM, UIConsts.LeaveMessage_Txt_ReturnGoodsError));
-                        if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messageBox.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -452,11 +434,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
                     messageBox.Title = UIConsts.LeaveMessage_Title_Publish;
                     messageBox.Message = string.Format(UIConsts.TradeMessage_Body_Error, arg.TraceException.Message);
-                    if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messageBox.ShowDialog(Window.GetWindow(this));
+                    this.IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -475,7 +455,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     {
                         this.IsEnabled = false;
                         progressCycle.Close();
-                        if (arg.Results[UIConsts.TradeLeaveMessage_List_Result] != null)
+                        if (arg.Results[UIConsts.TradeMessage_List_Rf] is GetRefundInfoResponse)
                         {
                             RefundInfo refunInfo = (arg.Results[UIConsts.TradeMessage_List_Rf] as GetRefundInfoResponse).RefundInfo;
                             if (refunInfo != null)
@@ -500,11 +480,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBox messageBox = new FennonexMessageBox();
                         messageBox.Title = UIConsts.InputPayPassword_Title_Prompt;
                         messageBox.Message = string.Format(UIConsts.LeaveMessage_Body_Error, arg.Results.GetValueOrDefault(BusinessConsts.BUSINESS_RESULT_OBJECT_PARAM, UIConsts.TradeEditRf_Txt_GetRfInfo));
-                        if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messageBox.ShowDialog(Window.GetWindow(this));
+                        this.IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
