@@ -89,6 +89,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
             List<TemplateCityInfo> TemplateCityInfoList = templateResponse.TemplateWithDetailsInfo.ParsedTemplateDetail[(TemplateProvinceInfo)comboBoxTemplateProvince.SelectedItem];
             if (TemplateCityInfoList.Count == 0) {
                 comboBoxTemplateCity.Visibility = Visibility.Collapsed;
+                comboBoxTemplateCity.SelectedIndex = -1;
                 CalcAndShowPostFee();
             } else {
                 comboBoxTemplateCity.Visibility = Visibility.Visible;
@@ -182,7 +183,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
             // Start_standard. With Start_standard 1, Add_standard 2 and num 4, ceil(3 / 2) = 2, so
             // 10 + 5 * 2 = 20. An Add_standard of zero gives an infinite or NaN step count, and
             // Convert.ToDecimal then throws OverflowException.
-            double tempPostAdd = Math.Ceiling((num - Convert.ToDouble(tempDetail.Start_standard)) / Convert.ToDouble(tempDetail.Add_standard));
+            double tempPostAdd = Math.Max(0, Math.Ceiling((num - Convert.ToDouble(tempDetail.Start_standard)) / Convert.ToDouble(tempDetail.Add_standard)));
             decimal fee = tempDetail.Start_fee + tempDetail.Add_fee * Convert.ToDecimal(tempPostAdd);
             return fee;
         }
