@@ -131,6 +131,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 LoginRequest loginRequest = new LoginRequest();
                 loginRequest.UserName = this.textBoxUserName.Text.Trim();
                 loginRequest.LoginPwd = this.passwordBoxPassword.Password;
+                loginRequest.VersionTag = BusinessEngine.Default.CurrentConfig.LOGONSTATUS == "GH" ? 1 : (BusinessEngine.Default.CurrentConfig.LOGONSTATUS == "FX" ? 0 : 2);
                 Dictionary<string, object> parameters = new Dictionary<string, object>(1);
                 parameters.Add(FennoNex.Material.ServiceDataContract.BusinessFieldName.USER_LOGON_REQUEST, loginRequest);
                 BusinessEngine.Default.Execute("USER", "LOGON", parameters, null);
