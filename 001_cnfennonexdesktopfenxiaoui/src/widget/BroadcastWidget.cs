@@ -64,6 +64,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
 
             // Created here but started only in UserControl_Loaded.
             _BroadcastInnerThread = new System.Threading.Thread(RefreshBroadcast);
+            _BroadcastInnerThread.IsBackground = true;
         }
 
         #endregion
@@ -166,7 +167,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
 
                             progressCycle.Close();
                             // 处理成功的业务
-                            var response = arg.Results["response"] as FennoNex.Material.ServiceDataContract.User.GetNoticeListResponse;
+                            var response = (arg.Results != null && arg.Results.ContainsKey("response") ? arg.Results["response"] : null) as FennoNex.Material.ServiceDataContract.User.GetNoticeListResponse;
+                            if (response == null)
+                                return;
 
                             // The list is replaced wholesale; an empty NoticeInfo leaves the panel
                             // empty.
