@@ -145,8 +145,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
                         {
                             hasSelectButton = true;
                         }
-                        // A module whose IsDefault is null counts as a default here.
-                        if (moduleButton.IsDefault.GetValueOrDefault(true))
+                        // A module whose IsDefault is null does not count as a default here.
+                        if (moduleButton.IsDefault.GetValueOrDefault(false))
                         {
                             hasDefaultButton = true;
                         }
