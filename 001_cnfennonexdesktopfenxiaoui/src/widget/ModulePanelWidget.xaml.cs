@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
@@ -59,7 +60,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
         /// <summary>
         /// 模块按钮
         /// </summary>
-        public static DependencyProperty ModuleButtonsProperty = DependencyProperty.Register("ModuleButtons", typeof(ObservableCollection<BusinessModuleButton>), typeof(ModulePanelWidget), new PropertyMetadata(new ObservableCollection<BusinessModuleButton>(), (DependencyObject obj, DependencyPropertyChangedEventArgs args) =>
+        public static DependencyProperty ModuleButtonsProperty = DependencyProperty.Register("ModuleButtons", typeof(ObservableCollection<BusinessModuleButton>), typeof(ModulePanelWidget), new PropertyMetadata(null, (DependencyObject obj, DependencyPropertyChangedEventArgs args) =>
         {
             if (obj is ModulePanelWidget)
             {
@@ -225,6 +226,30 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
             // unsubscribed.
             _ModuleActivedEventHandler = new EventHandler<BusinessModuleButton.BusinessModuleActivedEventArgs>(moduleButton_ActivedEvent);
             InitializeComponent();
+            if (ModuleButtons == null)
+            {
+                ObservableCollection<BusinessModuleButton> moduleButtons = new ObservableCollection<BusinessModuleButton>();
+                moduleButtons.CollectionChanged += ModuleButtons_CollectionChanged;
+                ModuleButtons = moduleButtons;
+            }
+        }
+
+        private void ModuleButtons_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.NewItems == null)
+            {
+                return;
+            }
+            foreach (BusinessModuleButton moduleButton in e.NewItems)
+            {
+                moduleButton.ActivedEvent -= _ModuleActivedEventHandler;
+                moduleButton.ActivedEvent += _ModuleActivedEventHandler;
+                moduleButton.Margin = new Thickness(0, 0, 6, 0);
+                if (moduleButton.IsSelected.GetValueOrDefault(false))
+                {
+                    OnModuleActived(moduleButton);
+                }
+            }
         }
 
         /// <summary>
