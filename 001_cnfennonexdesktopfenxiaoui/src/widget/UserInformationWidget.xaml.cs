@@ -254,6 +254,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
                 this.Dispatcher.BeginInvoke(new BusinessExceptionDelegate(delegate(Object obj, BusinessExceptionEventArgs arg)
                 {
                     helper.showMsg("错误提示", String.Format("认证失败，请核对银行账号以及银行唯一编码", arg.TraceException.Message), this.progressCycle);
+                    this.IsEnabled = true;
                 }), sender, args);
             }
         }
@@ -268,11 +269,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
                     FennonexMessageBoxBig msgBox = new FennonexMessageBoxBig();
                     msgBox.Title = "提示";
                     msgBox.Message = String.Format("{0}", arg.TraceException.Message);
-                    if (msgBox.ShowDialog(Window.GetWindow(this), false, false) == true)
-                    {
-                        this.IsEnabled = true;
-                        this.progressCycle.Close();
-                    }
+                    msgBox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    this.progressCycle.Close();
                 }
             }), sender, args);
         }
