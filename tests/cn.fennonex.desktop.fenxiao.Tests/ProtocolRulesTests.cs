@@ -52,13 +52,13 @@ namespace cn.fennonex.desktop.fenxiao.Tests
 
             var regist = new RegistUserRequest
             {
-                UserName = "user01", PassWord = "secret1", TrueName = "张三", IdCard = "12345678901234567X",
+                UserName = "user01", PassWord = "secret1", TrueName = "张三", IdCard = "12345678901234567A",
                 Mobile = "13800000000", Email = "someone@qq.com", PayPass = "paypass1"
             };
             Exception pattern = Assert.ThrowsAny<Exception>(() => regist.Parameters);
             Assert.Contains("regular expressions", pattern.Message);
-            regist.IdCard = "123456789012345678";
-            Assert.Equal("123456789012345678", regist.Parameters["idcard"]);
+            regist.IdCard = "12345678901234567X";
+            Assert.Equal("12345678901234567X", regist.Parameters["idcard"]);
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request.user
         }
 
         private string _idcard;
-        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("idcard", typeof(string), 18, 18, "{0}", false, false, "", false, false, false, false, "", false, -2147483648, NeedRegExp = true, ParamRegExp = @"\d{18}")]
+        [cn.fennonex.desktop.fenxiao.service.protocol.request.MireVoRequestParameter("idcard", typeof(string), 18, 18, "{0}", false, false, "", false, false, false, false, "", false, -2147483648, NeedRegExp = true, ParamRegExp = @"\d{17}[\dXx]")]
         public string IdCard
         {
             get { return this._idcard; }
