@@ -83,8 +83,8 @@ namespace cn.fennonex.desktop.fenxiao.service.utils {
             req.ContentType = "application/x-www-form-urlencoded;charset=utf-8";
             System.Net.HttpWebResponse resp = (System.Net.HttpWebResponse)req.GetResponse();
 
-            // Uses the response charset with no empty check, unlike DoPost.
-            Encoding encoding = Encoding.GetEncoding(resp.CharacterSet);
+            // Uses the response charset, or UTF-8 (as requested) when the response names none.
+            Encoding encoding = string.IsNullOrEmpty(resp.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(resp.CharacterSet);
             return GetResponseAsString(resp, encoding);
         }
 
@@ -161,14 +161,14 @@ namespace cn.fennonex.desktop.fenxiao.service.utils {
         public static Dictionary<string, string> GetQueryParametersFromUri(Uri uri)
         {
             var dict = new Dictionary<string, string>();
-            // Reads name=value pairs from the whole absolute URI. Values are not URL-decoded, and
+            // Reads name=value pairs from the whole absolute URI. Values are URL-decoded, and
             // a repeated name makes Dictionary.Add throw.
-            Regex regx = new Regex(@"(?<PaNaVa>(?<PaNa>[^\?^\&^=]+)=(?<PaVa>[^\?^\&^=]+)).?");
+            Regex regx = new Regex(@"(?<PaNaVa>(?<PaNa>[^\?^\&^=]+)=(?<PaVa>[^\?^\&]+)).?");
             MatchCollection matchs = regx.Matches(uri.AbsoluteUri);
 
             foreach (Match _match in matchs)
             {
-                dict.Add(_match.Groups["PaNa"].Value, _match.Groups["PaVa"].Value);
+                dict.Add(_match.Groups["PaNa"].Value, Uri.UnescapeDataString(_match.Groups["PaVa"].Value));
             }
 
             return dict;
