@@ -169,7 +169,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 {
                     if (arg.CurrentExecutor == this)
                     {
-                        this.IsEnabled = true;
+                        this.IsEnabled = false;
                         this.progressCycle.Show();
                     }
                 }), sender, args);
