@@ -221,21 +221,28 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             if (e.NewValue != null && e.NewValue is WaresSummaryInfo)
             {
-                var tempShopItem = e.NewValue as WaresSummaryInfo;
                 VisualStateButton control = sender as VisualStateButton;
-                control.Click += (obj, arg) =>
-                {
-                    var parameters = new System.Collections.Generic.Dictionary<string, object>();
-                    ManageWaresRequest setWroaresNotAvailableRequest = new ManageWaresRequest()
-                    {
-                        WaresIdStrs = tempShopItem.WaresId,
-                        WaresManageType = (int)WaresManageType.DownPost
-                    };
-                    parameters.Add(ShopConsts.ManageWarePara, setWroaresNotAvailableRequest);
-                    BusinessEngine.Default.Execute(ShopConsts.MID, ShopConsts.ManageWares, parameters, this);
-                };
+                control.Click -= new RoutedEventHandler(visualStateButtonUnderOffer_ItemClick);
+                control.Click += new RoutedEventHandler(visualStateButtonUnderOffer_ItemClick);
             }
 
+        }
+
+        private void visualStateButtonUnderOffer_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            var tempShopItem = (obj as Button).DataContext as WaresSummaryInfo;
+            if (tempShopItem == null)
+            {
+                return;
+            }
+            var parameters = new System.Collections.Generic.Dictionary<string, object>();
+            ManageWaresRequest setWroaresNotAvailableRequest = new ManageWaresRequest()
+            {
+                WaresIdStrs = tempShopItem.WaresId,
+                WaresManageType = (int)WaresManageType.DownPost
+            };
+            parameters.Add(ShopConsts.ManageWarePara, setWroaresNotAvailableRequest);
+            BusinessEngine.Default.Execute(ShopConsts.MID, ShopConsts.ManageWares, parameters, this);
         }
         #endregion
 
@@ -305,28 +312,12 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             if (e.NewValue != null && e.NewValue is WaresSummaryInfo)
             {
-                var tempShopItem = e.NewValue as WaresSummaryInfo;
                 VisualStateButton control = sender as VisualStateButton;
                 //无权限不加载修改商品点击事件
                 if (BusinessEngine.Default.CurrentContext.User != null)
                 {
-                    control.Click += (obj, arg) =>
-                    {
-                        if (String.IsNullOrEmpty(tempShopItem.WaresId))
-                        {
-                            showMsg("编辑商品失败", "商品不存在，请重新查询", true);
-                            arg.Handled = true;
-                            return;
-                        }
-                        ShopItemEditDialog dialog = new ShopItemEditDialog();
-                        dialog.ShopItemWId = tempShopItem.WaresId + "1";
-                        if (dialog.ShowDialog(Window.GetWindow(this)) == true)
-                        {
-                            //刷新商品列表
-                            this.RefreshItems();
-                        }
-                        arg.Handled = true;
-                    };
+                    control.Click -= new RoutedEventHandler(visualStateButtonItemModify_ItemClick);
+                    control.Click += new RoutedEventHandler(visualStateButtonItemModify_ItemClick);
                 }
                 else
                 {
@@ -334,6 +325,29 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 }
 
             }
+        }
+
+        private void visualStateButtonItemModify_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            var tempShopItem = (obj as Button).DataContext as WaresSummaryInfo;
+            if (tempShopItem == null)
+            {
+                return;
+            }
+            if (String.IsNullOrEmpty(tempShopItem.WaresId))
+            {
+                showMsg("编辑商品失败", "商品不存在，请重新查询", true);
+                arg.Handled = true;
+                return;
+            }
+            ShopItemEditDialog dialog = new ShopItemEditDialog();
+            dialog.ShopItemWId = tempShopItem.WaresId + "1";
+            if (dialog.ShowDialog(Window.GetWindow(this)) == true)
+            {
+                //刷新商品列表
+                this.RefreshItems();
+            }
+            arg.Handled = true;
         }
         #endregion
 

@@ -200,33 +200,40 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             if (e.NewValue != null && e.NewValue is WaresSummaryInfo)
             {
-                WaresSummaryInfo tempShopItem = e.NewValue as WaresSummaryInfo;
                 VisualStateButton button = sender as VisualStateButton;
                 if (BusinessEngine.Default.CurrentContext.User != null)
                 {
-                    // The lambda captures the row item as it was when the DataContext was set. The
-                    // message box text and the request both use that item.
-                    button.Click += (obj, arg) =>
-                        {
-                            // Nothing is sent unless the user confirms with OK.
-                            if (MessageBox.Show(Window.GetWindow(this), string.Format("您确定要删除商品ID为：[{0}],名为：[{1}] 的商品吗？", tempShopItem.WaresId, tempShopItem.Title), "确认消息", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
-                            {
-                                var parameters = new Dictionary<string, object>();
-                                var request = new ManageWaresRequest();
-                                request.WaresIdStrs = tempShopItem.WaresId;
-                                request.WaresManageType = 4;
-                                parameters.Add("MANAGEWARES_REQUEST", request);
-
-                                BusinessEngine.Default.Execute("SHOP", "MANAGEWARES", parameters, this);
-                            }
-                            arg.Handled = true;
-                        };
+                    // A single handler stays attached and reads the row's current item at click
+                    // time. The message box text and the request both use that item.
+                    button.Click -= new RoutedEventHandler(visualStateButtonDeleteShopItem_ItemClick);
+                    button.Click += new RoutedEventHandler(visualStateButtonDeleteShopItem_ItemClick);
                 }
                 else
                 {
                     button.IsEnabled = false;
                 }
             }
+        }
+
+        private void visualStateButtonDeleteShopItem_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            WaresSummaryInfo tempShopItem = (obj as Button).DataContext as WaresSummaryInfo;
+            if (tempShopItem == null)
+            {
+                return;
+            }
+            // Nothing is sent unless the user confirms with OK.
+            if (MessageBox.Show(Window.GetWindow(this), string.Format("您确定要删除商品ID为：[{0}],名为：[{1}] 的商品吗？", tempShopItem.WaresId, tempShopItem.Title), "确认消息", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+            {
+                var parameters = new Dictionary<string, object>();
+                var request = new ManageWaresRequest();
+                request.WaresIdStrs = tempShopItem.WaresId;
+                request.WaresManageType = 4;
+                parameters.Add("MANAGEWARES_REQUEST", request);
+
+                BusinessEngine.Default.Execute("SHOP", "MANAGEWARES", parameters, this);
+            }
+            arg.Handled = true;
         }
 
         private void ItemModifyDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -239,37 +246,45 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 // ignoring case) and Examine is not 1. Otherwise the button is disabled.
                 if (BusinessEngine.Default.CurrentContext.User != null && string.Compare(BusinessEngine.Default.CurrentContext.User.UserName, tempShopItem.OwnerUserName, true) == 0 && tempShopItem.Examine != 1)
                 {
-                    button.Click += (obj, arg) =>
-                    {
-                        // An item without a WaresId cannot be edited. The user is told so and no
-                        // dialog is opened.
-                        if (string.IsNullOrEmpty(tempShopItem.WaresId))
-                        {
-                            var messageBox = new FennonexMessageBox();
-                            messageBox.Title = "提示";
-                            messageBox.Message = string.Format("暂无商品信息无法编辑！");
-                            messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault();
-                            this.IsEnabled = true;
-                            this.progressCycle.Close();
-                            arg.Handled = true;
-                            return;
-                        }
-                        var editDialog = new ShopItemEditDialog();
-                        editDialog.ShopItemWId = tempShopItem.WaresId+"0" ;
-                        // The list is reloaded only when the edit dialog returns true.
-                        if (editDialog.ShowDialog(Window.GetWindow(this)).GetValueOrDefault())
-                        {
-                            this.RefreshItems();
-                        }
-
-                        arg.Handled = true;
-                    };
+                    button.Click -= new RoutedEventHandler(visualStateButtonItemModify_ItemClick);
+                    button.Click += new RoutedEventHandler(visualStateButtonItemModify_ItemClick);
                 }
                 else
                 {
                     button.IsEnabled = false;
                 }
             }
+        }
+
+        private void visualStateButtonItemModify_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            WaresSummaryInfo tempShopItem = (obj as Button).DataContext as WaresSummaryInfo;
+            if (tempShopItem == null)
+            {
+                return;
+            }
+            // An item without a WaresId cannot be edited. The user is told so and no
+            // dialog is opened.
+            if (string.IsNullOrEmpty(tempShopItem.WaresId))
+            {
+                var messageBox = new FennonexMessageBox();
+                messageBox.Title = "提示";
+                messageBox.Message = string.Format("暂无商品信息无法编辑！");
+                messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault();
+                this.IsEnabled = true;
+                this.progressCycle.Close();
+                arg.Handled = true;
+                return;
+            }
+            var editDialog = new ShopItemEditDialog();
+            editDialog.ShopItemWId = tempShopItem.WaresId+"0" ;
+            // The list is reloaded only when the edit dialog returns true.
+            if (editDialog.ShowDialog(Window.GetWindow(this)).GetValueOrDefault())
+            {
+                this.RefreshItems();
+            }
+
+            arg.Handled = true;
         }
 
         private void RequestVerifyDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -281,17 +296,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 // Submitting for review requires ownership (compared ignoring case) and Examine 0.
                 if (BusinessEngine.Default.CurrentContext.User != null && string.Compare(BusinessEngine.Default.CurrentContext.User.UserName, tempShopItem.OwnerUserName, true) == 0 && tempShopItem.Examine == 0)
                 {
-                    button.Click += (obj, arg) =>
-                        {
-                            var parameters = new Dictionary<string, object>();
-                            var request = new ManageWaresRequest();
-                            request.WaresIdStrs = tempShopItem.WaresId;
-                            request.WaresManageType = 3;
-                            parameters.Add("MANAGEWARES_REQUEST", request);
-
-                            BusinessEngine.Default.Execute("SHOP", "MANAGEWARES", parameters, this);
-                            arg.Handled = true;
-                        };
+                    button.Click -= new RoutedEventHandler(visualStateButtonRequestVerify_ItemClick);
+                    button.Click += new RoutedEventHandler(visualStateButtonRequestVerify_ItemClick);
                 }
                 else
                 {
@@ -317,6 +323,23 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             }
         }
 
+        private void visualStateButtonRequestVerify_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            WaresSummaryInfo tempShopItem = (obj as Button).DataContext as WaresSummaryInfo;
+            if (tempShopItem == null)
+            {
+                return;
+            }
+            var parameters = new Dictionary<string, object>();
+            var request = new ManageWaresRequest();
+            request.WaresIdStrs = tempShopItem.WaresId;
+            request.WaresManageType = 3;
+            parameters.Add("MANAGEWARES_REQUEST", request);
+
+            BusinessEngine.Default.Execute("SHOP", "MANAGEWARES", parameters, this);
+            arg.Handled = true;
+        }
+
         private void OnOfferDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (e.NewValue != null && e.NewValue is WaresSummaryInfo)
@@ -327,16 +350,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 // hidden.
                 if (tempShopItem.Examine == 2)
                 {
-                    button.Click += (obj, arg) =>
-                        {
-                            var parameters = new Dictionary<string, object>();
-                            var request = new ManageWaresRequest();
-                            request.WaresIdStrs = tempShopItem.WaresId;
-                            request.WaresManageType = 1;
-                            parameters.Add("MANAGEWARES_REQUEST", request);
-
-                            BusinessEngine.Default.Execute("SHOP", "MANAGEWARES", parameters, this);
-                        };
+                    button.Click -= new RoutedEventHandler(visualStateButtonOnOffer_ItemClick);
+                    button.Click += new RoutedEventHandler(visualStateButtonOnOffer_ItemClick);
                 }
                 else
                 {
@@ -344,6 +359,22 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     button.Visibility = Visibility.Collapsed;
                 }
             }
+        }
+
+        private void visualStateButtonOnOffer_ItemClick(object obj, RoutedEventArgs arg)
+        {
+            WaresSummaryInfo tempShopItem = (obj as Button).DataContext as WaresSummaryInfo;
+            if (tempShopItem == null)
+            {
+                return;
+            }
+            var parameters = new Dictionary<string, object>();
+            var request = new ManageWaresRequest();
+            request.WaresIdStrs = tempShopItem.WaresId;
+            request.WaresManageType = 1;
+            parameters.Add("MANAGEWARES_REQUEST", request);
+
+            BusinessEngine.Default.Execute("SHOP", "MANAGEWARES", parameters, this);
         }
 
         public void DeatchHandlers()
@@ -502,10 +533,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             var msgbox = new FennonexMessageBox();
             msgbox.Title = title;
             msgbox.Message = message;
-            if (msgbox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault())
-            {
-                this.IsEnabled = true;
-            }
+            msgbox.ShowDialog(Window.GetWindow(this));
+            this.IsEnabled = true;
         }
 
         private void visualStateButton1_Click(object sender, RoutedEventArgs e)
@@ -588,11 +617,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             var messageBox = new FennonexMessageBoxBig();
             messageBox.Title = "提示";
             messageBox.Message = string.Format("请求处理失败，错误信息：{0}", arg.TraceException.Message);
-            if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault())
-            {
-                this.IsEnabled = true;
-                this.progressCycle.Close();
-            }
+            messageBox.ShowDialog(Window.GetWindow(this));
+            this.IsEnabled = true;
+            this.progressCycle.Close();
         }
 
         private void MANAGEWARES_ExecutedHandlerImpl(object obj, BusinessModuleExecutedEventArgs arg)
@@ -610,11 +637,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             var messageBox = new FennonexMessageBox();
             messageBox.Title = "提示";
             messageBox.Message = string.Format("处理失败，错误信息：{0}", arg.Results.GetValueOrDefault("BussinessErrorMessage", "失败的原因为：不详"));
-            if (messageBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault())
-            {
-                this.IsEnabled = true;
-                this.progressCycle.Close();
-            }
+            messageBox.ShowDialog(Window.GetWindow(this));
+            this.IsEnabled = true;
+            this.progressCycle.Close();
         }
 
         private void MANAGEWARES_ExecuteHandlerImpl(object obj, BusinessModuleExecuteEventArgs arg)
