@@ -163,7 +163,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 // false, so the user can retry.
                 FennonexMessageBox dir1 = new FennonexMessageBox();
                 dir1.Title = "保存出错";
-                dir1.Message = string.Format("保存交易地址出错！" + ex.Message);
+                dir1.Message = string.Format("保存交易地址出错！{0}", ex.Message);
                 dir1.ShowDialog(Window.GetWindow(this), false, false);
 				return;
 			}

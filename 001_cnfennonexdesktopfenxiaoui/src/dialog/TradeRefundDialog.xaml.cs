@@ -193,13 +193,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     var messagebox = new FennonexMessageBoxBig();
                     messagebox.Title = "错误提示";
                     messagebox.Message = string.Format("系统处理错误，{0}！", arg.TraceException.Message);
-                    // The dialog is re-enabled and the spinner closed only when the box returns
-                    // true. A null result counts as false.
-                    if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    // The dialog is re-enabled and the spinner closed once the box returns,
+                    // whatever its result.
+                    messagebox.ShowDialog(Window.GetWindow(this));
+                    IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -237,11 +235,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         // The backend "message" is shown when present, and the fixed text
                         // otherwise.
                         messagebox.Message = string.Format("{0}", arg.Results.GetValueOrDefault("message", "查询退款资金明细出错"));
-                        if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messagebox.ShowDialog(Window.GetWindow(this));
+                        IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -274,11 +270,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     var messagebox = new FennonexMessageBoxBig();
                     messagebox.Title = "提示";
                     messagebox.Message = string.Format("系统处理错误，{0}！", arg.TraceException.Message);
-                    if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messagebox.ShowDialog(Window.GetWindow(this));
+                    IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -311,11 +305,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         var messagebox = new FennonexMessageBox();
                         messagebox.Title = "提示";
                         messagebox.Message = string.Format("发布留言失败，{0}", arg.Results.GetValueOrDefault("message", "发起协商出错"));
-                        if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messagebox.ShowDialog(Window.GetWindow(this));
+                        IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -349,11 +341,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     var messagebox = new FennonexMessageBoxBig();
                     messagebox.Title = "提示";
                     messagebox.Message = string.Format("系统处理错误，{0}！", arg.TraceException.Message);
-                    if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messagebox.ShowDialog(Window.GetWindow(this));
+                    IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -385,11 +375,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         var messagebox = new FennonexMessageBox();
                         messagebox.Title = "提示";
                         messagebox.Message = string.Format("修改退款错误，{0}", arg.Results.GetValueOrDefault("message", "修改退款错误"));
-                        if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messagebox.ShowDialog(Window.GetWindow(this));
+                        IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -423,11 +411,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     var messagebox = new FennonexMessageBoxBig();
                     messagebox.Title = "提示";
                     messagebox.Message = string.Format("系统处理错误，{0}！", arg.TraceException.Message);
-                    if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messagebox.ShowDialog(Window.GetWindow(this));
+                    IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -459,11 +445,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         var messagebox = new FennonexMessageBox();
                         messagebox.Title = "提示";
                         messagebox.Message = string.Format("发起协商错误，{0}", arg.Results.GetValueOrDefault("message", "发起协商出错"));
-                        if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messagebox.ShowDialog(Window.GetWindow(this));
+                        IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -497,11 +481,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     var messagebox = new FennonexMessageBoxBig();
                     messagebox.Title = "提示";
                     messagebox.Message = string.Format("系统处理错误，{0}！", arg.TraceException.Message);
-                    if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messagebox.ShowDialog(Window.GetWindow(this));
+                    IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -533,11 +515,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         var messagebox = new FennonexMessageBox();
                         messagebox.Title = "提示";
                         messagebox.Message = string.Format("补寄发货错误，{0}", arg.Results.GetValueOrDefault("message", "补寄发货错误"));
-                        if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messagebox.ShowDialog(Window.GetWindow(this));
+                        IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }
@@ -571,11 +551,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     var messagebox = new FennonexMessageBoxBig();
                     messagebox.Title = "提示";
                     messagebox.Message = string.Format("系统处理错误，{0}！", arg.TraceException.Message);
-                    if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                    {
-                        IsEnabled = true;
-                        progressCycle.Close();
-                    }
+                    messagebox.ShowDialog(Window.GetWindow(this));
+                    IsEnabled = true;
+                    progressCycle.Close();
                 }
             }), sender, args);
         }
@@ -607,11 +585,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         var messagebox = new FennonexMessageBox();
                         messagebox.Title = "提示";
                         messagebox.Message = string.Format("拒绝退款错误，{0}", arg.Results.GetValueOrDefault("message", "拒绝退款错误"));
-                        if (messagebox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                        {
-                            IsEnabled = true;
-                            progressCycle.Close();
-                        }
+                        messagebox.ShowDialog(Window.GetWindow(this));
+                        IsEnabled = true;
+                        progressCycle.Close();
                     }
                 }), sender, args);
             }

@@ -76,11 +76,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog {
                 FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
                 messageBox.Title = "加载问题列表出错";
                 messageBox.Message = string.Format("呃……遇到了一些问题(>﹏<)，\n原因是：{0}, 是否重试？", arg.TraceException.Message);
-                // Only a confirming reply re-enables the window and hides the progress indicator.
-                if(messageBox.ShowDialog(Window.GetWindow(this), false, false) == true) {
-                    this.IsEnabled = true;
-                    progressCycle.Close();
-                }
+                // The window is re-enabled and the progress indicator hidden once the message box
+                // returns, whatever its result.
+                messageBox.ShowDialog(Window.GetWindow(this), false, false);
+                this.IsEnabled = true;
+                progressCycle.Close();
             }), sender, args);
         }
 

@@ -88,13 +88,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 FennonexMessageBoxBig messageBox = new FennonexMessageBoxBig();
                 messageBox.Title = "操作失败";
                 messageBox.Message = string.Format("无法显示优惠券，原因：{0}", arg.TraceException.Message);
-                // The panel is re-enabled and the progress cycle closed only when the dialog
-                // returns true.
-                if (messageBox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                {
-                    this.IsEnabled = true;
-                    this.progressCycle.Close();
-                }
+                // The panel is re-enabled and the progress cycle closed once the message box
+                // returns, whatever its result.
+                messageBox.ShowDialog(Window.GetWindow(this), false, false);
+                this.IsEnabled = true;
+                this.progressCycle.Close();
             }), new object[] { sender, args });
         }
 
@@ -152,11 +150,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     messageBox.Title = "操作失败";
                     // Falls back to "服务器端异常" when the results hold no ExceptionMessage entry.
                     messageBox.Message = string.Format("无法显示优惠券，原因：{0}", arg.Results.GetValueOrDefault<string, object>("ExceptionMessage", "服务器端异常"));
-                    if (messageBox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        this.progressCycle.Close();
-                    }
+                    messageBox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    this.progressCycle.Close();
                 }), new object[] { sender, args });
             }
         }

@@ -192,12 +192,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 msgbox.Title = "操作异常";
                 msgbox.Message = string.Format("绑定会员名失败，原因：{0}",
                                         arg.TraceException.Message);
-                if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                {
-                    this.IsEnabled = true;
-                    //隐藏进度条
-                    this.progressCycle.Close();
-                }
+                msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                this.IsEnabled = true;
+                //隐藏进度条
+                this.progressCycle.Close();
             }), sender, args);
 
         }
@@ -243,12 +241,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     msgbox.Title = "操作失败";
                     msgbox.Message = string.Format("绑定会员名失败，原因：{0}",
                       arg.Results["USER_BINDTBPP_RESPONSE_MESSAGE"]);
-                    if (msgbox.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                    {
-                        this.IsEnabled = true;
-                        //隐藏进度条
-                        this.progressCycle.Close();
-                    }
+                    msgbox.ShowDialog(Window.GetWindow(this), false, false);
+                    this.IsEnabled = true;
+                    //隐藏进度条
+                    this.progressCycle.Close();
                 }), sender, args);
             }
         }

@@ -180,11 +180,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 Message = string.Format("修改密码时出现异常，错误信息：\r\n{0}\r\n 请与系统管理员联系。", arg.TraceException.Message)
             };
 
-            if (msgBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-            {
-                this.IsEnabled = true;
-                this.progressCycle.Close();
-            }
+            msgBox.ShowDialog(Window.GetWindow(this));
+            this.IsEnabled = true;
+            this.progressCycle.Close();
         }
 
         private void UpdatedCallSuccessful(object obj, BusinessModuleExecutedEventArgs arg)
@@ -216,11 +214,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     Message = string.Format("修改密码失败，系统返回的错误信息为：\r\n{0}", arg.Results["statusinfo"]),
                 };
 
-                if (msgBox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                {
-                    this.IsEnabled = true;
-                    this.progressCycle.Close();
-                }
+                msgBox.ShowDialog(Window.GetWindow(this));
+                this.IsEnabled = true;
+                this.progressCycle.Close();
             }
         }
 

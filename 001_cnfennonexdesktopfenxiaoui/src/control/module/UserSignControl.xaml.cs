@@ -35,13 +35,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     Title = "签到结果",
                     Message = string.Format("对不起，签到失败:{0}", arg.TraceException.Message)
                 };
-                // The control is re-enabled and the spinner closed only when the dialog returns
-                // true. A false or null result leaves it locked.
-                if (box.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                {
-                    base.IsEnabled = true;
-                    this.progressCycle.Close();
-                }
+                // The control is re-enabled and the spinner closed once the message box returns,
+                // whatever its result.
+                box.ShowDialog(Window.GetWindow(this), false, false);
+                base.IsEnabled = true;
+                this.progressCycle.Close();
             }, new object[] { sender, args });
         }
 
@@ -57,11 +55,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 if (box.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
                 {
                     base.IsEnabled = true;
-                    this.progressCycle.Close();
                 }
+                this.progressCycle.Close();
                 // Whatever the dialog returns, the control ends disabled with the signed-in label,
-                // matching what Loaded shows when Issign is 1. The spinner closes only on a true
-                // result.
+                // matching what Loaded shows when Issign is 1. The spinner closes once the message
+                // box returns, whatever its result.
                 base.IsEnabled = false;
                 this.visualStateButtonConfirm.Content = "已签到";
             })) : ((BusinessModuleExecutedDelegate) ((obj, arg) => {
@@ -69,11 +67,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     Title = "签到结果",
                     Message = string.Format("对不起，：{0}", arg.Results[BusinessModuleExecuteResult.ERROR_STATUS.ToString()])
                 };
-                if (box.ShowDialog(Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                {
-                    base.IsEnabled = true;
-                    this.progressCycle.Close();
-                }
+                box.ShowDialog(Window.GetWindow(this), false, false);
+                base.IsEnabled = true;
+                this.progressCycle.Close();
             })), new object[] { sender, args });
         }
 

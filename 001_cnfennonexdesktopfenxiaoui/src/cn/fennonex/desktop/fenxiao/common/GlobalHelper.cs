@@ -168,14 +168,9 @@ namespace cn.fennonex.desktop.fenxiao.common
 			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = title;
 			jpayMessageBox.Message = message;
-			bool? flag = jpayMessageBox.ShowDialog(Window.GetWindow(this), false, false);
-			// True only when the dialog returned true; false and null both leave the progress
-			// indicator open.
-			bool flag2 = flag.GetValueOrDefault() & flag != null;
-			if (flag2)
-			{
-				progresscycle.Close();
-			}
+			jpayMessageBox.ShowDialog(Window.GetWindow(this), false, false);
+			// The progress indicator closes once the message box returns, whatever its result.
+			progresscycle.Close();
 		}
 
 		public void showMsg(string title, string message)
@@ -196,12 +191,8 @@ namespace cn.fennonex.desktop.fenxiao.common
 			{
 				jpayMessageBox.ImgAddr = "pack://application:,,,/jieStudio;component/images/SuccessMessageBox.png";
 			}
-			bool? flag2 = jpayMessageBox.ShowDialog(Window.GetWindow(this), false, false);
-			bool flag3 = flag2.GetValueOrDefault() & flag2 != null;
-			if (flag3)
-			{
-				progresscycle.Close();
-			}
+			jpayMessageBox.ShowDialog(Window.GetWindow(this), false, false);
+			progresscycle.Close();
 		}
 
 		public void showMsg(string message)
