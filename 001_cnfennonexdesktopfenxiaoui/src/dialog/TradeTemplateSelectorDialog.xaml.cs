@@ -152,13 +152,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 FennonexMessageBoxBig msgbox = new FennonexMessageBoxBig();
                 msgbox.Title = "交易参数模板";
                 msgbox.Message = string.Format("获取交易模板失败:{0}", arg.TraceException.Message);
-                // The dialog is re-enabled and the spinner hidden only when the message box
-                // returns true. Otherwise the dialog stays disabled.
-                if (msgbox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                {
-                    this.IsEnabled = true;
-                    this.progressCycle.Close();
-                }
+                // The dialog is re-enabled and the spinner hidden once the message box
+                // returns, whatever its result.
+                msgbox.ShowDialog(Window.GetWindow(this));
+                this.IsEnabled = true;
+                this.progressCycle.Close();
             }
         }
 
@@ -216,13 +214,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 FennonexMessageBox msgbox = new FennonexMessageBox();
                 msgbox.Title = "交易参数模板";
                 msgbox.Message = string.Format("获取交易模板失败({0})", arg.Results.GetValueOrDefault("message", "未指定具体的原因"));
-                // Same rule as the exception path: re-enable only on a true result from the
-                // message box.
-                if (msgbox.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
-                {
-                    this.IsEnabled = true;
-                    this.progressCycle.Close();
-                }
+                // Same rule as the exception path: re-enable once the message box returns.
+                msgbox.ShowDialog(Window.GetWindow(this));
+                this.IsEnabled = true;
+                this.progressCycle.Close();
             }
         }
 

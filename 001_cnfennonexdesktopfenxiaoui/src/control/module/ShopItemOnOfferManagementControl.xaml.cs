@@ -423,11 +423,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             FennonexMessageBox mb = new FennonexMessageBox();
             mb.Title = title;
             mb.Message = message;
-            if (mb.ShowDialog(Window.GetWindow(this)) == true)
-            {
-                this.IsEnabled = sign;
-                this.progressCycle.Close();
-            }
+            mb.ShowDialog(Window.GetWindow(this));
+            this.IsEnabled = sign;
+            this.progressCycle.Close();
         }
 
         private void visualStateButton3_Click(object sender, RoutedEventArgs e)
