@@ -85,11 +85,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         FennonexMessageBoxBig msg = new FennonexMessageBoxBig();
                         msg.Title = "提示";
                         msg.Message = string.Format("发送顺丰电子面单失败，请联系客服。错误原因：{0}", arg.TraceException.Message);
-                        if (StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                        {
-                            this.IsEnabled = true;
-                            this.progressCycle.Close();
-                        };
+                        StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false);
+                        this.IsEnabled = true;
+                        this.progressCycle.Close();
                     }
                 }), sender, args);
         }
@@ -151,11 +149,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                                 // the placeholder.
                                 msg.Message = string.Format("发送顺丰电子面单信息失败，{0}。请联系客服。", arg.Results.GetValueOrDefault("MessageText", "发送顺丰电子面单信息失败"));
                                 msg.Title = "提示";
-                                if (StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false).GetValueOrDefault(false))
-                                {
-                                    this.IsEnabled = true;
-                                    this.progressCycle.Close();
-                                };
+                                StudioExtension.ShowDialog(msg, Window.GetWindow(this), false, false);
+                                this.IsEnabled = true;
+                                this.progressCycle.Close();
                             }
                         }), sender, args);
                 }
