@@ -484,10 +484,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             item.InputStr = response.WaresInfo.InputPropStrs;
             item.PropertyAlias = response.WaresInfo.InputPropAliasStrs;
             item.PropsName = response.WaresInfo.PropNameValueStrs;
-            int core = 0;
-            item.Title = CheckForm.checkStr(response.WaresInfo.Title, 60, out core);
+            int titleNumber = 0;
+            item.Title = CheckForm.checkStr(response.WaresInfo.Title, 60, out titleNumber);
             // At 54 or below, as reported by checkStr, a prefix is prepended to the title.
-            if (core <= 54)
+            if (titleNumber <= 54)
             {
                 item.Title = StringHelper.Get(1090) + item.Title;
             }

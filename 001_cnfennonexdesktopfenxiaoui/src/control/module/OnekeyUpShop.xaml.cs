@@ -286,11 +286,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             item.InputStr = shopitem.waresInfo.InputPropStrs;
             item.PropertyAlias = shopitem.waresInfo.InputPropAliasStrs;
             item.PropsName = shopitem.waresInfo.PropNameValueStrs;
-            int ipaddress = 0;
+            int titleNumber = 0;
             // checkStr caps the title at 60. When its out value is below 54, the fixed prefix is
             // put in front of the title.
-            item.Title = CheckForm.checkStr(shopitem.waresInfo.Title.Trim(), 60, out ipaddress);
-            if (ipaddress < 54)
+            item.Title = CheckForm.checkStr(shopitem.waresInfo.Title.Trim(), 60, out titleNumber);
+            if (titleNumber < 54)
             {
                 item.Title = "C话费特价手慢无1折秒杀" + item.Title;
             }

@@ -23,10 +23,10 @@ namespace cn.fennonex.desktop.fenxiao.common.tbapihelper
             item.PropertyAlias = shopitem.waresInfo.InputPropAliasStrs;
             item.PropsName = shopitem.waresInfo.PropNameValueStrs;
 
-            int j = 0;
-            item.Title = CheckForm.checkStr(shopitem.waresInfo.Title.Trim(), 60, out j);
-            // The prefix is added only when j from checkStr is below 54.
-            if (j < 54) item.Title = "真真真！ " + item.Title;
+            int titleNumber = 0;
+            item.Title = CheckForm.checkStr(shopitem.waresInfo.Title.Trim(), 60, out titleNumber);
+            // The prefix is added only when titleNumber from checkStr is below 54.
+            if (titleNumber < 54) item.Title = "真真真！ " + item.Title;
 
             //描述组装
             item.Desc = CheckForm.checkStr(shopitem.waresInfo.Description, 24999);
