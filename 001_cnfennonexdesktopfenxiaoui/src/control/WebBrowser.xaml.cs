@@ -650,8 +650,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 // Width is ActualWidth minus both side borders minus 2. For 300 wide with borders
                 // of 1, that gives 300 - (1 + 1 + 2) = 296 before the screen mapping. The size stays
                 // in element units and is scaled to device pixels in ResetLocation.
-                Vector sizeVector = new Point(this.ActualWidth - (this.BorderThickness.Left + this.BorderThickness.Right + 2), this.ActualHeight - (this.BorderThickness.Top + this.BorderThickness.Bottom + 2)) - new Point(0, 0);
-                Point size = new Point(sizeVector.X, sizeVector.Y);
+                Point size = new Point(this.ActualWidth - (this.BorderThickness.Left + this.BorderThickness.Right + 2), this.ActualHeight - (this.BorderThickness.Top + this.BorderThickness.Bottom + 2));
                 ResetLocation(offset, size);
             }
         }
