@@ -157,8 +157,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 			TemplateAreaDataSet.ProvincesRow province = (from a in StaticFieldsFactory.TemplateAreaSelectedInstance.Provinces
 			where a.Name.Equals(provinceName)
 			select a).FirstOrDefault<TemplateAreaDataSet.ProvincesRow>();
-			bool flag = province != null;
-			if (flag)
+			if (province != null)
 				dataTable = TypedTableBaseExtensions.Where<TemplateAreaDataSet.CitiesRow>(StaticFieldsFactory.TemplateAreaSelectedInstance.Cities, (TemplateAreaDataSet.CitiesRow b) => b.ProvinceID == province.ID).CopyToDataTable<TemplateAreaDataSet.CitiesRow>();
 			return dataTable;
 		}
@@ -186,8 +185,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = title;
 			jpayMessageBox.Message = message;
-			bool flag = sign;
-			if (flag)
+			if (sign)
 			{
 				jpayMessageBox.ImgAddr = "pack://application:,,,/jieStudio;component/images/SuccessMessageBox.png";
 			}
@@ -209,8 +207,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 			FennonexMessageBox jpayMessageBox = new FennonexMessageBox();
 			jpayMessageBox.Title = title;
 			jpayMessageBox.Message = message;
-			bool flag = sign;
-			if (flag)
+			if (sign)
 			{
 				jpayMessageBox.ImgAddr = "pack://application:,,,/jieStudio;component/images/SuccessMessageBox.png";
 			}
@@ -225,14 +222,12 @@ namespace cn.fennonex.desktop.fenxiao.common
 		public static bool SetOrRemoveReg(GlobalHelper.SetOrRemoveRegEnum setOrRemoveReg, string keyName, string keyValue)
 		{
 			RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-			bool flag = registryKey == null;
-			if (flag)
+			if (registryKey == null)
 			{
 				registryKey = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
 			}
-			bool flag2 = setOrRemoveReg == GlobalHelper.SetOrRemoveRegEnum.Set;
 			bool result;
-			if (flag2)
+			if (setOrRemoveReg == GlobalHelper.SetOrRemoveRegEnum.Set)
 			{
 				try
 				{
@@ -245,8 +240,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 					return result;
 				}
 			}
-			bool flag3 = setOrRemoveReg == GlobalHelper.SetOrRemoveRegEnum.Remove;
-			if (flag3)
+			if (setOrRemoveReg == GlobalHelper.SetOrRemoveRegEnum.Remove)
 			{
 				try
 				{
@@ -272,8 +266,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 			{
 				return item.Name == districtname;
 			});
-			bool flag = districtModel != null;
-			if (flag)
+			if (districtModel != null)
 			{
 				result = districtModel.Zip;
 			}
@@ -286,13 +279,11 @@ namespace cn.fennonex.desktop.fenxiao.common
 		/// </summary>
 		public static bool IsNumeric(string str)
 		{
-			bool flag = !string.IsNullOrEmpty(str);
 			bool result;
-			if (flag)
+			if (!string.IsNullOrEmpty(str))
 			{
 				Regex regex = new Regex("^[0-9]*$");
-				bool flag2 = !regex.IsMatch(str) || str.Length > 10 || str.Length < 6;
-				if (flag2)
+				if (!regex.IsMatch(str) || str.Length > 10 || str.Length < 6)
 				{
 					result = false;
 					return result;
@@ -313,8 +304,7 @@ namespace cn.fennonex.desktop.fenxiao.common
 		{
 			foreach (object current in dg.Items)
 			{
-				bool flag = current is ShopItem;
-				if (flag)
+				if (current is ShopItem)
 				{
 					(current as ShopItem).IsSelected = cb.IsChecked.GetValueOrDefault();
 				}
