@@ -19,7 +19,6 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
     /// </summary>
     public partial class TradeSearchBuyerManagementControl : UserControl, IBusinessEventHandler {
         private string _buyerOrSellerName=string.Empty;
-        private readonly Dictionary<Button , RoutedEventHandler> _detailClickHandlers = new Dictionary<Button , RoutedEventHandler> ();
         public TradeSearchBuyerManagementControl () {
             this.InitializeComponent ();
             // Handlers are attached here and stay attached until DeatchHandlers is called.
@@ -209,38 +208,39 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module {
 
         //交易详细
         private void visualStateButtonDetail_DataContextChanged (object sender , DependencyPropertyChangedEventArgs e) {
-            // The handler captures the order bound at this moment, so the dialog opens for that
-            // row's OrderId.
+            // One handler stays attached, and it opens the dialog for the order the row shows
+            // when clicked.
             if (sender != null && sender is Button && e.NewValue != null && e.NewValue is OrderInfo) {
                 Button tempButton = sender as Button;
-                OrderInfo tempItem = e.NewValue as OrderInfo;
-                RoutedEventHandler tempOldHandler;
-                if (_detailClickHandlers.TryGetValue (tempButton , out tempOldHandler)) {
-                    tempButton.Click -= tempOldHandler;
-                }
-                RoutedEventHandler tempHandler = (obj , arg) => {   
-                    TradeManagementDialog tempSetCommisionDialog = new TradeManagementDialog ();
-                    tempSetCommisionDialog.TradeId = tempItem.OrderId;
-                    // The label text chooses the dialog's TradeItemClass: 2 for "卖家", 1 for "买家".
-                    // If both appear, the later check wins.
-                    if (this.visualStateLabelBuyerOrSeller.Content.ToString ().Contains("卖家"))
-                    {
-                        tempSetCommisionDialog.TradeItemClass = 2;
-                    }
-                     if (this.visualStateLabelBuyerOrSeller.Content.ToString().Contains("买家"))
-                    {
-                        tempSetCommisionDialog.TradeItemClass = 1;
-                    }
-                    // The list is reloaded only when the dialog returns true.
-                    if (tempSetCommisionDialog.ShowDialog(Window.GetWindow(tempButton)).GetValueOrDefault(false))
-                    {
-                        this.RefreshItems();
-                    }
-                    arg.Handled = true;
-                };
-                _detailClickHandlers[tempButton] = tempHandler;
-                tempButton.Click += tempHandler;
+                tempButton.Click -= new RoutedEventHandler (visualStateButtonDetail_ItemClick);
+                tempButton.Click += new RoutedEventHandler (visualStateButtonDetail_ItemClick);
             }
+        }
+
+        private void visualStateButtonDetail_ItemClick (object obj , RoutedEventArgs arg) {
+            Button tempButton = obj as Button;
+            OrderInfo tempItem = tempButton == null ? null : tempButton.DataContext as OrderInfo;
+            if (tempItem == null) {
+                return;
+            }
+            TradeManagementDialog tempSetCommisionDialog = new TradeManagementDialog ();
+            tempSetCommisionDialog.TradeId = tempItem.OrderId;
+            // The label text chooses the dialog's TradeItemClass: 2 for "卖家", 1 for "买家".
+            // If both appear, the later check wins.
+            if (this.visualStateLabelBuyerOrSeller.Content.ToString ().Contains("卖家"))
+            {
+                tempSetCommisionDialog.TradeItemClass = 2;
+            }
+             if (this.visualStateLabelBuyerOrSeller.Content.ToString().Contains("买家"))
+            {
+                tempSetCommisionDialog.TradeItemClass = 1;
+            }
+            // The list is reloaded only when the dialog returns true.
+            if (tempSetCommisionDialog.ShowDialog(Window.GetWindow(tempButton)).GetValueOrDefault(false))
+            {
+                this.RefreshItems();
+            }
+            arg.Handled = true;
         }
     }
 }
