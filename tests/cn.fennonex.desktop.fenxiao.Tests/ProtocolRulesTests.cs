@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 using System.Text;
 using cn.fennonex.desktop.fenxiao.service.model.soft;
 using cn.fennonex.desktop.fenxiao.service.protocol.parser;
+using cn.fennonex.desktop.fenxiao.service.protocol.request.funds;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.shop;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.user;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.soft;
@@ -41,6 +42,20 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             // A saved MD5 password is sent as it is and takes the place of the hashed one.
             request.PassWordMD5 = "0123456789ABCDEF";
             Assert.Equal("0123456789ABCDEF", request.Parameters["password"]);
+
+            // Amounts go out and are read with a '.' on a machine whose culture writes a decimal comma.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var payIn = new AlipayInRequest { UserId = "1", Token = new string('a', 32), Amount = 12.5m };
+                Assert.Equal("12.5", payIn.Parameters["amount"]);
+                Assert.Equal(12.5m, new cn.fennonex.desktop.fenxiao.service.model.shop.ShopItem { InPriceString = "12.5" }.InPrice);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

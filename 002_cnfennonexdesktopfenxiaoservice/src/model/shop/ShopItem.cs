@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 
 using cn.fennonex.desktop.fenxiao.service.protocol.response;
@@ -75,13 +76,13 @@ namespace cn.fennonex.desktop.fenxiao.service.model.shop
             get
             {
                 Decimal p;
-                return Decimal.TryParse(this.InPriceString, out p) ? p : 0;
+                return Decimal.TryParse(this.InPriceString, NumberStyles.Number, CultureInfo.InvariantCulture, out p) ? p : 0;
             }
             set
             {
-                // Decimal.ToString uses the current culture, so on a comma-decimal system "12.5"
-                // is written as "12,5", and TryParse in another culture may read that differently.
-                this.InPriceString = value.ToString();
+                // Written and read with a '.' decimal point, as the server sends it, whatever the
+                // machine's culture.
+                this.InPriceString = value.ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -105,11 +106,11 @@ namespace cn.fennonex.desktop.fenxiao.service.model.shop
             get
             {
                 Decimal p;
-                return Decimal.TryParse(this.OutPriceString, out p) ? p : 0;
+                return Decimal.TryParse(this.OutPriceString, NumberStyles.Number, CultureInfo.InvariantCulture, out p) ? p : 0;
             }
             set
             {
-                this.OutPriceString = value.ToString();
+                this.OutPriceString = value.ToString(CultureInfo.InvariantCulture);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -136,7 +137,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.request
                   //非必要参数空值设定
                   break;
                 }
-                string strValue = string.Format(parameterAttr.ParamFormat, parameter);
+                string strValue = string.Format(CultureInfo.InvariantCulture, parameterAttr.ParamFormat, parameter);
                 // For strings the limits are on character count; for numbers they are on the
                 // formatted text. Num with limits 1 to 10000 lets any value of 1 to 10000 digits
                 // through, not values 1 to 10000.

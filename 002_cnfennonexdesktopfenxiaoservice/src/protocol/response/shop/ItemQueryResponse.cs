@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using cn.fennonex.desktop.fenxiao.service.protocol.response.status;
 
@@ -33,7 +34,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.shop
         /// </summary>
         [MireVoResponseField("inprice", typeof(Decimal), false)]
         [XmlIgnore]
-        public Decimal InPrice { get { return Decimal.TryParse(InPriceString, out var tmp) ? tmp : 0; } set { InPriceString = value.ToString(); } }
+        public Decimal InPrice { get { return Decimal.TryParse(InPriceString, NumberStyles.Number, CultureInfo.InvariantCulture, out var tmp) ? tmp : 0; } set { InPriceString = value.ToString(CultureInfo.InvariantCulture); } }
 
         /// <summary>
         /// 标准零售价格，以"元"为单位，精确到小数点后2位
@@ -46,7 +47,7 @@ namespace cn.fennonex.desktop.fenxiao.service.protocol.response.shop
         /// </summary>
         [MireVoResponseField("outprice", typeof(Decimal), false)]
         [XmlIgnore]
-        public Decimal OutPrice { get { return Decimal.TryParse(OutPriceString, out var tmp) ? tmp : 0; } set { OutPriceString = value.ToString(); } }
+        public Decimal OutPrice { get { return Decimal.TryParse(OutPriceString, NumberStyles.Number, CultureInfo.InvariantCulture, out var tmp) ? tmp : 0; } set { OutPriceString = value.ToString(CultureInfo.InvariantCulture); } }
 
         /// <summary>
         /// 库存量\数量
