@@ -32,7 +32,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             (
                 "Min",
                 typeof(double),
-                typeof(NumberPickerControl),
+                typeof(NumberPickerForSkuControl),
                 new PropertyMetadata((double)double.MinValue, OnMinChanged)
             );
 
@@ -46,7 +46,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             (
                 "Max",
                 typeof(double),
-                typeof(NumberPickerControl),
+                typeof(NumberPickerForSkuControl),
                 new PropertyMetadata((double)double.MaxValue, OnMaxChanged)
             );
 
@@ -61,7 +61,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             (
                 "Value",
                 typeof(double),
-                typeof(NumberPickerControl),
+                typeof(NumberPickerForSkuControl),
                 new PropertyMetadata((double)0, OnValueChanged)
             );
 
@@ -75,7 +75,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             (
                 "Step",
                 typeof(double),
-                typeof(NumberPickerControl),
+                typeof(NumberPickerForSkuControl),
                 new PropertyMetadata((double)1, OnStepChanged)
             );
 
@@ -90,7 +90,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             (
                 "Format",
                 typeof(string),
-                typeof(NumberPickerControl),
+                typeof(NumberPickerForSkuControl),
                 new PropertyMetadata(string.Empty, OnFormatChanged)
             );
 
@@ -105,7 +105,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
 
         public static DependencyProperty OriginalValueProperty = DependencyProperty.Register("OriginalValue",
                typeof(Nullable<double>),
-               typeof(NumberPickerControl),
+               typeof(NumberPickerForSkuControl),
                new PropertyMetadata((Nullable<double>)null, OnOriginalValueChanged)
        );
 
@@ -122,7 +122,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             (
                 "IsReadyOnly",
                 typeof(bool),
-                typeof(NumberPickerControl),
+                typeof(NumberPickerForSkuControl),
                 new PropertyMetadata(false, OnIsDisabledChanged)
             );
 
@@ -137,7 +137,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
           (
               "ReadyToUpdate",
               typeof(bool),
-              typeof(NumberPickerControl),
+              typeof(NumberPickerForSkuControl),
               new PropertyMetadata(false, OnReadyToUpdateChanged)
           );
 
@@ -301,6 +301,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
             }
         }
 
+        private void visualStateTextBoxValue_LostKeyboardFocus(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs e)
+        {
+            Value = Value - (Value % Step);
+        }
+
         private void visualStateTextBoxValue_TextChanged(object sender, TextChangedEventArgs e)
         {
             double newValue;
@@ -311,8 +316,12 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 if (newValue >= Min && newValue <= Max)
                 {
                     // Snaps toward zero to a multiple of Step: 7.5 with Step 2 gives 6, and -3
-                    // gives -2. A Step of 0 makes the remainder NaN, so Value becomes NaN.
-                    newValue = newValue - (newValue % Step);
+                    // gives -2. A Step of 0 makes the remainder NaN, so Value becomes NaN. While
+                    // the box is being typed in, the snap waits until it loses focus.
+                    if (!visualStateTextBoxValue.IsKeyboardFocusWithin)
+                    {
+                        newValue = newValue - (newValue % Step);
+                    }
                     this.Value = newValue;
                 }
                 else

@@ -82,10 +82,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control
                 if (args.NewValue != null && args.NewValue is List<string>)
                 {
                     List<string> selectedSizes = args.NewValue as List<string>;
-                    // After this line both properties hold the same list instance, so later
-                    // in-place edits to it change both sides alike and the comparison stays false
-                    // until SelectedSizes is replaced.
-                    SettingValueCheckBoxControl.SelectedSizes = selectedSizes;
+                    // The selection starts as a copy, so editing it in place leaves the original
+                    // sizes as they were for the comparison.
+                    SettingValueCheckBoxControl.SelectedSizes = new List<string>(selectedSizes);
                     SettingValueCheckBoxControl.BindComboBoxOriginalSizes();
                     // Runs after SelectedSizes is set, so the flag is computed against the new
                     // pair. Setting SelectedSizes to a different instance has already run the

@@ -316,7 +316,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                     {
                         helper.showMsg("上传商品图片发生错误", "上传商品图片发生错误:" + ex.Message);
                         HideUploadProcess();
-                        // A picture upload exception stops all remaining rows.
+                        // A picture upload exception stops all remaining rows. They count in fff,
+                        // so the end-of-batch tests include them.
+                        fff += end.Rows.Count - i;
                         break;
                     }
 
@@ -334,7 +336,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                         }
                         else
                         {
-                            fail++;
+                            // A row that fails to build counts in fff too, so the SHOP ADD
+                            // handlers' end-of-batch test includes it.
+                            fail++; fff++;
                             // When every row fails to build, the state is reset here, since no
                             // SHOP ADD event will end the batch.
                             if (end.Rows.Count == fail)
@@ -360,6 +364,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 if (end.Rows.Count < 1)
                 {
                     helper.showMsg("导入结果", "本批数据有(" + allsize.Content + "条数据格式非法\n导入图片成功率:(" + errorUpPicture + ")条\n共计：" + errorData + "条数据格式错误)↓");
+                }
+                // When every submitted row has already reported back, no SHOP ADD event is left
+                // to end the batch, so it ends here.
+                if (this.sucess + fff == end.Rows.Count)
+                {
+                    progressCycle.Close();
+                    clear();
                 }
                 HideUploadProcess();
             }
@@ -600,7 +611,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 ware.ImageUrl = row["ImageUrl"].ToString();
                 if (this.sign == 1)
                 {
-                    ware.InPrice = decimal.Parse(row["num"].ToString()) * inprice;
+                    ware.InPrice = decimal.Parse(row["sellprice"].ToString()) * inprice;
                 }
                 else
                 {

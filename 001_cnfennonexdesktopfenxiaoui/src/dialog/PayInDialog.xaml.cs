@@ -17,13 +17,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
 
         private void dialogInnerFrameControl_Close(object sender, RoutedEventArgs e)
         {
-            // Only a Yes answer sets the result seen by the caller of ShowDialog; a No leaves it
-            // unset.
+            // Only a Yes answer closes the page and sets the result seen by the caller of
+            // ShowDialog; a No leaves it open.
             if (MessageBox.Show(this,"确定要关闭支付页面吗?","提示",MessageBoxButton.YesNo) == MessageBoxResult.Yes)
             {
                 this.DialogResult = true;
+                this.Close();
             }
-            this.Close();
         }
 
         public static DependencyProperty OnLinePayURLProperty = DependencyProperty.Register(

@@ -211,14 +211,12 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 // error branch below.
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
-                    // The fund list is assigned before the executor check, so every attached
-                    // dialog shows the result of any TRADERFLIST query. A missing key yields an
-                    // empty collection. A value of another type becomes null through "as", which
-                    // clears the grid.
-                    dataGridFundList.ItemsSource = arg.Results.GetValueOrDefault("REFUNDPAYORDERS", new System.Collections.ObjectModel.ObservableCollection<TraderfItem>()) as System.Collections.ObjectModel.ObservableCollection<TraderfItem>;
-
                     if (arg.CurrentExecutor == this)
                     {
+                        // Only the dialog that asked shows the fund list. A missing key yields an
+                        // empty collection. A value of another type becomes null through "as",
+                        // which clears the grid.
+                        dataGridFundList.ItemsSource = arg.Results.GetValueOrDefault("REFUNDPAYORDERS", new System.Collections.ObjectModel.ObservableCollection<TraderfItem>()) as System.Collections.ObjectModel.ObservableCollection<TraderfItem>;
                         IsEnabled = true;
                         progressCycle.Close();
                     }
@@ -286,11 +284,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
-                    //提示成功
-                    ShowSuccessMessage();
-
                     if (arg.CurrentExecutor == this)
                     {
+                        //提示成功
+                        ShowSuccessMessage();
                         IsEnabled = true;
                         progressCycle.Close();
                     }
@@ -356,11 +353,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
-                    //提示成功
-                    ShowSuccessMessage();
-
                     if (arg.CurrentExecutor == this)
                     {
+                        //提示成功
+                        ShowSuccessMessage();
                         IsEnabled = true;
                         progressCycle.Close();
                     }
@@ -426,11 +422,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
-                    //提示成功
-                    ShowSuccessMessage();
-
                     if (arg.CurrentExecutor == this)
                     {
+                        //提示成功
+                        ShowSuccessMessage();
                         IsEnabled = true;
                         progressCycle.Close();
                     }
@@ -496,11 +491,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
-                    //提示成功
-                    ShowSuccessMessage();
-
                     if (arg.CurrentExecutor == this)
                     {
+                        //提示成功
+                        ShowSuccessMessage();
                         IsEnabled = true;
                         progressCycle.Close();
                     }
@@ -648,14 +642,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             {
                 var par = new Dictionary<String, Object>();
                 //订单ID
-                par.Add("oid", type);
+                par.Add("oid", TradeItem.Orderid);
                 //补寄发货
-                par.Add("tid", TradeItem.Orderid);
+                par.Add("tid", TradeItem.Tid);
                 //密码
                 par.Add("sign", form.PayPassword);
                 par.Add("refund_id", TradeItem.Orderid);
-                par.Add("company_code", TradeItem.Orderid);
-                par.Add("out_sid", TradeItem.Orderid);
+                par.Add("company_code", TradeItem.Company_code);
+                par.Add("out_sid", TradeItem.Out_sid);
 
                 // The result is reported through the TRADEREFUSEPUBLISH handlers.
                 BusinessEngine.Default.Execute(BusinessModules.TRADE, BusinessModules.TRADE_TRADEREFUSEPUBLISH, par, this);
@@ -786,6 +780,16 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
         /// <param name="type"></param>
         private void EditRefundTreaty(int type)
         {
+            double refundFee;
+            // The amount is checked before the payment password is asked for.
+            if (!Double.TryParse(visualStateTextBoxAmount.Text, out refundFee))
+            {
+                var messagebox = new FennonexMessageBox();
+                messagebox.Title = "提示";
+                messagebox.Message = "请输入正确的金额";
+                messagebox.ShowDialog(Window.GetWindow(this));
+                return;
+            }
             var form = new RequestPayPWDDialog();
             if (form.ShowDialog(Window.GetWindow(this)).GetValueOrDefault(false))
             {
@@ -799,10 +803,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
                 par.Add("refund_retstatus", comboBoxRetState.SelectedValue);
                 par.Add("refund_reason", comboBoxReason.SelectedValue);
                 par.Add("sign", form.PayPassword);
-                // The amount must be non-empty and numeric in the current culture's format, or
-                // Double.Parse throws before any request is sent. With a '.' decimal separator,
-                // "12.50" is sent as 12.5.
-                par.Add("refund_fee", Double.Parse(visualStateTextBoxAmount.Text));
+                // The amount is read in the current culture's format. With a '.' decimal
+                // separator, "12.50" is sent as 12.5.
+                par.Add("refund_fee", refundFee);
                 par.Add("message", visualStateTextBoxExplain.Text);
 
                 // The result is reported through the TRADEREFUNDTREATY handlers.

@@ -231,7 +231,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.widget
                 {
                     this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(Object obj, BusinessModuleExecutedEventArgs arg)
                     {
-                        helper.showMsg("错误提示", "认证失败，请核对银行账号以及银行唯一编码", this.progressCycle, true);
+                        helper.showMsg("成功提示", "升级成功", this.progressCycle, true);
                         this.IsEnabled = true;
                     }), sender, args);
                 }

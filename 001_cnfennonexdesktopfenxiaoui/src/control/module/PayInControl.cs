@@ -116,10 +116,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 		{
 			this.Dispatcher.BeginInvoke(new cn.fennonex.desktop.fenxiao.service.business.module.BusinessModuleExecuteDelegate((s, t) =>
 			{
-				// Unlike the other two handlers, this one does not check CurrentExecutor, so any
-				// ALIPAYIN run disables this control and shows the spinner.
-				this.IsEnabled = false;
-				progressCycle.Show();
+				if (args.CurrentExecutor == this)
+				{
+					this.IsEnabled = false;
+					progressCycle.Show();
+				}
 			}), new object[] { sender, args });
 		}
 
@@ -220,7 +221,9 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
 		private void visualStateTextBoxSnPayMoney_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
 		{
-
+			decimal i = 0;
+			// This box has no range; the button is enabled once the text is an amount.
+			this.visualStateButtonSnPayConfirm.IsEnabled = decimal.TryParse(this.visualStateTextBoxSnPayMoney.Text, out i);
 		}
 
 		private void visualStateTextBoxGoPayMoney_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)

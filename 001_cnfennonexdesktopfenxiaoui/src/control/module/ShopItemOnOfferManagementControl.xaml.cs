@@ -22,6 +22,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
     {
         GlobalHelper helper = new GlobalHelper();
         private ObservableCollection<WaresSummaryInfo> _ShopItemList;
+        private QueryUserWaresListRequest _SearchRequest;
         public ShopItemOnOfferManagementControl()
         {
             InitializeComponent();
@@ -72,13 +73,14 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         private void RefreshItems()
         {
             var parameters = new System.Collections.Generic.Dictionary<string, object>();
-            QueryUserWaresListRequest queryItemPublishedRequest = new QueryUserWaresListRequest()
+            // The last search's filters stay for paging and refreshing; only the page changes.
+            QueryUserWaresListRequest queryItemPublishedRequest = _SearchRequest ?? new QueryUserWaresListRequest()
             {
                 ShelvesStatus = 1,
                 OwnerUserName = BusinessEngine.Default.CurrentContext.User.UserName,
-                PageNo = this.pagerControl.CurrentPage,
-                PageSize = System.Convert.ToInt32((pagerControl.setpagesize.SelectedItem as ComboBoxItem).Content)
             };
+            queryItemPublishedRequest.PageNo = this.pagerControl.CurrentPage;
+            queryItemPublishedRequest.PageSize = System.Convert.ToInt32((pagerControl.setpagesize.SelectedItem as ComboBoxItem).Content);
             parameters.Add(ShopConsts.QueryUserWaresListRequestInParameterName, queryItemPublishedRequest);
             BusinessEngine.Default.Execute(ShopConsts.MID, ShopConsts.WareSummaryQuery, parameters, this);
         }
@@ -210,6 +212,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             }
             queryItemPublishedRequest.PageNo = this.pagerControl.CurrentPage;
             queryItemPublishedRequest.PageSize = Convert.ToInt32((this.pagerControl.setpagesize.SelectedItem as ComboBoxItem).Content);
+            _SearchRequest = queryItemPublishedRequest;
             parameters.Add(ShopConsts.QueryUserWaresListRequestInParameterName, queryItemPublishedRequest);
             BusinessEngine.Default.Execute(ShopConsts.MID, ShopConsts.WareSummaryQuery, parameters, this);
         }
@@ -300,8 +303,11 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             //这里由于需要操作UI所以重新转交由控制器对象处理.
             this.Dispatcher.BeginInvoke(new BusinessModuleExecuteDelegate((obj, arg) =>
             {
-                this.progressCycle.Show();
-                this.IsEnabled = false;
+                if (arg.CurrentExecutor == this)
+                {
+                    this.progressCycle.Show();
+                    this.IsEnabled = false;
+                }
             }), sender, args);
         }
         #endregion

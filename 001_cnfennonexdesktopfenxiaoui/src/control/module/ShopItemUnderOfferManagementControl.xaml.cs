@@ -20,6 +20,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
     public partial class ShopItemUnderOfferManagementControl : UserControl, IBusinessEventHandler
     {
         private ObservableCollection<WaresSummaryInfo> _ShopItemList;
+        private QueryUserWaresListRequest _SearchRequest;
 
         public ShopItemUnderOfferManagementControl()
         {
@@ -79,7 +80,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         private void RefreshItems()
         {
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            var request = new QueryUserWaresListRequest();
+            // The last search's title or ID stays for paging and refreshing.
+            var request = _SearchRequest ?? new QueryUserWaresListRequest();
             request.ShelvesStatus = 0;
             request.OwnerUserName = BusinessEngine.Default.CurrentContext.User.UserName;
             request.PageNo = this.pagerControl.CurrentPage;
@@ -124,6 +126,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
         {
             if (this.visualStateTextBoxOuterId.Text.Equals(""))
             {
+                _SearchRequest = null;
                 RefreshItems();
             }
 
@@ -141,6 +144,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 request.PageSize = this.pagerControl.PageSize;
 
                 parameters.Add("QUERYUSERWARESLIST_REQUEST", request);
+                _SearchRequest = request;
 
                 BusinessEngine.Default.Execute("SHOP", "SEARCH", parameters, this);
             }
@@ -158,6 +162,7 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                 request.PageNo = 1;
                 request.PageSize = this.pagerControl.PageSize;
                 parameters.Add("QUERYUSERWARESLIST_REQUEST", request);
+                _SearchRequest = request;
 
                 BusinessEngine.Default.Execute("SHOP", "SEARCH", parameters, this);
             }

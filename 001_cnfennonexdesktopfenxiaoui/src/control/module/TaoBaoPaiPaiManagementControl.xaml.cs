@@ -76,6 +76,17 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     this.progressCycle.Close();
                 }), sender, args);
             }
+            else
+            {
+                this.Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate(delegate(
+                    object obj,
+                    BusinessModuleExecutedEventArgs arg)
+                {
+                    //查询失败 与异常处理相同，保持禁用，隐藏进度条
+                    this.IsEnabled = false;
+                    this.progressCycle.Close();
+                }), sender, args);
+            }
 
         }
 
