@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
+using cn.fennonex.desktop.fenxiao.service.model.shop;
 using cn.fennonex.desktop.fenxiao.service.model.soft;
 using cn.fennonex.desktop.fenxiao.service.protocol.parser;
 using cn.fennonex.desktop.fenxiao.service.protocol.request.funds;
@@ -44,17 +47,17 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             Assert.Equal("0123456789ABCDEF", request.Parameters["password"]);
 
             // Amounts go out and are read with a '.' on a machine whose culture writes a decimal comma.
-            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 var payIn = new AlipayInRequest { UserId = "1", Token = new string('a', 32), Amount = 12.5m };
                 Assert.Equal("12.5", payIn.Parameters["amount"]);
-                Assert.Equal(12.5m, new cn.fennonex.desktop.fenxiao.service.model.shop.ShopItem { InPriceString = "12.5" }.InPrice);
+                Assert.Equal(12.5m, new ShopItem { InPriceString = "12.5" }.InPrice);
             }
             finally
             {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
