@@ -389,8 +389,8 @@ namespace cn.fennonex.desktop.fenxiao.Tests
 
         /// <summary>
         /// downTbShop's price and stock rules: sign 1 multiplies the price by the rate; otherwise the
-        /// amount is taken off while it stays within half the price, else a SKU keeps its price
-        /// and the item's in-price is left unset.
+        /// amount is taken off while it stays within half the price, else the item and its SKUs
+        /// keep their price.
         /// </summary>
         [Fact]
         public void DownTbShop_ConvertsPricesAndStock()
@@ -416,7 +416,7 @@ namespace cn.fennonex.desktop.fenxiao.Tests
             AddWaresRequest less = top_item_add.downTbShop(item(), 0, 30m);
             Assert.Equal(70m, less.InPrice);
             Assert.Equal(new[] { 70m, 50m }, less.WaresSkuList.Select(s => s.SkuPrice));
-            Assert.Equal(0m, top_item_add.downTbShop(item(), 0, 60m).InPrice);
+            Assert.Equal(100m, top_item_add.downTbShop(item(), 0, 60m).InPrice);
         }
 
         /// <summary>TopUtils' rule: the signature is Base64(MD5(parameters + secret)); the parameters decode escaped or not.</summary>

@@ -559,12 +559,10 @@ namespace cn.fennonex.desktop.fenxiao.ui.dialog
             {
                 Dispatcher.BeginInvoke(new BusinessModuleExecutedDelegate((obj, arg) =>
                 {
-                    // A completed refuse-treaty request re-checks the inputs instead of showing
-                    // the success box. This is the only caller of ValidateParameters.
-                    ValidateParameters();
-
                     if (arg.CurrentExecutor == this)
                     {
+                        //提示成功
+                        ShowSuccessMessage();
                         IsEnabled = true;
                         progressCycle.Close();
                     }

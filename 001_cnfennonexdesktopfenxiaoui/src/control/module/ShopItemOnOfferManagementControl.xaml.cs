@@ -210,6 +210,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
             {
                 queryItemPublishedRequest.WaresId = this.visualStateTextBoxOuterId.Text;
             }
+            // A new search starts from the first page.
+            this.pagerControl.CurrentPage = 1;
             queryItemPublishedRequest.PageNo = this.pagerControl.CurrentPage;
             queryItemPublishedRequest.PageSize = Convert.ToInt32((this.pagerControl.setpagesize.SelectedItem as ComboBoxItem).Content);
             _SearchRequest = queryItemPublishedRequest;

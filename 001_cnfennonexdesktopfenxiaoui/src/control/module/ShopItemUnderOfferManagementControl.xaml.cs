@@ -310,13 +310,13 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
                     // as its label instead of an action.
                     switch (tempShopItem.Examine)
                     {
-                        case 1:
+                        case 3:
                             button.Content = "未通过审核";
                             break;
-                        case 2:
+                        case 1:
                             button.Content = "审核中";
                             break;
-                        case 3:
+                        case 2:
                             button.Content = "审核通过";
                             break;
                         default:

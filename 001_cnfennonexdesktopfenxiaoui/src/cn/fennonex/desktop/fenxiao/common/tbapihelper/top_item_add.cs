@@ -459,10 +459,14 @@ namespace cn.fennonex.desktop.fenxiao.common.tbapihelper
             else
             {
                 // This test is stricter than the SKU one: the difference must be above zero. When
-                // it fails, InPrice is left unset rather than falling back to the original price.
+                // it fails, InPrice keeps the original price, as a SKU does.
                 if ((decimal.Parse(wareinfo.Price)-inprice) > 0 && (decimal.Parse(wareinfo.Price)/2)>=inprice)
                 {
                     wares.InPrice = decimal.Parse(wareinfo.Price)-inprice;
+                }
+                else
+                {
+                    wares.InPrice = decimal.Parse(wareinfo.Price);
                 }
             }
             wares.WaresSkuList = wares_sku_list;
@@ -555,6 +559,10 @@ namespace cn.fennonex.desktop.fenxiao.common.tbapihelper
                 if ((decimal.Parse(wareinfo.Price) - inprice) > 0 && (decimal.Parse(wareinfo.Price) / 2) >= inprice)
                 {
                     wares.InPrice = decimal.Parse(wareinfo.Price) - inprice;
+                }
+                else
+                {
+                    wares.InPrice = decimal.Parse(wareinfo.Price);
                 }
             }
             wares.WaresSkuList = wares_sku_list;
