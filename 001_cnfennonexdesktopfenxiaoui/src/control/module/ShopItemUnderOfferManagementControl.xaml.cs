@@ -124,6 +124,8 @@ namespace cn.fennonex.desktop.fenxiao.ui.control.module
 
         private void visualStateButtonItemQuery_Click(object sender, RoutedEventArgs e)
         {
+            // A new search starts from the first page, so paging and refreshes follow it.
+            this.pagerControl.CurrentPage = 1;
             if (this.visualStateTextBoxOuterId.Text.Equals(""))
             {
                 _SearchRequest = null;
